@@ -1,0 +1,23 @@
+using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
+using galvato.MicrosoftOfficeAddin.DynamicToolbar.Interfaces;
+
+namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.BuiltIn
+{
+  public class CanAcceptIconAction : CanAcceptObjectAction, ISystemAction
+  {
+    public CanAcceptIconAction()
+        : base("System.CanAcceptIcon")
+    {
+    }
+
+    public SystemActionType ActionType => SystemActionType.CanAcceptIcon;
+
+    public override ActionCacheLevel CacheLevel => ActionCacheLevel.Run;
+
+    protected override bool DoExecute(bool pressed)
+    {
+      // Passes true, so in PowerPoint an active slide in slide view is also required.
+      return this.CanAcceptObject(true);
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
+
+namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Interfaces
+{
+    /// <summary>
+    /// System action used by default to decide whether the control is visible.
+    /// </summary>
+    public interface IDefaultVisibleSystemAction
+    {
+        SystemActionType DefaultVisibleSystemAction { get; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.InteropServices;
+
+namespace galvato.MicrosoftOfficeAddin
+{
+    public static class MarshalExtensions
+    {
+        #region Methods
+
+        /// <summary>
+        /// A null object returns 0 instead of throwing. Otherwise it returns the remaining
+        /// reference count from ReleaseComObject.
+        /// </summary>
+        public static int TryReleaseComObject(this object obj)
+        {
+            if (obj == null)
+            {
+                return 0;
+            }
+
+            return Marshal.ReleaseComObject(obj);
+        }
+
+        #endregion Methods
+    }
+}
