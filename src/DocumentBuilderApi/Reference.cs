@@ -33,6 +33,8 @@ namespace galvato.MicrosoftOfficeAddin.DocumentBuilderApi {
         BuiltIn,
         
         Custom,
+        
+        Standard,
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4084.0")]
