@@ -29,5 +29,26 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.False(Hasher.IsEqual(b, hashes[a], "SHA1"));
             Assert.Equal(new byte[] { 0x0f, 0xa1 }, converter.GetBytes(converter.GetString(new byte[] { 0x0f, 0xa1 })));
         }
+
+        [Fact]
+        public void VerifierWritesChecksAndReportsMismatchedEmptyAndZeroedData()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var verifier = new FileResourceVerifier(SHA1.Create(), new Base64HashConverter());
+            var reported = new System.Collections.Generic.List<string>();
+            verifier.FileHashMismatch += (s, e) => reported.Add("file");
+            verifier.ByteArrayEmpty += (s, e) => reported.Add("empty");
+            verifier.ByteArrayZeroedOut += (s, e) => reported.Add("zeroed");
+            var data = Encoding.UTF8.GetBytes("signature");
+            var hash = verifier.ComputeHash(data);
+
+            Assert.True(verifier.VerifyWrite(path, data, hash, true, true));
+            Assert.False(verifier.VerifyFile(path, verifier.ComputeHash(new byte[] { 1 }), true));
+            Assert.False(verifier.HasData(path, new byte[0], true));
+            Assert.False(verifier.HasData(path, new byte[3], true));
+            File.WriteAllBytes(path, new byte[4]);
+            Assert.True(verifier.IsZeroedOutFile(path));
+            Assert.Equal(new[] { "file", "empty", "zeroed" }, reported);
+        }
     }
 }

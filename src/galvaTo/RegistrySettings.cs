@@ -468,6 +468,35 @@ namespace galvato
         }
 
         /// <summary>
+        /// The overloads without a retrieve mode read the current user first, then the local
+        /// machine, as GetValue does.
+        /// </summary>
+        public static bool GetBoolValue(string subKey, string name, bool defaultValue)
+        {
+            return GetBoolValue(subKey, name, defaultValue, RegistryRetrieveMode.CurrentUserToLocalMachine);
+        }
+
+        public static T GetEnumValue<T>(string subKey, string name, T defaultValue)
+        {
+            return GetEnumValue(subKey, name, defaultValue, RegistryRetrieveMode.CurrentUserToLocalMachine);
+        }
+
+        public static int GetIntValue(string subKey, string name, int defaultValue)
+        {
+            return GetIntValue(subKey, name, defaultValue, RegistryRetrieveMode.CurrentUserToLocalMachine);
+        }
+
+        public static string GetStringValue(string subKey, string name, string defaultValue = null)
+        {
+            return GetStringValue(subKey, name, defaultValue, RegistryRetrieveMode.CurrentUserToLocalMachine);
+        }
+
+        public static bool HasValue(string subKey, string name)
+        {
+            return HasValue(subKey, name, RegistryRetrieveMode.CurrentUserToLocalMachine);
+        }
+
+        /// <summary>
         /// Determines whether value kind is valid  (same or can be parsed as) for required value kind
         /// </summary>
         /// <param name="registryValueKind">value kind to test</param>
