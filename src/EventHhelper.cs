@@ -82,7 +82,7 @@ namespace galvato.MicrosoftOfficeAddin
             return OfficeAddinEventHelper.HandleEvent(null, OfficeAddinEventId.SystemErrorClientMessage, Array.Empty<object>(), messageText, true, buttons, defaultButton, null);
         }
 
-        public static DialogResult HandleEvent(OfficeAddinEventId eventId, Exception exception, object[] args)
+        public static DialogResult HandleEvent(OfficeAddinEventId eventId, Exception exception, params object[] args)
         {
             if (exception == null)
             {
@@ -91,7 +91,7 @@ namespace galvato.MicrosoftOfficeAddin
             return OfficeAddinEventHelper.HandleException(eventId, exception, args);
         }
 
-        public static DialogResult HandleEvent(OfficeAddinEventId eventId, object[] args)
+        public static DialogResult HandleEvent(OfficeAddinEventId eventId, params object[] args)
         {
             return OfficeAddinEventHelper.HandleEvent(eventId, args, true);
         }
@@ -99,6 +99,11 @@ namespace galvato.MicrosoftOfficeAddin
         public static DialogResult HandleEvent(OfficeAddinEventId eventId, object[] args, bool showMessageBox)
         {
             return OfficeAddinEventHelper.HandleEvent(eventId, args, null, showMessageBox, MessageBoxButtons.OK, MessageBoxDefaultButton.Button1);
+        }
+
+        public static DialogResult HandleEvent(OfficeAddinEventId eventId, bool userVisible)
+        {
+            return OfficeAddinEventHelper.HandleEvent(eventId, Array.Empty<object>(), userVisible);
         }
 
         public static DialogResult HandleEvent(OfficeAddinEventId eventId, object[] args, string details, bool showMessageBox, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
@@ -186,9 +191,18 @@ namespace galvato.MicrosoftOfficeAddin
             return result;
         }
 
-        public static DialogResult HandleException(OfficeAddinEventId eventId, Exception ex, object[] args)
+        public static DialogResult HandleException(OfficeAddinEventId eventId, Exception exc, params object[] parameters)
         {
-            return OfficeAddinEventHelper.HandleException(eventId, ex, args, true);
+            return OfficeAddinEventHelper.HandleException(eventId, exc, parameters, true);
+        }
+
+        /// <summary>
+        /// The event is logged either way; the box is shown only when it is to be reported and
+        /// visible to the user.
+        /// </summary>
+        public static DialogResult HandleException(OfficeAddinEventId eventId, Exception ex, bool report = true, bool userVisible = true)
+        {
+            return OfficeAddinEventHelper.HandleException(eventId, ex, Array.Empty<object>(), report && userVisible);
         }
 
         public static DialogResult HandleException(OfficeAddinEventId eventId, Exception ex, object[] args, bool showMessageBox)

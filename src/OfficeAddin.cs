@@ -769,7 +769,7 @@ namespace galvato.MicrosoftOfficeAddin
             return result;
         }
 
-        public bool IsEditableSelection(bool showUi)
+        public bool IsEditableSelection(bool showUi = true)
         {
             var result = _dynamicToolbar.ExecuteAction(SystemActionType.IsEditableSelection);
 
@@ -860,7 +860,7 @@ namespace galvato.MicrosoftOfficeAddin
             return _addinFiles == null || !_addinFiles.Any() || DefaultDispatcher.UnloadAddins(_addinFiles).Length == 0;
         }
 
-        public void UpdateTaskPaneVisibility(bool isInspectorMode, object target)
+        public void UpdateTaskPaneVisibility(bool isInspectorMode = false, object target = null)
         {
             try
             {
@@ -1061,7 +1061,7 @@ namespace galvato.MicrosoftOfficeAddin
             }
         }
 
-        internal void SendExecuteActionMessage(SystemActionType action, bool pressed)
+        internal void SendExecuteActionMessage(SystemActionType action, bool pressed = true)
         {
             String actionId = Instance.DynamicToolbar.ResolveSystemAction(action);
             SendExecuteActionMessage(actionId, pressed);

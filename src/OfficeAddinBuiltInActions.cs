@@ -51,7 +51,7 @@ namespace galvato.MicrosoftOfficeAddin
 				!this._officeAddin.WordDispatcher.SetDocumentOptions(DocumentOptions.Protection |
 				                                                     DocumentOptions.TrackRevisions,
 					OfficeAddinEventId.OfficeWordExceptionSetDocumentOptionsModifyDocument,
-					out documentOptions))
+					ref documentOptions))
 			{
 				OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemWarningFeatureUnavailable);
 				return false;
@@ -196,6 +196,15 @@ namespace galvato.MicrosoftOfficeAddin
 			);
 			this._officeAddin.UpdateOutlookSettings(true, false, false, true);
 			return true;
+		}
+
+		/// <summary>
+		/// Has the server update the content of the document it generated: the document's server
+		/// object is run again as in ModifyDocument, with the command UpdateContent.
+		/// </summary>
+		public bool WordUpdateContent()
+		{
+			return this.ModifyDocument("UpdateContent");
 		}
 	}
 }

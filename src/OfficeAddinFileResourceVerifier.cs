@@ -14,16 +14,16 @@ namespace galvato.MicrosoftOfficeAddin
             // The empty and zeroed-out cases pass false as the third argument, which the two
             // mismatch cases leave out.
             ByteArrayEmpty += (s, e) =>
-                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.FileResourceVerifierByteArrayEmpty, new[] { e.Path }, false);
+                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemWarningReceivedFileByteArrayEmpty, new[] { e.Path }, false);
 
             ByteArrayHashMismatch += (s, e) =>
-                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.FileResourceVerifierByteArrayHashMismatch, new[] { e.Path });
+                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemErrorReceivedFileByteArrayHashMismatch, new[] { e.Path });
 
             ByteArrayZeroedOut += (s, e) =>
-                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.FileResourceVerifierByteArrayZeroedOut, new[] { e.Path }, false);
+                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemWarningReceivedFileByteArrayZeroedOut, new[] { e.Path }, false);
 
             FileHashMismatch += (s, e) =>
-                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.FileResourceVerifierFileHashMismatch, new[] { e.Path });
+                OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemErrorReceivedFileDiskHashMismatch, new[] { e.Path });
         }
     }
 }

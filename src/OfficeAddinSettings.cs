@@ -103,6 +103,38 @@ namespace galvato.MicrosoftOfficeAddin
             get { return SettingDefaultServer.Contains(CloudServer); }
         }
 
+        /// <summary>
+        /// Output template of OfficeAddinLogger's log file.
+        /// </summary>
+        public static string LoggerLayout
+        {
+            get { return RegistrySettings.GetStringValue(ClientRegistryKey, "LoggerLayout", "{Timestamp:yyyy-MM-dd HH:mm:ss.fff} [{Level:u3}] {Message:lj}{NewLine}{Exception}"); }
+        }
+
+        /// <summary>
+        /// 0 makes OfficeAddinLogger log everything; by default it logs from Information up.
+        /// </summary>
+        public static int LoggerLevel
+        {
+            get { return RegistrySettings.GetIntValue(ClientRegistryKey, "LoggerLevel", (int)LogEventLevel.Information); }
+        }
+
+        /// <summary>
+        /// The file OfficeAddinLogger writes to; null (the default) means it writes nowhere.
+        /// </summary>
+        public static string LoggerPath
+        {
+            get { return RegistrySettings.GetStringValue(ClientRegistryKey, "LoggerPath"); }
+        }
+
+        /// <summary>
+        /// Whether other processes (the other hosts) may write to the same log file.
+        /// </summary>
+        public static bool LoggerShared
+        {
+            get { return RegistrySettings.GetBoolValue(ClientRegistryKey, "LoggerShared", false); }
+        }
+
         public static bool SettingAllowBuiltInControls
         {
             get { return RegistrySettings.GetBoolValue(ClientRegistryKey, "AllowBuiltInControls", false); }
@@ -465,6 +497,15 @@ namespace galvato.MicrosoftOfficeAddin
         public static bool GetTaskPaneVisible(bool defaultValue)
         {
             return RegistrySettings.GetBoolValue(ClientRegistryKey, "TaskPaneVisible", defaultValue);
+        }
+
+        /// <summary>
+        /// Reads what SetOfficeActivated wrote for the host; a missing value means the add-in is
+        /// not activated for it.
+        /// </summary>
+        public static bool IsAddinActivated(AddinExpress.MSO.ADXOfficeHostApp hostApp)
+        {
+            return RegistrySettings.GetBoolValue(Registry.CurrentUser, ClientRegistryKey, GetOfficeActivateSetting(hostApp), false);
         }
 
         public static void SetDialogSize(string name, int width, int height, bool convertToDefaultDPI = false)

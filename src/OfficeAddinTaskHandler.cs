@@ -50,7 +50,7 @@ namespace galvato.MicrosoftOfficeAddin
 
         public bool IsRunning { get; private set; }
 
-        public void QueueTask(string name, Action action, bool delayed)
+        public void QueueTask(string name, Action action, bool delayed = true)
         {
             QueueTask(new OfficeAddinTask(name, action), delayed);
         }

@@ -86,12 +86,12 @@ namespace galvato.MicrosoftOfficeAddin
         /// <summary>
         /// Ensures all translations are loaded if they are yet to be loaded.
         /// </summary>
-        /// <param name="forceRefresh">Force a refresh of translations</param>
-        internal static void LoadTranslations(bool forceRefresh)
+        /// <param name="reload">Force a refresh of translations</param>
+        internal static void LoadTranslations(bool reload)
         {
             // Increase performance by storing information about translations
             // (it is very unlikely that the culture changes once it has been determined)
-            if (forceRefresh)
+            if (reload)
             {
                 // Dropping the table makes the code below rebuild it. The culture is read again,
                 // and the settings values baked into some texts are read again too.

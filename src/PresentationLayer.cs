@@ -411,7 +411,7 @@ namespace galvato.MicrosoftOfficeAddin
             return Execute(path, action, serializedParameterObject, throwOnError);
         }
 
-        public InvokeResult Execute(string path, string action, string parameter, bool throwOnError = false)
+        public InvokeResult Execute(string path, string action = null, string parameter = null, bool throwOnError = false)
         {
             return this.RetryServiceLayerCall(() =>
             {

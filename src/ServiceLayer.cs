@@ -330,7 +330,7 @@ namespace galvato.MicrosoftOfficeAddin
             return false;
         }
 
-        public static IFluentUrlBuilder CreateFluentUrlBuilder(string baseUrl)
+        public static IFluentUrlBuilder CreateFluentUrlBuilder(string baseUrl = null)
         {
             // The subscription is added as a query parameter only for non-cloud installs that have
             // one configured.

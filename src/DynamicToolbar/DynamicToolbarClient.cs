@@ -548,7 +548,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                         if (action == null)
                         {
                             // Invalid property.
-                            OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.DynamicToolbarErrorUnknownActionValue, actionValue);
+                            OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.DynamicToolbarErrorInvalidShorthandAction, actionValue);
                             return null;
                         }
 
@@ -1637,7 +1637,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
 
                         OfficeAddinEventHelper.HandleException(
                             _isUpdatingControls
-                                ? OfficeAddinEventId.DynamicToolbarUnknownExceptionExecuteAction
+                                ? OfficeAddinEventId.DynamicToolbarExceptionExecuteActionUnhandledUpdateControls
                                 : OfficeAddinEventId.DynamicToolbarExceptionExecuteAction,
                             ex,
                             action.Id);
@@ -3005,7 +3005,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                 if (action.GetType().GetCustomAttribute<ExecuteOnlyAttribute>() != null)
                 {
                     OfficeAddinEventHelper.HandleEvent(
-                        OfficeAddinEventId.DynamicToolbarExecuteOnlyActionOnlyAsExecuteAction,
+                        OfficeAddinEventId.DynamicToolbarErrorInvalidControlAction,
                         actionValue,
                         actionAttributeName);
                     return null;

@@ -1,6 +1,7 @@
 using System;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Base;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
+using galvato.MicrosoftOfficeAddin.DynamicToolbar.Interfaces;
 
 namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions
 {
@@ -10,6 +11,18 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions
   /// </summary>
   public class DynamicAction : HostAction
   {
+    /// <summary>
+    /// Names of the properties by which an action names its default enabled, pressed and visible
+    /// actions (the IDefault*Action interfaces); constants, so reflection finds no such property
+    /// on a DynamicAction itself.
+    /// </summary>
+    public const string DefaultEnabledAction = nameof(IDefaultEnabledAction.DefaultEnabledAction);
+    public const string DefaultEnabledSystemAction = nameof(IDefaultEnabledSystemAction.DefaultEnabledSystemAction);
+    public const string DefaultPressedAction = nameof(IDefaultPressedAction.DefaultPressedAction);
+    public const string DefaultPressedSystemAction = nameof(IDefaultPressedSystemAction.DefaultPressedSystemAction);
+    public const string DefaultVisibleAction = nameof(IDefaultVisibleAction.DefaultVisibleAction);
+    public const string DefaultVisibleSystemAction = nameof(IDefaultVisibleSystemAction.DefaultVisibleSystemAction);
+
     private readonly Func<bool, bool> _action;
     private readonly ActionRequirement _actionRequirement;
     private readonly ActionCacheLevel _cacheLevel;

@@ -25,7 +25,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Exceptions
         /// </summary>
         public DynamicToolbarExecuteActionException(
             OfficeAddinEventId eventId,
-            object[] args)
+            params object[] args)
             : this(OfficeAddinEventHelper.GetEventMessageText(eventId, args))
         {
             EventId = eventId;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using galvato.MicrosoftOfficeAddin.Extensions;
 using galvato.MicrosoftOfficeAddin.OfficeShared;
-using galvato.MicrosoftOfficeAddin.Utilities;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions;
 
 namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Factories

@@ -33,7 +33,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Factories
                 }
                 catch (Exception ex)
                 {
-                    OfficeAddinEventHelper.HandleException(OfficeAddinEventId.ActionInstantiationFailed, ex, type.Name);
+                    OfficeAddinEventHelper.HandleException(OfficeAddinEventId.DynamicToolbarExceptionCreatingSystemAction, ex, type.Name);
                 }
 
                 yield return item;

@@ -406,7 +406,7 @@ namespace galvaTo.Cache
                 // is checked after every save.
                 if (_fileResourceVerifier.IsZeroedOutFile(Filename))
                 {
-                    OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.CacheXmlFileWasCorrupted, new string[] { Filename }, false);
+                    OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemErrorSavedRepositoryIsZeroedOut, new string[] { Filename }, false);
                     throw new IOException();//Retry
                 }
             });
@@ -815,7 +815,7 @@ namespace galvaTo.Cache
                 {
                     // Parse errors are reported through the event helper and are not thrown. The
                     // caller only sees false.
-                    OfficeAddinEventHelper.HandleException(OfficeAddinEventId.FileLoad_CacheRepository, ex, new string[] { Filename }, false);
+                    OfficeAddinEventHelper.HandleException(OfficeAddinEventId.SystemExceptionLoadingRepository, ex, new string[] { Filename }, false);
                     return false;
                 }
                 return true;

@@ -5,7 +5,6 @@ using galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Base;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Attributes;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Exceptions;
-using galvato.MicrosoftOfficeAddin.Dto;
 
 namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Configurable.Office
 {
