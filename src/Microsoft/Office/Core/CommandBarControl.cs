@@ -5,7 +5,6 @@ namespace Microsoft.Office.Core
     /// time.
     /// </summary>
     [System.Runtime.InteropServices.Guid("000C0308-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     public interface CommandBarControl : _IMsoOleAccDispObj
     {

@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     /// Enumeration goes through the custom marshaler below, which wraps the COM enumerator.
     /// </summary>
     [System.Runtime.InteropServices.Guid("2DF8D04D-5BFA-101B-BDE5-00AA0044DE52")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     public interface DocumentProperties : System.Collections.IEnumerable
     {

@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     /// Value is the default member, reached through DispId 0.
     /// </summary>
     [System.Runtime.InteropServices.Guid("2DF8D04E-5BFA-101B-BDE5-00AA0044DE52")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     [System.Reflection.DefaultMember("Value")]
     public interface DocumentProperty

@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     /// Item is the default member and gives the dialog's default text.
     /// </summary>
     [System.Runtime.InteropServices.Guid("000C0362-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     [System.Reflection.DefaultMember("Item")]
     public interface FileDialog : _IMsoDispObj

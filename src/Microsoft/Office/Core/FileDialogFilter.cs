@@ -1,7 +1,6 @@
 namespace Microsoft.Office.Core
 {
     [System.Runtime.InteropServices.Guid("000C0364-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     public interface FileDialogFilter : _IMsoDispObj
     {

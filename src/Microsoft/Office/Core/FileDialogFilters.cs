@@ -1,7 +1,6 @@
 namespace Microsoft.Office.Core
 {
     [System.Runtime.InteropServices.Guid("000C0365-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.ComImport]
     [System.Reflection.DefaultMember("Item")]
     public interface FileDialogFilters : _IMsoDispObj, System.Collections.IEnumerable
