@@ -20,6 +20,8 @@ namespace Microsoft.Office.Core
             _recorded = recorded;
         }
 
+        public event CommandBarsEvents_OnUpdateEventHandler OnUpdate;
+
         /// <summary>
         /// The commands whose toggle is down (GetPressedMso).
         /// </summary>
@@ -62,6 +64,14 @@ namespace Microsoft.Office.Core
         public string GetLabelMso(string idMso)
         {
             return idMso;
+        }
+
+        /// <summary>
+        /// Raises OnUpdate; the host calls it whenever its documents, windows or selection changed.
+        /// </summary>
+        public void RaiseUpdate()
+        {
+            OnUpdate?.Invoke();
         }
     }
 }

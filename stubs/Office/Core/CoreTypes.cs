@@ -26,16 +26,28 @@ namespace Microsoft.Office.Core
     }
 
     /// <summary>
-    /// The host's built-in commands, addressed by their idMso.
+    /// Office's indexed property Application.FileDialog[type], as a collection indexed by dialog type.
+    /// </summary>
+    public interface FileDialogs
+    {
+        FileDialog this[MsoFileDialogType Type] { get; }
+    }
+
+    /// <summary>
+    /// The host's built-in commands, addressed by their idMso; OnUpdate fires when the host's state changed.
     /// </summary>
     public interface CommandBars : _IMsoDispObj
     {
+        event CommandBarsEvents_OnUpdateEventHandler OnUpdate;
+
         void ExecuteMso(string idMso);
         bool GetEnabledMso(string idMso);
         bool GetPressedMso(string idMso);
         bool GetVisibleMso(string idMso);
         string GetLabelMso(string idMso);
     }
+
+    public delegate void CommandBarsEvents_OnUpdateEventHandler();
 
     /// <summary>
     /// The languages the host runs in; the indexer gives a language's LCID.
@@ -117,6 +129,10 @@ namespace Microsoft.Office.Core
         msoFileDialogSaveAs = 2,
         msoFileDialogFilePicker = 3,
         msoFileDialogFolderPicker = 4
+    }
+
+    public enum MsoSyncEventType
+    {
     }
 
     public enum MsoAppLanguageID

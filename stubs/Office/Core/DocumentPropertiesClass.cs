@@ -17,6 +17,11 @@ namespace Microsoft.Office.Core
     {
         private readonly List<DocumentPropertyClass> _properties = new List<DocumentPropertyClass>();
 
+        /// <summary>
+        /// Raised when a property is added, deleted or given a new value (the document is then unsaved).
+        /// </summary>
+        public event Action Changed;
+
         public DocumentProperty this[object Index]
         {
             get
@@ -51,6 +56,7 @@ namespace Microsoft.Office.Core
             property.Type = IsGiven(Type) ? (MsoDocProperties)Convert.ToInt32(Type, CultureInfo.InvariantCulture) : TypeOf(Value);
             property.Value = IsGiven(Value) ? Value : null;
             _properties.Add(property);
+            OnChanged();
             return property;
         }
 
@@ -62,6 +68,12 @@ namespace Microsoft.Office.Core
         internal void Remove(DocumentPropertyClass property)
         {
             _properties.Remove(property);
+            OnChanged();
+        }
+
+        internal void OnChanged()
+        {
+            Changed?.Invoke();
         }
 
         private DocumentPropertyClass Find(string name)
@@ -153,7 +165,11 @@ namespace Microsoft.Office.Core
         public object Value
         {
             get { return _value; }
-            set { _value = Coerce(Type, value); }
+            set
+            {
+                _value = Coerce(Type, value);
+                _owner.OnChanged();
+            }
         }
 
         public MsoDocProperties Type { get; set; }

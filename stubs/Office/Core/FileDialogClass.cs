@@ -37,6 +37,32 @@ namespace Microsoft.Office.Core
         }
     }
 
+    /// <summary>
+    /// One dialog per type, created when first asked for.
+    /// </summary>
+    public class FileDialogsClass : FileDialogs
+    {
+        private readonly IList<string> _recorded;
+        private readonly Dictionary<MsoFileDialogType, FileDialog> _dialogs = new Dictionary<MsoFileDialogType, FileDialog>();
+
+        public FileDialogsClass(IList<string> recorded)
+        {
+            _recorded = recorded;
+        }
+
+        public FileDialog this[MsoFileDialogType Type]
+        {
+            get
+            {
+                if (!_dialogs.TryGetValue(Type, out var dialog))
+                {
+                    dialog = _dialogs[Type] = new FileDialogClass(Type, _recorded);
+                }
+                return dialog;
+            }
+        }
+    }
+
     public class FileDialogFiltersClass : FileDialogFilters
     {
         private readonly List<FileDialogFilter> _filters = new List<FileDialogFilter>();
