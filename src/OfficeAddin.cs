@@ -1315,7 +1315,10 @@ namespace galvato.MicrosoftOfficeAddin
                         return _builtInActions.ExecuteDocumentBuilder(parameter);
 
                     case BuiltInActionType.ExecuteOfflineTemplates:
-                        return false;
+                        using (var form = new Offline.OfflineTemplatesForm(this))
+                        {
+                            return form.ShowDialog() == DialogResult.OK && form.SelectedTemplate != null && OfflineHandler.CreateDocument(form.SelectedTemplate);
+                        }
 
                     case BuiltInActionType.ModifyDocument:
                         {

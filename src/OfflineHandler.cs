@@ -1,4 +1,3 @@
-using galvato.MicrosoftOfficeAddin.ExtendedApi;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

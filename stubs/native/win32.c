@@ -1,4 +1,4 @@
-// Stand-in for the user32, kernel32, shlwapi and winspool entry points the add-in calls by P/Invoke (Mono on Linux).
+// Stand-in for the user32, kernel32, shlwapi, winspool and uxtheme entry points the add-in calls by P/Invoke (Mono on Linux).
 #include <locale.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -161,6 +161,14 @@ char *StrFormatByteSizeW(int64_t size, char *buffer, uint32_t bufferSize)
     }
     snprintf(buffer, bufferSize, "%s", text);
     return buffer;
+}
+
+// uxtheme
+
+// The window is none this process can see (see user32): E_HANDLE, as Windows answers for such a handle.
+int32_t SetWindowTheme(intptr_t window, const WCHAR *subAppName, const WCHAR *subIdList)
+{
+    return (int32_t)0x80070006;
 }
 
 // winspool
