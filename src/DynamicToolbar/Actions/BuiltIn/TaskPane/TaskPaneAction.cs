@@ -1,4 +1,4 @@
-using AddinExpress.MSO.ADXTaskPane;
+using static AddinExpress.MSO.ADXTaskPane;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Interfaces;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Base;

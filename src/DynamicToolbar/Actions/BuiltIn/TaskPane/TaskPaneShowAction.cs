@@ -1,7 +1,7 @@
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Attributes;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Interfaces;
-using AddinExpress.MSO.ADXTaskPane;
+using static AddinExpress.MSO.ADXTaskPane;
 
 namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.BuiltIn.TaskPane
 {
