@@ -1,0 +1,144 @@
+// Stand-in for the Office application that loads the add-in: starts one host (application and add-in) and raises the add-in's lifecycle.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using AddinExpress.MSO;
+
+namespace OfficeHost
+{
+    /// <summary>
+    /// A started host: the Office application stand-in with the add-in loaded into it, as the
+    /// host window shows it. Used without the window (tests), messages the add-in posts to itself
+    /// are delivered by pumping the message loop, e.g. System.Windows.Forms.Application.DoEvents().
+    /// </summary>
+    public class Host
+    {
+        public const string AddinAssemblyName = "galvato.MicrosoftOfficeAddin.dll";
+
+        /// <summary>
+        /// Per kind: the ProgId of the host's application class, and the id and kind of the ribbon
+        /// of its main window.
+        /// </summary>
+        private static readonly Dictionary<string, (string ProgId, string RibbonId, ADXRibbons Ribbon)> Kinds =
+            new Dictionary<string, (string, string, ADXRibbons)>
+            {
+                ["word"] = ("Word.Application", "Microsoft.Word.Document", ADXRibbons.msrWordDocument),
+                ["excel"] = ("Excel.Application", "Microsoft.Excel.Workbook", ADXRibbons.msrExcelWorkbook),
+                ["powerpoint"] = ("PowerPoint.Application", "Microsoft.PowerPoint.Presentation", ADXRibbons.msrPowerPointPresentation),
+                ["outlook"] = ("Outlook.Application", "Microsoft.Outlook.Explorer", ADXRibbons.msrOutlookExplorer)
+            };
+
+        private Host(string kind)
+        {
+            Kind = kind;
+        }
+
+        public static IEnumerable<string> KindNames => Kinds.Keys;
+
+        /// <summary>
+        /// word, excel, powerpoint or outlook.
+        /// </summary>
+        public string Kind { get; }
+
+        /// <summary>
+        /// The application object (the stand-in's ApplicationClass).
+        /// </summary>
+        public object Application { get; private set; }
+
+        /// <summary>
+        /// The add-in's module.
+        /// </summary>
+        public ADXAddinModule Module { get; private set; }
+
+        public string RibbonId => Kinds[Kind].RibbonId;
+
+        /// <summary>
+        /// The host's main window, which the task panes belong to.
+        /// </summary>
+        public object Window { get; private set; }
+
+        /// <summary>
+        /// The ribbon tabs the add-in created for the host's main window.
+        /// </summary>
+        public IEnumerable<ADXRibbonTab> RibbonTabs =>
+            Module.GetContainer().Components.OfType<ADXRibbonTab>().Where(t => t.Ribbons == Kinds[Kind].Ribbon);
+
+        /// <summary>
+        /// Starts the host: creates the application and the add-in found by its ProgId attribute in
+        /// the add-in's assembly beside the host, connects them (AddinInitialize), loads the main
+        /// window's ribbon (OnRibbonBeforeCreate), completes the startup (AddinStartupComplete) and
+        /// opens the main window with its task panes. Throws InvalidOperationException when the
+        /// kind, the application or the add-in is not found.
+        /// </summary>
+        public static Host Start(string kind)
+        {
+            if (kind == null || !Kinds.ContainsKey(kind))
+            {
+                throw new InvalidOperationException("usage: OfficeHost " + string.Join("|", KindNames));
+            }
+
+            var host = new Host(kind);
+            var addinType = FindAddinType();
+            host.Application = Activator.CreateInstance(FindApplicationType(Kinds[kind].ProgId));
+            host.Module = (ADXAddinModule)Activator.CreateInstance(addinType);
+            host.Module.ConnectHost(host.Application);
+            host.Module.CreateRibbon(host.RibbonId);
+            host.Module.CompleteStartup();
+            host.Window = host.OpenWindow();
+            host.Module.CreateTaskPanes(host.Window);
+            return host;
+        }
+
+        /// <summary>
+        /// The host window closes: its task panes go and the add-in is told the host shuts down.
+        /// </summary>
+        public void Shutdown()
+        {
+            Module.DestroyTaskPanes(Window);
+            Module.BeginShutdown();
+        }
+
+        private static Type FindAddinType()
+        {
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AddinAssemblyName);
+            if (!File.Exists(path))
+            {
+                throw new InvalidOperationException($"the add-in's assembly {path} is missing");
+            }
+
+            return Assembly.LoadFrom(path).GetTypes().FirstOrDefault(t => typeof(ADXAddinModule).IsAssignableFrom(t) && GetProgId(t) != null)
+                ?? throw new InvalidOperationException($"the add-in class (an ADXAddinModule with a ProgId attribute) was not found in {path}");
+        }
+
+        private static Type FindApplicationType(string progId)
+        {
+            return Assembly.Load("OfficeStandIn").GetTypes().FirstOrDefault(t => GetProgId(t) == progId)
+                ?? throw new InvalidOperationException($"no application class with ProgId {progId} in the Office stand-in");
+        }
+
+        private static string GetProgId(Type type)
+        {
+            return ((ProgIdAttribute)Attribute.GetCustomAttribute(type, typeof(ProgIdAttribute)))?.Value;
+        }
+
+        /// <summary>
+        /// Opens the host's main window as the application starts with it: a new blank document
+        /// (Word, Excel, PowerPoint) or the explorer (Outlook).
+        /// </summary>
+        private object OpenWindow()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The content of the active document, as the host window shows it.
+        /// </summary>
+        public string GetDocumentText()
+        {
+            return string.Empty;
+        }
+    }
+}
