@@ -49,12 +49,29 @@ namespace AddinExpress.MSO
 
         protected object HostApplication => ADXAddinModule.CurrentInstance?.HostApplication;
 
-        /// <summary>
-        /// Raises an event of this component for the host, through the module's error handling.
-        /// </summary>
-        protected static void Raise(Action raiseEvent)
+        // The Raise methods raise an event of this component for the host, through the module's
+        // error handling; those with event arguments return whether the add-in cancelled.
+
+        protected void Raise(EventHandler handler)
         {
-            ADXAddinModule.Run(raiseEvent);
+            ADXAddinModule.Run(() => handler?.Invoke(this, EventArgs.Empty));
+        }
+
+        protected void Raise(ADXHostObject_EventHandler handler, object hostObj)
+        {
+            ADXAddinModule.Run(() => handler?.Invoke(this, hostObj));
+        }
+
+        protected void Raise(ADXHostObjects_EventHandler handler, object hostObj, object hostObj2)
+        {
+            ADXAddinModule.Run(() => handler?.Invoke(this, hostObj, hostObj2));
+        }
+
+        protected bool Raise<TEventArgs>(EventHandler<TEventArgs> handler, TEventArgs e)
+            where TEventArgs : ADXCancelEventArgs
+        {
+            ADXAddinModule.Run(() => handler?.Invoke(this, e));
+            return e.Cancel;
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Add-in Express framework (AddinExpress.MSO): Excel's application events.
 using System.ComponentModel;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace AddinExpress.MSO
 {
@@ -10,6 +11,12 @@ namespace AddinExpress.MSO
     {
         public ADXExcelAppEvents(IContainer container) : base(container)
         {
+            if (HostApplication is Excel.Application application)
+            {
+                application.SheetActivate += sheet => Raise(SheetActivate, sheet);
+                application.WindowActivate += (workbook, window) => Raise(WindowActivate, workbook, window);
+                application.WindowDeactivate += (workbook, window) => Raise(WindowDeactivate, workbook, window);
+            }
         }
 
         public event ADXHostObject_EventHandler SheetActivate;

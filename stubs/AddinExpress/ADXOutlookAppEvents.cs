@@ -1,6 +1,7 @@
 // Stand-in for the Add-in Express framework (AddinExpress.MSO): Outlook's application events.
 using System;
 using System.ComponentModel;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace AddinExpress.MSO
 {
@@ -9,8 +10,40 @@ namespace AddinExpress.MSO
     /// </summary>
     public class ADXOutlookAppEvents : ADXAppEvents
     {
+        /// <summary>
+        /// Inspector events pass the inspector and the item it shows; CommandBarsUpdate is raised
+        /// for the command bars of every explorer and inspector.
+        /// </summary>
         public ADXOutlookAppEvents(IContainer container) : base(container)
         {
+            if (HostApplication is Outlook.Application application)
+            {
+                application.Startup += () => Raise(Startup);
+                application.MAPILogonComplete += () => Raise(MAPILogonComplete);
+                application.ItemSend += (object item, ref bool cancel) => cancel = Raise(ItemSend, new ADXHostObjectEventArgs(item, cancel));
+                application.NewExplorer += explorer =>
+                {
+                    explorer.CommandBars.OnUpdate += () => Raise(CommandBarsUpdate);
+                    Raise(NewExplorer, explorer);
+                };
+                application.ExplorerActivate += explorer => Raise(ExplorerActivate, explorer);
+                application.ExplorerDeactivate += explorer => Raise(ExplorerDeactivate, explorer);
+                application.ExplorerClose += explorer => Raise(ExplorerClose, explorer);
+                application.ExplorerFolderSwitch += explorer => Raise(ExplorerFolderSwitch, explorer);
+                application.ExplorerSelectionChange += explorer => Raise(ExplorerSelectionChange, explorer);
+                application.NewInspector += inspector =>
+                {
+                    inspector.CommandBars.OnUpdate += () => Raise(CommandBarsUpdate);
+                    Raise(NewInspector, inspector, (object)inspector.CurrentItem);
+                };
+                application.InspectorActivate += inspector => Raise(InspectorActivate, inspector, (object)inspector.CurrentItem);
+                application.InspectorDeactivate += inspector => Raise(InspectorDeactivate, inspector, (object)inspector.CurrentItem);
+                application.InspectorClose += inspector => Raise(InspectorClose, inspector, (object)inspector.CurrentItem);
+                foreach (Outlook.Explorer explorer in application.Explorers)
+                {
+                    explorer.CommandBars.OnUpdate += () => Raise(CommandBarsUpdate);
+                }
+            }
         }
 
         public event EventHandler CommandBarsUpdate;

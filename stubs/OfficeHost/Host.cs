@@ -6,6 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using AddinExpress.MSO;
+using Excel = Microsoft.Office.Interop.Excel;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace OfficeHost
 {
@@ -130,15 +133,49 @@ namespace OfficeHost
         /// </summary>
         private object OpenWindow()
         {
-            return null;
+            switch (Application)
+            {
+                case Excel.Application excel:
+                    excel.Workbooks.Add();
+                    return excel.ActiveWindow;
+                case PowerPoint.Application powerPoint:
+                    powerPoint.Presentations.Add();
+                    return powerPoint.ActiveWindow;
+                default:
+                    var outlook = (Outlook.ApplicationClass)Application;
+                    outlook.Start();
+                    return outlook.ActiveExplorer();
+            }
         }
 
         /// <summary>
-        /// The content of the active document, as the host window shows it.
+        /// The content of the active document as the host window shows it: the file the stand-in
+        /// would save it to (Word, Excel, PowerPoint), or the mails selected in the explorer.
         /// </summary>
         public string GetDocumentText()
         {
-            return string.Empty;
+            var file = Path.Combine(Path.GetTempPath(), "OfficeHost-" + Guid.NewGuid().ToString("N"));
+            switch (Application)
+            {
+                case Excel.Application excel:
+                    excel.ActiveWorkbook?.SaveCopyAs(file);
+                    break;
+                case PowerPoint.Application powerPoint when powerPoint.Presentations.Count > 0:
+                    powerPoint.ActivePresentation.SaveCopyAs(file);
+                    break;
+                case Outlook.Application outlook:
+                    var selection = outlook.ActiveExplorer()?.Selection.OfType<Outlook.MailItem>() ?? Enumerable.Empty<Outlook.MailItem>();
+                    return string.Join(Environment.NewLine + Environment.NewLine, selection.Select(m => m.Subject + Environment.NewLine + m.Body));
+            }
+
+            if (!File.Exists(file))
+            {
+                return string.Empty;
+            }
+
+            var text = File.ReadAllText(file);
+            File.Delete(file);
+            return text;
         }
     }
 }
