@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using AddinExpress.MSO;
-using Office = Microsoft.Office.Interop.Office;
+using Office = Microsoft.Office.Core;
 using MSWord = Microsoft.Office.Interop.Word;
 using MSExcel = Microsoft.Office.Interop.Excel;
 using MPowerPoint = Microsoft.Office.Interop.PowerPoint;
