@@ -68,7 +68,6 @@ namespace Microsoft.Office.Core
 
     public interface MetaProperty : _IMsoDispObj
     {
-        string Name { get; }
         object Value { get; set; }
         bool IsReadOnly { get; }
     }

@@ -163,7 +163,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface Panes : IEnumerable
     {
-        int Count { get; }
     }
 
     public interface Pane
@@ -249,8 +248,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface PageSetup
     {
-        float SlideHeight { get; set; }
-        float SlideWidth { get; set; }
+        float SlideHeight { get; }
+        float SlideWidth { get; }
     }
 
     public interface Tags
@@ -372,7 +371,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface SlideRange : IEnumerable
     {
-        int Count { get; }
         Shapes Shapes { get; }
     }
 
@@ -396,12 +394,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface ShapeRange : IEnumerable
     {
-        int Count { get; }
     }
 
     public interface Shape
     {
-        string AlternativeText { get; set; }
+        string AlternativeText { get; }
         FillFormat Fill { get; }
         MsoTriState HasTextFrame { get; }
         float Height { get; set; }

@@ -213,7 +213,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 new XAttribute("language", (int)presentation.DefaultLanguageID),
                 presentation.BuiltIn.ToXml("builtInProperties"),
                 presentation.Custom.ToXml("customProperties"),
-                new XElement("contentTypeProperties", presentation.ContentType.Cast<MetaProperty>().Select(p => new XElement("property",
+                new XElement("contentTypeProperties", presentation.ContentType.Cast<MetaPropertyClass>().Select(p => new XElement("property",
                     new XAttribute("name", p.Name),
                     new XAttribute("readOnly", p.IsReadOnly),
                     Convert.ToString(p.Value, CultureInfo.InvariantCulture)))),
@@ -286,8 +286,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         private static PresentationClass Load(ApplicationClass application, XElement root, string name)
         {
             var presentation = new PresentationClass(application, name);
-            presentation.PageSetup.SlideWidth = (float?)root.Attribute("slideWidth") ?? 960;
-            presentation.PageSetup.SlideHeight = (float?)root.Attribute("slideHeight") ?? 540;
+            var pageSetup = (PageSetupClass)presentation.PageSetup;
+            pageSetup.SlideWidth = (float?)root.Attribute("slideWidth") ?? 960;
+            pageSetup.SlideHeight = (float?)root.Attribute("slideHeight") ?? 540;
             presentation.DefaultLanguageID = (MsoLanguageID)((int?)root.Attribute("language") ?? (int)presentation.DefaultLanguageID);
             presentation.BuiltIn.LoadXml(root.Element("builtInProperties"));
             presentation.Custom.LoadXml(root.Element("customProperties"));
