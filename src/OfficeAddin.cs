@@ -1079,7 +1079,7 @@ namespace galvato.MicrosoftOfficeAddin
             SendMessage(message, IntPtr.Zero, IntPtr.Zero);
         }
 
-        internal void SendMessage(OfficeAddinMessage message, IntPtr wParam, IntPtr lParam)
+        internal void SendMessage(OfficeAddinMessage message, IntPtr wParam, IntPtr lParam = default(IntPtr))
         {
             if (AddinModule.NativeWindowHandle != IntPtr.Zero)
             {

@@ -250,7 +250,7 @@ namespace galvato.MicrosoftOfficeAddin
             return Environment.OSVersion.VersionString;
         }
 
-        public static string GetRuntimeVersion(bool pretty)
+        public static string GetRuntimeVersion(bool pretty = false)
         {
             int release = RegistrySettings.GetIntValue(Registry.LocalMachine, @"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\", "Release", -1);
             // -1 means the v4 Release value is missing, so the CLR version is reported instead.

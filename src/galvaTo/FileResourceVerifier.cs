@@ -114,7 +114,7 @@ namespace galvato
                 ;
         }
 
-        public bool HasData(string path, byte[] bytes, bool raiseEvent)
+        public bool HasData(string path, byte[] bytes, bool raiseEvent = true)
         {
             if (bytes.Length == 0)
             {
@@ -149,7 +149,7 @@ namespace galvato
             return IsZeroedOutByteArray(bytes);
         }
 
-        public bool VerifyBytes(string path, byte[] bytes, string hash, bool raiseEvent)
+        public bool VerifyBytes(string path, byte[] bytes, string hash, bool raiseEvent = true)
         {
             var hashMatched = string.Equals(this.ComputeHash(bytes), hash, StringComparison.InvariantCultureIgnoreCase);
             if (!hashMatched && raiseEvent)
@@ -159,7 +159,7 @@ namespace galvato
             return hashMatched;
         }
 
-        public bool VerifyFile(string path, string hash, bool raiseEvent)
+        public bool VerifyFile(string path, string hash, bool raiseEvent = true)
         {
             byte[] bytes;
             return this.VerifyFile(path, hash, out bytes, raiseEvent);
