@@ -1,6 +1,5 @@
 using galvato.MicrosoftOfficeAddin.OfficeShared;
 using AddinExpress.MSO;
-using galvato.MicrosoftOfficeAddin.OfficeAutomation;
 
 namespace galvato.MicrosoftOfficeAddin.OfficeExcel
 {
@@ -23,6 +22,21 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Inserts the picture at the active cell of the work document's active sheet, keeping its
+        /// aspect ratio.
+        /// </summary>
+        protected override bool InsertPicture(string fileName, float width, float height)
+        {
+            var window = OfficeAddin.ExcelDispatcher.ActiveWindow;
+            if (window == null)
+            {
+                return false;
+            }
+
+            return OfficeAddin.ExcelDispatcher.InsertShape(window.ActiveCell.Address, fileName, width, height, true) != null;
         }
     }
 }

@@ -91,6 +91,25 @@ public static partial class WordExtensions
     }
 
     /// <summary>
+    /// Return the bookmark with the name, or null when there is none; names ignore case.
+    /// </summary>
+    /// <param name="bookmarks">Bookmarks</param>
+    /// <param name="name">Name</param>
+    public static Microsoft.Office.Interop.Word.Bookmark GetBookmark(this Bookmarks bookmarks, string name)
+    {
+        if (bookmarks is null || string.IsNullOrEmpty(name))
+            return null;
+
+        foreach (Microsoft.Office.Interop.Word.Bookmark bookmark in bookmarks)
+        {
+            if (string.Equals(bookmark.Name, name, System.StringComparison.OrdinalIgnoreCase))
+                return bookmark;
+        }
+
+        return null;
+    }
+
+    /// <summary>
     /// Return bookmark range.
     /// </summary>
     /// <param name="bookmarks">Bookmarks</param>

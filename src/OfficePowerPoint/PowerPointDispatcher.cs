@@ -14,7 +14,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using DocumentPropertyInfo = galvato.MicrosoftOfficeAddin.OfficeShared.DocumentPropertyInfo;
+using DocumentPropertyInfo = galvato.MicrosoftOfficeAddin.DocumentPropertyInfo;
 
 namespace galvato.MicrosoftOfficeAddin.OfficePowerPoint {
     public class PowerPointDispatcher : OfficeDispatcher, IDocumentBasedDispatcher {

@@ -231,7 +231,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficePowerPoint
                 string targetPlaceholderName = targetShape.Name;
                 // The target's name is kept because the loop below tests for the placeholder by
                 // name.
-                activeSlide.SetPlaceholderLocks(targetShape, lockValue: true);
+                activeSlide.SetPlaceholderLocks(targetShape, lockState: true);
                 ImageSelectionService service = this.OfficeAddin.GetService<ImageSelectionService>();
                 string outputFile = ImageSelection.GenerateTargetFileName(fileName, ImageSelectionFormat.SameAsSource);
                 bool checkQuality = this.OfficeAddin.DynamicToolbar.Options.ImageSelectionCheckQuality;
@@ -301,7 +301,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficePowerPoint
             {
                 // Passing null clears the locks on all placeholders, whether insertion succeeded,
                 // failed or threw.
-                activeSlide.SetPlaceholderLocks(null, lockValue: false);
+                activeSlide.SetPlaceholderLocks(null, lockState: false);
                 insertedShape.TryReleaseComObject();
                 shapes.TryReleaseComObject();
                 targetShape.TryReleaseComObject();

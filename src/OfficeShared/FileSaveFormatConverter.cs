@@ -75,7 +75,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeShared
 		/// </summary>
 		/// <param name="format">Format string</param>
 		/// <returns>PpSaveAsFileType Enum</returns>
-		public static PpSaveAsFileType ToPowerPointFormat(string format)
+		public static PpSaveAsFileType ToPowerPointFormat(this string format)
 		{
 			if (string.IsNullOrWhiteSpace(format)) {
 				return DefaultPowerPointFormat;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using galvato.MicrosoftOfficeAddin.Services;
-using galvato.MicrosoftOfficeAddin.PowerPoint.TaskPane;
 
 namespace galvato.MicrosoftOfficeAddin.OfficeShared
 {

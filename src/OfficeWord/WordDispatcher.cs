@@ -963,6 +963,15 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             return GetBookmarkRange(bookmarkName)?.Text;
         }
 
+        /// <summary>
+        ///     Returns the local name of the built-in style with the name, e.g. "heading1"; other names
+        ///     are returned as given.
+        /// </summary>
+        public string GetBuiltInStyleName(string name)
+        {
+            return GetStyleName(name, Document);
+        }
+
         public override DocumentProperties GetBuiltInDocumentProperties()
         {
             if (Document == null) return null;
@@ -1133,6 +1142,18 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        ///     Returns the style of the work document with the (resolved) name, or null.
+        /// </summary>
+        public Style GetStyle(string name)
+        {
+            if (Document == null) return null;
+
+            var styleName = ResolveStyleName(name);
+            return Document.Styles.OfType<Style>()
+                .FirstOrDefault(s => string.Equals(s.NameLocal, styleName, StringComparison.OrdinalIgnoreCase));
         }
 
         public string GetStyleName(string name)
@@ -2859,6 +2880,20 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             }
         }
 
+        protected Bookmark GetBookmark(string name)
+        {
+            if (Document == null) return null;
+
+            return OfficeOutlook.WordExtensions.GetBookmark(Document.Bookmarks, name);
+        }
+
+        protected Style GetBuiltinStyle(WdBuiltinStyle styleId)
+        {
+            if (Document == null) return null;
+
+            return Document.Styles[styleId];
+        }
+
         protected Range GetBookmarkRange(string bookmarkName)
         {
             if (string.IsNullOrEmpty(bookmarkName)) return null;
@@ -2867,6 +2902,17 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             if (bookmark == null) return null;
 
             return bookmark.Range;
+        }
+
+        /// <summary>
+        ///     Returns the variable of the work document with the name, or null.
+        /// </summary>
+        protected Variable GetVariable(string name)
+        {
+            if (Document == null) return null;
+
+            return Document.Variables.OfType<Variable>()
+                .FirstOrDefault(v => string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
         protected void InsertFieldInternal(int fieldType, string text, bool preserveFormatting, bool forceShowCodes)
@@ -2967,6 +3013,17 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             range.Rows.Delete();
 
             Result(true);
+        }
+
+        /// <summary>
+        ///     The outermost content control around the selection, which dynamic content refills;
+        ///     null without dynamic content information.
+        /// </summary>
+        private ContentControl GetContentControl(DynamicContentInformation dci)
+        {
+            if (dci == null) return null;
+
+            return GetContentControl(Application.Selection.Range);
         }
 
         private ContentControl GetContentControl(Range range)
@@ -3110,6 +3167,31 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
             }
 
             return false;
+        }
+
+        /// <summary>
+        ///     Built-in style names (see WordBuiltInStyles) give the style's local name in the document,
+        ///     other names are resolved as style names.
+        /// </summary>
+        private string GetStyleName(string name, _Document document)
+        {
+            if (document != null && WordBuiltInStyles.TryParse(name, out var styleId))
+                return document.Styles[(WdBuiltinStyle)styleId].NameLocal;
+
+            return ResolveStyleName(name);
+        }
+
+        /// <summary>
+        ///     Moves the selection out of a content control, so that inserted content does not land
+        ///     inside it, unless the content refills that control.
+        /// </summary>
+        private void ValidateInsertionPoint(bool isContentControlReused)
+        {
+            if (isContentControlReused || Selection == null) return;
+
+            var ctrl = GetContentControl(Selection.Range);
+            if (ctrl != null)
+                MoveOutsideContentControl(ctrl.Range);
         }
 
         private Selection WordSelection()

@@ -70,6 +70,29 @@ namespace galvato.MicrosoftOfficeAddin.OfficeWord
 
         #endregion
 
+        #region Private
+
+        /// <summary>
+        /// Fills the selected shapes with the picture; false when no shape is selected.
+        /// </summary>
+        private bool InsertPictureFillSelectedShape(string fileName)
+        {
+            var selection = OfficeAddin.WordDispatcher.ActiveWindow?.Selection;
+            if (selection == null || selection.ShapeRange.Count == 0)
+            {
+                return false;
+            }
+
+            foreach (Shape shape in selection.ShapeRange)
+            {
+                shape.Fill.UserPicture(fileName);
+            }
+
+            return true;
+        }
+
+        #endregion
+
         #endregion
     }
 }

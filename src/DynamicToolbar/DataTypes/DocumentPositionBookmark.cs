@@ -21,5 +21,14 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.DataTypes
         {
             return new DocumentPositionBookmark(parameter);
         }
+
+        public override bool TryGetRange(Document document, out Microsoft.Office.Interop.Word.Range range, out bool isSpecialRange)
+        {
+            // A bookmark is an ordinary position, never a block to leave out of a span.
+            isSpecialRange = false;
+            range = OfficeOutlook.WordExtensions.GetRange(document.Bookmarks, _bookmarkName);
+
+            return range != null;
+        }
     }
 }
