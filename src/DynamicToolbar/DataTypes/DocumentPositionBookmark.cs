@@ -26,7 +26,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.DataTypes
         {
             // A bookmark is an ordinary position, never a block to leave out of a span.
             isSpecialRange = false;
-            range = OfficeOutlook.WordExtensions.GetRange(document.Bookmarks, _bookmarkName);
+            range = OfficeOutlook.WordExtensions.GetBookmark(document.Bookmarks, _bookmarkName)?.Range;
 
             return range != null;
         }
