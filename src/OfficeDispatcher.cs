@@ -259,8 +259,8 @@ namespace galvato.MicrosoftOfficeAddin
         /// <summary>
         /// Runs the client commands of a server transaction. Each command names a public method of
         /// this dispatcher; its arguments are converted to that method's parameter types, and
-        /// parameters left out take their default value. Of several overloads the one taking the
-        /// most arguments unconverted is used.
+        /// parameters left out take their default value. Of several overloads that accept the
+        /// arguments, the one that takes most of them as they are is used.
         /// </summary>
         public void ExecuteCommands(ClientCommands commands)
         {
