@@ -88,6 +88,11 @@ intptr_t SetParent(intptr_t child, intptr_t newParent)
     return 0;
 }
 
+intptr_t SetFocus(intptr_t window)
+{
+    return 0;
+}
+
 BOOL GetWindowRect(intptr_t window, RECT *rect)
 {
     memset(rect, 0, sizeof(RECT));
