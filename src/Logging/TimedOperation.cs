@@ -44,7 +44,7 @@ namespace galvato.MicrosoftOfficeAddin.Logging
 
         public void Complete()
         {
-            Finish(" completed in {Elapsed:0.0} ms", false);
+            Finish(" completed in {Elapsed:0.0} ms");
         }
 
         /// <summary>
@@ -52,15 +52,15 @@ namespace galvato.MicrosoftOfficeAddin.Logging
         /// </summary>
         public void Complete(string resultTemplate, object result)
         {
-            Finish(" completed in {Elapsed:0.0} ms " + resultTemplate, false, result);
+            Finish(" completed in {Elapsed:0.0} ms " + resultTemplate, result);
         }
 
         public void Dispose()
         {
-            Finish(" abandoned after {Elapsed:0.0} ms", true);
+            Finish(" abandoned after {Elapsed:0.0} ms");
         }
 
-        private void Finish(string template, bool abandoned, params object[] extraArgs)
+        private void Finish(string template, params object[] extraArgs)
         {
             // Only the first of Complete and Dispose is logged.
             if (_isFinished)
@@ -72,14 +72,7 @@ namespace galvato.MicrosoftOfficeAddin.Logging
             _stopwatch.Stop();
 
             object[] args = _args.Concat(new object[] { _stopwatch.Elapsed.TotalMilliseconds }).Concat(extraArgs).ToArray();
-            if (abandoned)
-            {
-                _logger.Warning(_messageTemplate + template, args);
-            }
-            else
-            {
-                _logger.Information(_messageTemplate + template, args);
-            }
+            _logger.Information(_messageTemplate + template, args);
         }
 
         #endregion Methods
