@@ -135,14 +135,21 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Closes the documents without saving (the prompt is not answered) and ends.
+        /// Closes the documents as asked (by default a prompt nobody answers, so without saving)
+        /// and ends, unless a DocumentBeforeClose handler keeps a document open.
         /// </summary>
         void _Application.Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
+            foreach (var document in DocumentList.ToList())
+            {
+                document.Close(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
+            }
+            if (DocumentList.Count > 0)
+            {
+                return;
+            }
             Recorded.Add("Quit");
             Quit?.Invoke();
-            DocumentList.Clear();
-            ActiveDoc = null;
             Visible = false;
         }
 
@@ -199,6 +206,7 @@ namespace Microsoft.Office.Interop.Word
         internal void Remove(DocumentClass document)
         {
             DocumentList.Remove(document);
+            document.Closed = true;
             if (ActiveDoc != document)
             {
                 return;

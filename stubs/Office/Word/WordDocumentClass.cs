@@ -15,6 +15,7 @@ namespace Microsoft.Office.Interop.Word
         private readonly DocumentPropertiesClass _builtInProperties = new DocumentPropertiesClass();
         private readonly DocumentPropertiesClass _customProperties = new DocumentPropertiesClass();
         private string _attachedTemplate = string.Empty;
+        private string _fullName;
         private string _password;
         private bool _loading;
         private int _lastId;
@@ -22,7 +23,7 @@ namespace Microsoft.Office.Interop.Word
         internal DocumentClass(ApplicationClass application, string name, bool visible)
         {
             App = application;
-            FullName = name;
+            _fullName = name;
             Visible = visible;
             Main = new Story(this, WdStoryType.wdMainTextStory);
             StyleList = new StylesClass(this);
@@ -47,6 +48,7 @@ namespace Microsoft.Office.Interop.Word
         internal Dictionary<string, ListTemplateClass> ListTemplates { get; } = new Dictionary<string, ListTemplateClass>(StringComparer.OrdinalIgnoreCase);
         internal WindowClass Window { get; }
         internal bool Visible { get; }
+        internal bool Closed { get; set; }
         internal DocumentPropertiesClass BuiltInProperties => _builtInProperties;
         internal DocumentPropertiesClass CustomProperties => _customProperties;
         internal CustomXMLPartsClass XmlParts { get; } = new CustomXMLPartsClass();
@@ -61,7 +63,13 @@ namespace Microsoft.Office.Interop.Word
         public DocumentProperties CustomDocumentProperties => _customProperties;
         public CustomXMLParts CustomXMLParts => XmlParts;
         public Fields Fields => new FieldsClass(this, Main.WholeRange());
-        public string FullName { get; private set; }
+        /// <summary>
+        /// Like Name, it throws once the document is closed.
+        /// </summary>
+        public string FullName
+        {
+            get { return Closed ? throw new COMException("The object has been deleted.") : _fullName; }
+        }
         public Indexes Indexes => new FieldTablesClass(this, WdFieldType.wdFieldIndex, null);
         public string Name => System.IO.Path.GetFileName(FullName);
         public PageSetup PageSetup => new DocumentPageSetup(this);
@@ -129,11 +137,13 @@ namespace Microsoft.Office.Interop.Word
             {
                 return;
             }
-            if (RangeClass.IsGiven(SaveChanges) && Convert.ToInt32(SaveChanges) == -1 && !Saved)
+            // -1 saves, 0 does not, -2 (the default) asks the user.
+            var saveChanges = RangeClass.IsGiven(SaveChanges) ? Convert.ToInt32(SaveChanges) : -2;
+            if (saveChanges == -1 && !Saved)
             {
                 Save();
             }
-            else if (!RangeClass.IsGiven(SaveChanges) && !Saved)
+            else if (saveChanges == -2 && !Saved)
             {
                 App.Recorded.Add("Prompt to save " + Name + ": not answered");
             }
@@ -237,7 +247,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal void Rename(string fullName)
         {
-            FullName = fullName;
+            _fullName = fullName;
             Window.Caption = Name;
         }
 
