@@ -51,7 +51,7 @@ namespace galvato.MicrosoftOfficeAddin
 				!this._officeAddin.WordDispatcher.SetDocumentOptions(DocumentOptions.Protection |
 				                                                     DocumentOptions.TrackRevisions,
 					OfficeAddinEventId.OfficeWordExceptionSetDocumentOptionsModifyDocument,
-					out documentOptions))
+					ref documentOptions))
 			{
 				OfficeAddinEventHelper.HandleEvent(OfficeAddinEventId.SystemWarningFeatureUnavailable);
 				return false;

@@ -1,4 +1,4 @@
-// Stand-in for the user32, kernel32, shlwapi and winspool entry points the add-in calls by P/Invoke (Mono on Linux).
+// Stand-in for the user32, kernel32, shlwapi, winspool and uxtheme entry points the add-in calls by P/Invoke (Mono on Linux).
 #include <locale.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -88,6 +88,11 @@ intptr_t SetParent(intptr_t child, intptr_t newParent)
     return 0;
 }
 
+intptr_t SetFocus(intptr_t window)
+{
+    return 0;
+}
+
 BOOL GetWindowRect(intptr_t window, RECT *rect)
 {
     memset(rect, 0, sizeof(RECT));
@@ -161,6 +166,14 @@ char *StrFormatByteSizeW(int64_t size, char *buffer, uint32_t bufferSize)
     }
     snprintf(buffer, bufferSize, "%s", text);
     return buffer;
+}
+
+// uxtheme
+
+// The window is none this process can see (see user32): E_HANDLE, as Windows answers for such a handle.
+int32_t SetWindowTheme(intptr_t window, const WCHAR *subAppName, const WCHAR *subIdList)
+{
+    return (int32_t)0x80070006;
 }
 
 // winspool
