@@ -118,7 +118,7 @@ namespace Microsoft.Office.Interop.Word
                 root.Add(document.BuiltInProperties.ToXml("properties"), document.CustomProperties.ToXml("customProperties"));
                 root.Add(new XElement("variables", document.VariableList.Select(v => new XElement("variable", new XAttribute("name", v.Name), v.Value))));
                 root.Add(new XElement("customXml", document.XmlParts.Cast<CustomXMLPart>().Select(p => new XElement("part", new XAttribute("id", p.Id), p.XML))));
-                root.Add(new XElement("contentTypeProperties", document.ContentType.Cast<MetaProperty>().Select(p => new XElement("property", new XAttribute("name", p.Name), new XAttribute("readOnly", p.IsReadOnly), p.Value))));
+                root.Add(new XElement("contentTypeProperties", document.ContentType.Cast<MetaPropertyClass>().Select(p => new XElement("property", new XAttribute("name", p.Name), new XAttribute("readOnly", p.IsReadOnly), p.Value))));
                 root.Add(new XElement("styles", document.StyleList.List.Where(s => s.BuiltinId == 0).Select(s => new XElement("style", new XAttribute("name", s.NameLocal), new XAttribute("type", s.Type), new XAttribute("size", s.FontSize)))));
                 foreach (var section in document.SectionList)
                 {

@@ -69,18 +69,13 @@ namespace Microsoft.Office.Interop.Word
         public Bookmark Add(string Name, ref object Range)
         {
             var range = Range as RangeClass ?? _range ?? _document.Window.SelectionObject;
-            ((BookmarkClass)GetBookmark(Name))?.Delete();
+            _document.BookmarkNamed(Name)?.Delete();
             return new BookmarkClass(_document, Name, range.Story, range.Start, range.End);
         }
 
         public bool Exists(string Name)
         {
-            return GetBookmark(Name) != null;
-        }
-
-        public Bookmark GetBookmark(string Name)
-        {
-            return _document.BookmarkNamed(Name);
+            return _document.BookmarkNamed(Name) != null;
         }
 
         public Bookmark Item(ref object Index)

@@ -129,7 +129,6 @@ namespace Microsoft.Office.Interop.Word
 
         Bookmark Add(string Name, [Optional] ref object Range);
         bool Exists(string Name);
-        Bookmark GetBookmark(string Name);
         Bookmark Item([In] ref object Index);
     }
 
