@@ -1,4 +1,36 @@
 // Stand-in for Microsoft Word's interop library (Microsoft.Office.Interop.Word): the document file the stand-in opens and saves, and its clipboard.
+/*
+ * The stand-in's document file: UTF-8 XML (any file name). Open, SaveAs, InsertFile,
+ * Documents.Add(template), InsertXML, WordOpenXML and the clipboard use it. A file that is not
+ * this XML opens as plain text, one paragraph per line.
+ * <document protection="wdAllowOnlyFormFields" password="" trackRevisions="true" template="path">   (attributes optional)
+ *   <properties><property name="Title" type="msoPropertyTypeString">value</property></properties>   built-in properties
+ *   <customProperties><property name="X" type="msoPropertyTypeNumber">1</property></customProperties>
+ *   <variables><variable name="eDbsPath">value</variable></variables>
+ *   <customXml><part id="{GUID}">the part's XML, as text</part></customXml>
+ *   <contentTypeProperties><property name="X" readOnly="false">value</property></contentTypeProperties>
+ *   <styles><style name="Quote" type="wdStyleTypeParagraph" size="11"/></styles>   styles beside the built-in ones (Normal, Heading 1-9, TOC 1-9, Title...)
+ *   <section orientation="wdOrientPortrait" topMargin="72" bottomMargin="72" leftMargin="72" rightMargin="72"
+ *            firstPageTray="0" otherPagesTray="0" differentFirstPage="0" oddAndEven="0" protectedForForms="true">   one per section, in order
+ *     <header type="wdHeaderFooterPrimary" linkToPrevious="false" restartNumbering="false">CONTENT</header>
+ *     <footer type="wdHeaderFooterFirstPage">CONTENT</footer>
+ *   </section>
+ *   <body>CONTENT</body>
+ * </document>
+ * CONTENT is text and these elements, in text order:
+ * <p style="Heading 1" list="name" restart="true"/>   ends a paragraph, giving it a style (default Normal) and list
+ * <sectionBreak/>                                     ends a section (the sections follow the <section> elements)
+ * <bookmarkStart name="x"/> ... <bookmarkEnd name="x"/>
+ * <field code=" DOCVARIABLE x " locked="false">CONTENT (the result)</field>
+ * <picture source="path" alt="" width="72" height="72" lockAspectRatio="true"/>   inline picture, sizes in points
+ * <control id="1" title="" lockContents="false" lockControl="false">CONTENT</control>
+ * <table columns="2"><row><cell>CONTENT</cell><cell/></row></table>
+ * <shape name="dbImage_001" type="msoPicture" autoShapeType="msoShapeRectangle" visible="true" alt="" width="72" height="72"
+ *        picture="path" lineVisible="true" lineWeight="0.75">CONTENT (its text frame)</shape>   floating shape, in a body, header or footer
+ * A line break in text, with the white space around it, is layout and is left out. The last
+ * paragraph needs no <p/> when it is Normal. Every part but <body> may be left out: the smallest
+ * document is <document><body>Hello</body></document>.
+ */
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,39 +45,7 @@ using Microsoft.Office.Core;
 namespace Microsoft.Office.Interop.Word
 {
     /// <summary>
-    /// The stand-in's document file: UTF-8 XML (any file name). Open, SaveAs, InsertFile,
-    /// Documents.Add(template), InsertXML, WordOpenXML and the clipboard use it. A file that is not
-    /// this XML opens as plain text, one paragraph per line.
-    /// <code>
-    /// &lt;document protection="wdAllowOnlyFormFields" password="" trackRevisions="true" template="path"&gt;   (attributes optional)
-    ///   &lt;properties&gt;&lt;property name="Title" type="msoPropertyTypeString"&gt;value&lt;/property&gt;&lt;/properties&gt;   built-in properties
-    ///   &lt;customProperties&gt;&lt;property name="X" type="msoPropertyTypeNumber"&gt;1&lt;/property&gt;&lt;/customProperties&gt;
-    ///   &lt;variables&gt;&lt;variable name="eDbsPath"&gt;value&lt;/variable&gt;&lt;/variables&gt;
-    ///   &lt;customXml&gt;&lt;part id="{GUID}"&gt;the part's XML, as text&lt;/part&gt;&lt;/customXml&gt;
-    ///   &lt;contentTypeProperties&gt;&lt;property name="X" readOnly="false"&gt;value&lt;/property&gt;&lt;/contentTypeProperties&gt;
-    ///   &lt;styles&gt;&lt;style name="Quote" type="wdStyleTypeParagraph" size="11"/&gt;&lt;/styles&gt;   styles beside the built-in ones (Normal, Heading 1-9, TOC 1-9, Title...)
-    ///   &lt;section orientation="wdOrientPortrait" topMargin="72" bottomMargin="72" leftMargin="72" rightMargin="72"
-    ///            firstPageTray="0" otherPagesTray="0" differentFirstPage="0" oddAndEven="0" protectedForForms="true"&gt;   one per section, in order
-    ///     &lt;header type="wdHeaderFooterPrimary" linkToPrevious="false" restartNumbering="false"&gt;CONTENT&lt;/header&gt;
-    ///     &lt;footer type="wdHeaderFooterFirstPage"&gt;CONTENT&lt;/footer&gt;
-    ///   &lt;/section&gt;
-    ///   &lt;body&gt;CONTENT&lt;/body&gt;
-    /// &lt;/document&gt;
-    /// </code>
-    /// CONTENT is text and these elements, in text order:
-    /// <code>
-    /// &lt;p style="Heading 1" list="name" restart="true"/&gt;   ends a paragraph, giving it a style (default Normal) and list
-    /// &lt;sectionBreak/&gt;                                     ends a section (the sections follow the &lt;section&gt; elements)
-    /// &lt;bookmarkStart name="x"/&gt; ... &lt;bookmarkEnd name="x"/&gt;
-    /// &lt;field code=" DOCVARIABLE x " locked="false"&gt;CONTENT (the result)&lt;/field&gt;
-    /// &lt;picture source="path" alt="" width="72" height="72" lockAspectRatio="true"/&gt;   inline picture, sizes in points
-    /// &lt;control id="1" title="" lockContents="false" lockControl="false"&gt;CONTENT&lt;/control&gt;
-    /// &lt;table columns="2"&gt;&lt;row&gt;&lt;cell&gt;CONTENT&lt;/cell&gt;&lt;cell/&gt;&lt;/row&gt;&lt;/table&gt;
-    /// &lt;shape name="dbImage_001" type="msoPicture" autoShapeType="msoShapeRectangle" visible="true" alt="" width="72" height="72"
-    ///        picture="path" lineVisible="true" lineWeight="0.75"&gt;CONTENT (its text frame)&lt;/shape&gt;   floating shape, in a body, header or footer
-    /// </code>
-    /// A line break in text, with the white space around it, is layout and is left out. The last
-    /// paragraph needs no &lt;p/&gt; when it is Normal.
+    /// Reads and writes the stand-in's document file (described at the top of this file).
     /// </summary>
     internal static class WordDocumentFile
     {

@@ -193,6 +193,10 @@ namespace Microsoft.Office.Interop.Word
             span.Story = this;
             if (span.Kind == SpanKind.Range)
             {
+                if (_ranges.Count >= 1024)
+                {
+                    _ranges.RemoveAll(r => !r.TryGetTarget(out _));
+                }
                 _ranges.Add(new WeakReference<Span>(span));
             }
             else
