@@ -1,6 +1,7 @@
 // Stand-in for the Add-in Express framework (AddinExpress.MSO): Word's application events.
 using System;
 using System.ComponentModel;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace AddinExpress.MSO
 {
@@ -74,6 +75,89 @@ namespace AddinExpress.MSO
     {
         public ADXWordAppEvents(IContainer container) : base(container)
         {
+            if (HostApplication is Word.Application application)
+            {
+                application.DocumentBeforeClose += (Word.Document document, ref bool cancel) =>
+                    cancel = Raise(DocumentBeforeClose, new ADXHostObjectEventArgs(document, cancel));
+                application.DocumentBeforePrint += (Word.Document document, ref bool cancel) =>
+                    cancel = Raise(DocumentBeforePrint, new ADXHostObjectEventArgs(document, cancel));
+                application.DocumentBeforeSave += (Word.Document document, ref bool saveAsUI, ref bool cancel) =>
+                {
+                    var e = new ADXWordDocumentBeforeSaveEventArgs(document, saveAsUI, cancel);
+                    cancel = Raise(DocumentBeforeSave, e);
+                    saveAsUI = e.SaveAsUI;
+                };
+                application.DocumentChange += () => Raise(DocumentChange);
+                application.DocumentOpen += document => Raise(DocumentOpen, document);
+                application.DocumentSync += (document, syncEventType) => Raise(DocumentSync, document, syncEventType);
+                application.EPostageInsert += document => Raise(EPostageInsert, document);
+                application.EPostageInsertEx += (Word.Document document, int deliveryAddrStart, int deliveryAddrEnd, int returnAddrStart, int returnAddrEnd, int width, int height, string printerName, string paperFeed, bool print, ref bool cancel) =>
+                    cancel = Raise(EPostageInsertEx, new ADXWordEPostageInsertExEventArgs
+                    {
+                        Document = document,
+                        DeliveryAddrStart = deliveryAddrStart,
+                        DeliveryAddrEnd = deliveryAddrEnd,
+                        ReturnAddrStart = returnAddrStart,
+                        ReturnAddrEnd = returnAddrEnd,
+                        Width = width,
+                        Height = height,
+                        PrinterName = printerName,
+                        PaperFeed = paperFeed,
+                        Print = print,
+                        Cancel = cancel
+                    });
+                application.EPostagePropertyDialog += document => Raise(EPostagePropertyDialog, document);
+                application.MailMergeAfterMerge += (document, result) => Raise(MailMergeAfterMerge, document, result);
+                application.MailMergeAfterRecordMerge += document => Raise(MailMergeAfterRecordMerge, document);
+                application.MailMergeBeforeMerge += (Word.Document document, int startRecord, int endRecord, ref bool cancel) =>
+                    cancel = Raise(MailMergeBeforeMerge, new ADXWordMailMergeBeforeMergeEventArgs { Document = document, StartRecord = startRecord, EndRecord = endRecord, Cancel = cancel });
+                application.MailMergeDataSourceLoad += document => Raise(MailMergeDataSourceLoad, document);
+                application.MailMergeDataSourceValidate += (Word.Document document, ref bool handled) =>
+                    handled = Raise(MailMergeDataSourceValidate, document, handled);
+                application.MailMergeDataSourceValidate2 += (Word.Document document, ref bool handled) =>
+                    handled = Raise(MailMergeDataSourceValidate2, document, handled);
+                application.MailMergeWizardSendToCustom += document => Raise(MailMergeWizardSendToCustom, document);
+                application.MailMergeWizardStateChange += (Word.Document document, ref int fromState, ref int toState, ref bool handled) =>
+                {
+                    var e = new ADXWordMailMergeWizardStateChangeEventArgs { Document = document, FromState = fromState, ToState = toState, Handled = handled };
+                    ADXAddinModule.Run(() => MailMergeWizardStateChange?.Invoke(this, e));
+                    fromState = e.FromState;
+                    toState = e.ToState;
+                    handled = e.Handled;
+                };
+                application.NewDocument += document => Raise(NewDocument, document);
+                application.ProtectedViewWindowActivate += window => Raise(ProtectedViewWindowActivate, window);
+                application.ProtectedViewWindowBeforeClose += (Word.ProtectedViewWindow window, int closeReason, ref bool cancel) =>
+                    cancel = Raise(ProtectedViewWindowBeforeClose, new ADXWordProtectedViewWindowBeforeCloseEventArgs(window, closeReason, cancel));
+                application.ProtectedViewWindowBeforeEdit += (Word.ProtectedViewWindow window, ref bool cancel) =>
+                    cancel = Raise(ProtectedViewWindowBeforeEdit, new ADXProtectedViewWindowEventArgs(window, cancel));
+                application.ProtectedViewWindowDeactivate += window => Raise(ProtectedViewWindowDeactivate, window);
+                application.ProtectedViewWindowOpen += window => Raise(ProtectedViewWindowOpen, window);
+                application.ProtectedViewWindowSize += window => Raise(ProtectedViewWindowSize, window);
+                application.Quit += () => Raise(Quit);
+                application.WindowActivate += (document, window) => Raise(WindowActivate, document, window);
+                application.WindowBeforeDoubleClick += (Word.Selection selection, ref bool cancel) =>
+                    cancel = Raise(WindowBeforeDoubleClick, new ADXHostObjectEventArgs(selection, cancel));
+                application.WindowBeforeRightClick += (Word.Selection selection, ref bool cancel) =>
+                    cancel = Raise(WindowBeforeRightClick, new ADXHostObjectEventArgs(selection, cancel));
+                application.WindowDeactivate += (document, window) => Raise(WindowDeactivate, document, window);
+                application.WindowSelectionChange += selection => Raise(WindowSelectionChange, selection);
+                application.WindowSize += (document, window) => Raise(WindowSize, document, window);
+                application.XMLSelectionChange += (Word.Selection selection, Word.XMLNode oldNode, Word.XMLNode newNode, ref int reason) =>
+                {
+                    var e = new ADXWordXMLSelectionChangeEventArgs { Selection = selection, OldXMLNode = oldNode, NewXMLNode = newNode, Reason = reason };
+                    ADXAddinModule.Run(() => XMLSelectionChange?.Invoke(this, e));
+                    reason = (int)e.Reason;
+                };
+                application.XMLValidationError += node => Raise(XMLValidationError, node);
+            }
+        }
+
+        private bool Raise(EventHandler<ADXWordMailMergeDataSourceValidateEventArgs> handler, object document, bool success)
+        {
+            var e = new ADXWordMailMergeDataSourceValidateEventArgs { HostObject = document, Success = success };
+            ADXAddinModule.Run(() => handler?.Invoke(this, e));
+            return e.Success;
         }
 
         public event EventHandler<ADXHostObjectEventArgs> DocumentBeforeClose;

@@ -9,6 +9,7 @@ using AddinExpress.MSO;
 using Excel = Microsoft.Office.Interop.Excel;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace OfficeHost
 {
@@ -86,6 +87,12 @@ namespace OfficeHost
             var host = new Host(kind);
             var addinType = FindAddinType();
             host.Application = Activator.CreateInstance(FindApplicationType(Kinds[kind].ProgId));
+            if (host.Application is Word.Application word)
+            {
+                // Started by the user, not by automation.
+                word.Visible = true;
+            }
+
             host.Module = (ADXAddinModule)Activator.CreateInstance(addinType);
             host.Module.ConnectHost(host.Application);
             host.Module.CreateRibbon(host.RibbonId);
@@ -135,6 +142,9 @@ namespace OfficeHost
         {
             switch (Application)
             {
+                case Word.Application word:
+                    word.Documents.Add();
+                    return word.ActiveWindow;
                 case Excel.Application excel:
                     excel.Workbooks.Add();
                     return excel.ActiveWindow;
@@ -150,13 +160,16 @@ namespace OfficeHost
 
         /// <summary>
         /// The content of the active document as the host window shows it: the file the stand-in
-        /// would save it to (Word, Excel, PowerPoint), or the mails selected in the explorer.
+        /// would save it to (Word's WordOpenXML, Excel, PowerPoint), or the mails selected in the
+        /// explorer (Outlook).
         /// </summary>
         public string GetDocumentText()
         {
             var file = Path.Combine(Path.GetTempPath(), "OfficeHost-" + Guid.NewGuid().ToString("N"));
             switch (Application)
             {
+                case Word.Application word:
+                    return word.Documents.Count > 0 ? word.ActiveDocument.WordOpenXML : string.Empty;
                 case Excel.Application excel:
                     excel.ActiveWorkbook?.SaveCopyAs(file);
                     break;
