@@ -141,6 +141,7 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly List<object> _windows = new List<object>();
         private readonly LanguageSettings _languageSettings = new LanguageSettingsClass();
+        private Word.Application _wordEditorHost;
 
         public ApplicationClass()
         {
@@ -187,6 +188,24 @@ namespace Microsoft.Office.Interop.Outlook
         public LanguageSettings LanguageSettings => _languageSettings;
 
         public NameSpace Session { get; }
+
+        /// <summary>
+        /// The Word application that edits the bodies of the items in inspectors, created when
+        /// first needed as COM would: by its ProgId.
+        /// </summary>
+        internal Word.Application WordEditorHost
+        {
+            get
+            {
+                if (_wordEditorHost == null)
+                {
+                    Type word = GetType().Assembly.GetTypes().First(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false).OfType<ProgIdAttribute>().Any(p => p.Value == "Word.Application"));
+                    _wordEditorHost = (Word.Application)Activator.CreateInstance(word);
+                }
+
+                return _wordEditorHost;
+            }
+        }
 
         public Explorer ActiveExplorer()
         {
@@ -269,6 +288,7 @@ namespace Microsoft.Office.Interop.Outlook
             Raise(previous, ExplorerDeactivate, InspectorDeactivate);
             _windows.Remove(window);
             _windows.Add(window);
+            (window as InspectorClass)?.Editor?.Activate();
             Raise(window, ExplorerActivate, InspectorActivate);
         }
 
@@ -426,6 +446,7 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly ApplicationClass _application;
         private readonly MailItemClass _item;
+        private Word.Document _wordEditor;
 
         internal InspectorClass(ApplicationClass application, MailItemClass item)
         {
@@ -438,7 +459,24 @@ namespace Microsoft.Office.Interop.Outlook
 
         public dynamic CurrentItem => _item;
 
-        public dynamic WordEditor => null;
+        public dynamic WordEditor
+        {
+            get
+            {
+                if (_wordEditor == null)
+                {
+                    _wordEditor = _application.WordEditorHost.Documents.Add();
+                    _item.WriteEditor();
+                }
+
+                return _wordEditor;
+            }
+        }
+
+        /// <summary>
+        /// The Word editor's document once it was made, else null.
+        /// </summary>
+        internal Word.Document Editor => _wordEditor;
 
         public void Activate()
         {

@@ -95,7 +95,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get
             {
-                string text = null;
+                string text = _inspector?.Editor?.Range().Text;
 
                 if (text != null && text != _editorText)
                 {
@@ -192,7 +192,13 @@ namespace Microsoft.Office.Interop.Outlook
         /// </summary>
         internal void WriteEditor()
         {
+            Word.Document editor = _inspector?.Editor;
 
+            if (editor != null)
+            {
+                editor.Range().Text = ToText(_html, null);
+                _editorText = editor.Range().Text;
+            }
         }
 
         /// <summary>
