@@ -103,6 +103,8 @@ namespace Microsoft.Office.Interop.Excel
             FullName = fullName ?? name;
             Worksheets = new SheetsClass(this);
             Window = new WindowClass(this);
+            _builtinProperties.Changed += Changed;
+            _customProperties.Changed += Changed;
         }
 
         public dynamic ActiveSheet => ActiveWorksheet;

@@ -290,6 +290,7 @@ namespace Microsoft.Office.Interop.Outlook
             _windows.Add(window);
             (window as InspectorClass)?.Editor?.Activate();
             Raise(window, ExplorerActivate, InspectorActivate);
+            UpdateCommandBars(window);
         }
 
         /// <summary>
@@ -320,11 +321,13 @@ namespace Microsoft.Office.Interop.Outlook
         internal void OnFolderSwitch(ExplorerClass explorer)
         {
             ExplorerFolderSwitch?.Invoke(explorer);
+            UpdateCommandBars(explorer);
         }
 
         internal void OnSelectionChange(ExplorerClass explorer)
         {
             ExplorerSelectionChange?.Invoke(explorer);
+            UpdateCommandBars(explorer);
         }
 
         /// <summary>
@@ -335,6 +338,14 @@ namespace Microsoft.Office.Interop.Outlook
             bool cancel = false;
             ItemSend?.Invoke(item, ref cancel);
             return !cancel;
+        }
+
+        /// <summary>
+        /// Tells the window's command bars that what they show may have changed.
+        /// </summary>
+        private static void UpdateCommandBars(object window)
+        {
+            ((CommandBarsClass)(window is ExplorerClass explorer ? explorer.CommandBars : ((InspectorClass)window).CommandBars)).RaiseUpdate();
         }
 
         private static void Raise(object window, ExplorerEvents_10_EventHandler explorerEvent, InspectorEvents_10_EventHandler inspectorEvent)
