@@ -55,6 +55,7 @@ namespace OfficeHost
             if (_document.Text != text)
             {
                 _document.Text = text;
+                _document.Select(0, 0);
             }
         }
 
