@@ -141,6 +141,7 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly List<object> _windows = new List<object>();
         private readonly LanguageSettings _languageSettings = new LanguageSettingsClass();
+        private Word.Application _wordEditorHost;
 
         public ApplicationClass()
         {
@@ -187,6 +188,24 @@ namespace Microsoft.Office.Interop.Outlook
         public LanguageSettings LanguageSettings => _languageSettings;
 
         public NameSpace Session { get; }
+
+        /// <summary>
+        /// The Word application that edits the bodies of the items in inspectors, created when
+        /// first needed as COM would: by its ProgId.
+        /// </summary>
+        internal Word.Application WordEditorHost
+        {
+            get
+            {
+                if (_wordEditorHost == null)
+                {
+                    Type word = GetType().Assembly.GetTypes().First(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false).OfType<ProgIdAttribute>().Any(p => p.Value == "Word.Application"));
+                    _wordEditorHost = (Word.Application)Activator.CreateInstance(word);
+                }
+
+                return _wordEditorHost;
+            }
+        }
 
         public Explorer ActiveExplorer()
         {
@@ -269,7 +288,9 @@ namespace Microsoft.Office.Interop.Outlook
             Raise(previous, ExplorerDeactivate, InspectorDeactivate);
             _windows.Remove(window);
             _windows.Add(window);
+            (window as InspectorClass)?.Editor?.Activate();
             Raise(window, ExplorerActivate, InspectorActivate);
+            UpdateCommandBars(window);
         }
 
         /// <summary>
@@ -300,11 +321,13 @@ namespace Microsoft.Office.Interop.Outlook
         internal void OnFolderSwitch(ExplorerClass explorer)
         {
             ExplorerFolderSwitch?.Invoke(explorer);
+            UpdateCommandBars(explorer);
         }
 
         internal void OnSelectionChange(ExplorerClass explorer)
         {
             ExplorerSelectionChange?.Invoke(explorer);
+            UpdateCommandBars(explorer);
         }
 
         /// <summary>
@@ -315,6 +338,14 @@ namespace Microsoft.Office.Interop.Outlook
             bool cancel = false;
             ItemSend?.Invoke(item, ref cancel);
             return !cancel;
+        }
+
+        /// <summary>
+        /// Tells the window's command bars that what they show may have changed.
+        /// </summary>
+        private static void UpdateCommandBars(object window)
+        {
+            ((CommandBarsClass)(window is ExplorerClass explorer ? explorer.CommandBars : ((InspectorClass)window).CommandBars)).RaiseUpdate();
         }
 
         private static void Raise(object window, ExplorerEvents_10_EventHandler explorerEvent, InspectorEvents_10_EventHandler inspectorEvent)
@@ -426,6 +457,7 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly ApplicationClass _application;
         private readonly MailItemClass _item;
+        private Word.Document _wordEditor;
 
         internal InspectorClass(ApplicationClass application, MailItemClass item)
         {
@@ -438,7 +470,24 @@ namespace Microsoft.Office.Interop.Outlook
 
         public dynamic CurrentItem => _item;
 
-        public dynamic WordEditor => null;
+        public dynamic WordEditor
+        {
+            get
+            {
+                if (_wordEditor == null)
+                {
+                    _wordEditor = _application.WordEditorHost.Documents.Add();
+                    _item.WriteEditor();
+                }
+
+                return _wordEditor;
+            }
+        }
+
+        /// <summary>
+        /// The Word editor's document once it was made, else null.
+        /// </summary>
+        internal Word.Document Editor => _wordEditor;
 
         public void Activate()
         {
