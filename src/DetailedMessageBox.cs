@@ -35,7 +35,7 @@ namespace galvato.MicrosoftOfficeAddin
                 MinimumSize = buttonDetails.MinimumSize,
                 Text = OfficeAddinTranslator.HasTranslation("System.Button" + result) ? OfficeAddinTranslator.GetTranslation("System.Button" + result) : result.ToString()
             }).ToArray();
-            panelButtons.Controls.AddRange(resultButtons.Reverse().ToArray());
+            panelButtons.Controls.AddRange(Enumerable.Reverse(resultButtons).ToArray());
             panelButtons.Controls.Add(buttonDetails);
             AcceptButton = resultButtons.First();
             // Escape gives the last button: Cancel where there is one, OK in a box with OK alone.
