@@ -61,6 +61,11 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         Range this[object Index] { get; }
 
+        /// <summary>
+        /// The range's absolute address, e.g. "$B$2" or "$A$1:$C$3".
+        /// </summary>
+        string Address { get; }
+
         Range EntireColumn { get; }
 
         Range EntireRow { get; }
@@ -329,7 +334,7 @@ namespace Microsoft.Office.Interop.Excel
                 new XAttribute("name", Name),
                 new XAttribute("protected", ProtectContents),
                 ((PageSetupClass)PageSetup).Save(),
-                CellsWithin(1, 1, MaxRows, MaxColumns).Select(c => WorkbookClass.WriteValue(new XElement("cell", new XAttribute("ref", RangeClass.Address(c.Key.Row, c.Key.Column))), c.Value)),
+                CellsWithin(1, 1, MaxRows, MaxColumns).Select(c => WorkbookClass.WriteValue(new XElement("cell", new XAttribute("ref", RangeClass.CellAddress(c.Key.Row, c.Key.Column))), c.Value)),
                 _shapes.Select(s => s.Save()));
         }
     }
@@ -360,6 +365,16 @@ namespace Microsoft.Office.Interop.Excel
             Row2 = row2;
             Column2 = column2;
             _kind = kind;
+        }
+
+        public string Address
+        {
+            get
+            {
+                string first = CellAddress(Row1, Column1, "$");
+
+                return Row1 == Row2 && Column1 == Column2 ? first : first + ":" + CellAddress(Row2, Column2, "$");
+            }
         }
 
         public Range EntireColumn => new RangeClass(_sheet, 1, Column1, WorksheetClass.MaxRows, Column2, RangeKind.Columns);
@@ -476,7 +491,10 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        internal static string Address(int row, int column)
+        /// <summary>
+        /// A cell's address such as "B2", or "$B$2" with <paramref name="absolute"/> "$".
+        /// </summary>
+        internal static string CellAddress(int row, int column, string absolute = "")
         {
             string letters = string.Empty;
 
@@ -485,7 +503,7 @@ namespace Microsoft.Office.Interop.Excel
                 letters = (char)('A' + (c - 1) % 26) + letters;
             }
 
-            return letters + row.ToString(CultureInfo.InvariantCulture);
+            return absolute + letters + absolute + row.ToString(CultureInfo.InvariantCulture);
         }
 
         private static int ColumnNumber(string letters)

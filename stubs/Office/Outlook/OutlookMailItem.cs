@@ -46,7 +46,17 @@ namespace Microsoft.Office.Interop.Outlook
         MailItem ReplyAll();
     }
 
-    public interface MailItem : _MailItem
+    public delegate void ItemEvents_10_PropertyChangeEventHandler(string Name);
+
+    /// <summary>
+    /// An item's events: PropertyChange names the property that changed.
+    /// </summary>
+    public interface ItemEvents_10_Event
+    {
+        event ItemEvents_10_PropertyChangeEventHandler PropertyChange;
+    }
+
+    public interface MailItem : _MailItem, ItemEvents_10_Event
     {
     }
 
@@ -63,11 +73,18 @@ namespace Microsoft.Office.Interop.Outlook
         private string _html = EmptyBody;
         private InspectorClass _inspector;
         private string _editorText;
+        private OlBodyFormat _bodyFormat = OlBodyFormat.olFormatHTML;
+        private Account _sendUsingAccount;
+        private string _sentOnBehalfOfName = string.Empty;
+        private string _subject = string.Empty;
 
         internal MailItemClass(ApplicationClass application)
         {
             _application = application;
+            _sendUsingAccount = ((NameSpaceClass)application.Session).DefaultAccount;
         }
+
+        public event ItemEvents_10_PropertyChangeEventHandler PropertyChange;
 
         public Attachments Attachments { get; } = new AttachmentsClass();
 
@@ -87,7 +104,11 @@ namespace Microsoft.Office.Interop.Outlook
             }
         }
 
-        public OlBodyFormat BodyFormat { get; set; } = OlBodyFormat.olFormatHTML;
+        public OlBodyFormat BodyFormat
+        {
+            get { return _bodyFormat; }
+            set { Set(ref _bodyFormat, value, nameof(BodyFormat)); }
+        }
 
         public Inspector GetInspector => _inspector ?? (_inspector = new InspectorClass(_application, this));
 
@@ -110,6 +131,7 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 _html = value ?? EmptyBody;
                 WriteEditor();
+                PropertyChange?.Invoke(nameof(HTMLBody));
             }
         }
 
@@ -117,15 +139,27 @@ namespace Microsoft.Office.Interop.Outlook
 
         public Recipient Sender { get; private set; }
 
-        public Account SendUsingAccount => ((NameSpaceClass)Session).DefaultAccount;
+        public Account SendUsingAccount
+        {
+            get { return _sendUsingAccount; }
+            set { Set(ref _sendUsingAccount, value, nameof(SendUsingAccount)); }
+        }
 
         public bool Sent { get; private set; }
 
-        public string SentOnBehalfOfName { get; set; } = string.Empty;
+        public string SentOnBehalfOfName
+        {
+            get { return _sentOnBehalfOfName; }
+            set { Set(ref _sentOnBehalfOfName, value, nameof(SentOnBehalfOfName)); }
+        }
 
         public NameSpace Session => _application.Session;
 
-        public string Subject { get; set; } = string.Empty;
+        public string Subject
+        {
+            get { return _subject; }
+            set { Set(ref _subject, value, nameof(Subject)); }
+        }
 
         public void Display(object Modal = null)
         {
@@ -185,6 +219,15 @@ namespace Microsoft.Office.Interop.Outlook
                 Sender = Session.CurrentUser;
                 _application.Close(_inspector);
             }
+        }
+
+        /// <summary>
+        /// Sets a property and raises PropertyChange with its name.
+        /// </summary>
+        private void Set<T>(ref T field, T value, string name)
+        {
+            field = value;
+            PropertyChange?.Invoke(name);
         }
 
         /// <summary>
