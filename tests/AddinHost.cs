@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using AddinExpress.MSO;
+using Microsoft.Win32;
+using OfficeHost;
+
+namespace galvato.MicrosoftOfficeAddin.Tests
+{
+    /// <summary>
+    /// Starts hosts with the add-in as the host stand-in does. The settings of the run point the
+    /// add-in at a folder of this run for its toolbar definition and at a loopback port where
+    /// nothing listens, unless a test starts the server stand-in there.
+    /// </summary>
+    public static class AddinHost
+    {
+        public const string ClientKey = @"Software\galvato\Document Builder\Client";
+
+        public static readonly string ToolbarFolder = Path.Combine(Path.GetTempPath(), "galvato-tests-" + Guid.NewGuid().ToString("N"));
+
+        static AddinHost()
+        {
+            Directory.CreateDirectory(ToolbarFolder);
+            using (var key = Registry.CurrentUser.CreateSubKey(ClientKey))
+            {
+                key.SetValue("DynamicToolbarData", ToolbarFolder);
+                key.SetValue("DefaultServer", "http://127.0.0.1:9");
+                key.SetValue("ShowFirstRun", 0);
+                key.SetValue("AutoUpdateHostState", 0);
+            }
+        }
+
+        /// <summary>
+        /// Starts a host; with a definition, the add-in finds it as its downloaded toolbar.
+        /// </summary>
+        public static Host Start(string kind, bool activated, string definition = null)
+        {
+            File.Delete(Path.Combine(ToolbarFolder, "DynamicToolbar.xml"));
+            if (definition != null)
+            {
+                File.WriteAllText(Path.Combine(ToolbarFolder, "DynamicToolbar.xml"), definition);
+            }
+
+            var hostApp = (ADXOfficeHostApp)Enum.Parse(typeof(ADXOfficeHostApp), "oha" + kind, true);
+            if (activated)
+            {
+                OfficeAddinSettings.SetOfficeActivated(hostApp, true);
+            }
+            else
+            {
+                Registry.CurrentUser.OpenSubKey(ClientKey, true).DeleteValue("Office" + hostApp.ToString().Substring(3) + "Active", false);
+            }
+
+            var host = Host.Start(kind);
+            Application.DoEvents();
+            return host;
+        }
+
+        public static AddinModule Addin(this Host host)
+        {
+            return (AddinModule)host.Module;
+        }
+    }
+}
