@@ -5,6 +5,9 @@ using AddinExpress.MSO;
 using Microsoft.Win32;
 using OfficeHost;
 
+// The add-in keeps settings and windows per process: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
