@@ -40,7 +40,7 @@ namespace galvato.MicrosoftOfficeAddin
                     try
                     {
                         // NOTE: Interopt BSTR type requires the use of Marshal for translation and FreeBSTR
-                        string actionValue = Marshal.PtrToStringAuto(wParam);
+                        string actionValue = Marshal.PtrToStringBSTR(wParam);
                         // A non-zero lParam marks the action as an application observer
                         // notification.
                         bool isApplicationObserverNotification = lParam.ToInt32() != 0;

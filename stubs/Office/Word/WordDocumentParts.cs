@@ -745,7 +745,8 @@ namespace Microsoft.Office.Interop.Word
         public Field this[int Index] => Items().ElementAtOrDefault(Index - 1) ?? throw new COMException("The requested member of the collection does not exist.");
 
         /// <summary>
-        /// Replaces Range by a field of Type (wdFieldEmpty: Text is the whole code) and computes its result.
+        /// Replaces Range by a field of Type (wdFieldEmpty: Text is the whole code) and computes its result;
+        /// Range is left collapsed in front of the field, so fields added there in turn go before it.
         /// </summary>
         public Field Add(Range Range, ref object Type, ref object Text, ref object PreserveFormatting)
         {
@@ -761,7 +762,7 @@ namespace Microsoft.Office.Interop.Word
             field.Span = new Span(SpanKind.Field, field, start, start + fieldText.Length);
             story.Attach(field.Span);
             field.Update();
-            range.SetRange(field.Span.End, field.Span.End);
+            range.SetRange(start, start);
             return field;
         }
 
