@@ -21,6 +21,11 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
         public static readonly string ToolbarFolder = Path.Combine(Path.GetTempPath(), "galvato-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// The add-in's log file of the run (it resolves the setting once per process).
+        /// </summary>
+        public static readonly string LogFile = ToolbarFolder + ".log";
+
         static AddinHost()
         {
             Directory.CreateDirectory(ToolbarFolder);
@@ -30,6 +35,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 key.SetValue("DefaultServer", "http://127.0.0.1:9");
                 key.SetValue("ShowFirstRun", 0);
                 key.SetValue("AutoUpdateHostState", 0);
+                key.SetValue("LoggerPath", LogFile);
             }
         }
 

@@ -7,11 +7,12 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
     /// Answers the modal windows an action opens, so that no test waits on one: each window shown
-    /// while the action runs is recorded with its texts and closed with the given answer.
+    /// while the action runs is recorded with its texts and closed with the given answer, after
+    /// <c>fill</c>, when given, has filled it in as the user would.
     /// </summary>
     public static class Modal
     {
-        public static List<string> Answer(DialogResult answer, Action action)
+        public static List<string> Answer(DialogResult answer, Action action, Action<Form> fill = null)
         {
             var shown = new List<string>();
             var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -21,6 +22,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 {
                     foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !before.Contains(f)).ToList())
                     {
+                        fill?.Invoke(form);
                         shown.Add(string.Join("\n", Texts(form)));
                         form.DialogResult = answer;
                     }
