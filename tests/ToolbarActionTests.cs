@@ -153,14 +153,15 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                   <Linked id=""Either"" operator=""Or""><item action=""System.Dummy.True""/><item action=""messagebox:Skipped""/></Linked>
                   <Select id=""Which"" defaultaction=""messagebox:None""><case conditionaction=""System.IsOfficeExcel"" executeaction=""messagebox:Excel""/><case conditionaction=""System.IsOfficeWord"" executeaction=""System.Dummy.False""/></Select>
                   <AddinVersionDependent id=""Newer"" action=""System.Word.Future""/>
-                  <AddinVersionDependent id=""Present"" action=""System.Dummy.True""/>",
+                  <AddinVersionDependent id=""Present"" action=""System.Dummy.True""/>
+                  <MessageBox id=""InExcel"" text=""Excel only""><condition action=""System.IsOfficeWord""/><condition action=""System.IsOfficeExcel""/></MessageBox>",
                 ""), out _);
 
             var results = new bool[0];
-            var shown = Modal.Answer(DialogResult.OK, () => results = Run(host, "IfWord", "Both", "Either", "Which", "Newer", "Present"));
+            var shown = Modal.Answer(DialogResult.OK, () => results = Run(host, "IfWord", "Both", "Either", "Which", "Newer", "Present", "InExcel"));
 
-            Assert.Equal(new[] { true, true, true, false, false, true }, results);
-            Assert.Equal(new[] { "Word", "Linked", "The installed version" }, shown.Select(text => text.Split('\n')[1].Substring(0, Math.Min(21, text.Split('\n')[1].Length))));
+            Assert.Equal(new[] { true, true, true, false, false, true, false }, results);
+            Assert.Equal(new[] { "Word", "Linked", "The installed version of galvato is outdated and does not support this functionality" }, shown.Select(text => text.Split('\n', '.')[1]));
         }
 
         [Fact]

@@ -145,11 +145,13 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                             <dialogboxlauncher executeaction=""messagebox:Launched"" screentip=""Launch""/>
                           </group>
                         </tab>
+                        <tab customid=""Before"" caption=""Before"" insertbefore=""T""/>
                       </ribbon>",
                     config: @"culture=""de-DE"""), out _);
                 host.Toolbar().UpdateState(true);
 
-                var tab = host.RibbonTabs.Single();
+                Assert.Equal("T", host.Control<ADXRibbonTab>("Before").InsertBeforeId);
+                var tab = host.Control<ADXRibbonTab>("T");
                 Assert.Equal(("Reiter", "Y", "TabHome"), (tab.Caption, tab.KeyTip, tab.InsertAfterIdMso));
                 var group = (ADXRibbonGroup)tab.Controls.Single();
                 Assert.Equal("Gruppe", group.Caption);
@@ -185,7 +187,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                   <keyboardshortcut shortcuttext=""Ctrl+Shift+L"" executeaction=""messagebox:Never"" enabledaction=""System.Dummy.False""/>
                   <ribbon id=""Microsoft.Word.Document"">
                     <command id=""FileSave"" executeaction=""Saving""/>
-                    <command id=""Copy"" executeaction=""System.Dummy.True"" enabledaction=""System.Dummy.False""/>
+                    <command id=""Copy"" executeaction=""messagebox:Copied"" handleaction=""System.Dummy.False"" enabledaction=""System.Dummy.False""/>
                   </ribbon>",
                 root: @"defaultshortcut=""false"""), out _);
             host.Toolbar().UpdateState(true);
@@ -196,6 +198,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Contains("Saving", Modal.Answer(DialogResult.OK, () => cancelled = commands["FileSave"].Click(false)).Single());
             Assert.True(cancelled);
             Assert.False(commands["Copy"].Enabled);
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => cancelled = commands["Copy"].Click(false)));
+            Assert.False(cancelled);
             Assert.Contains("Key", Modal.Answer(DialogResult.OK, () => host.Module.HandleKey(Keys.Control | Keys.Shift | Keys.K)).Single());
             Assert.False(shortcuts["Ctrl+Shift+L"].Enabled);
             Assert.False(shortcuts["Ctrl+Shift+Alt+D"].Enabled);
