@@ -89,9 +89,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
-        public void OfficeStateActionsFollowTheOfficeSettings()
+        public void OfficeStateActionsAndRibbonImagesFollowTheOfficeSettings()
         {
-            var host = ToolbarHost.Start(ToolbarHost.Definition("", ""), out _);
+            var host = ToolbarHost.Start(ToolbarHost.Definition("", @"<ribbon id=""Microsoft.Word.Document""><tab customid=""T""><group customid=""G""/></tab></ribbon>"), out _);
+            Assert.Same(Properties.Resources.galvato, host.Control<ADXRibbonGroup>("G").Glyph);
             Assert.Equal(new[] { false, false }, Run(host, "System.Office.IsSimplifiedRibbon", "System.IsDarkModeActive"));
 
             using (var preferences = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Office\16.0\Word\Preferences"))
@@ -102,6 +103,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 try
                 {
                     Assert.Equal(new[] { true, true }, Run(host, "System.Office.IsSimplifiedRibbon", "System.IsDarkModeActive"));
+                    host.Toolbar().UpdateRibbonControlImages();
+                    Assert.Same(Properties.Resources.galvato_Dark, host.Control<ADXRibbonGroup>("G").Glyph);
                 }
                 finally
                 {
