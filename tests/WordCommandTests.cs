@@ -103,7 +103,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var document = host.Open(WordDocuments.SystemDocument(path).Replace("<document>", @"<document trackRevisions=""true"">"));
 
             Assert.Contains(host.Execute("System.Word.UpdateContent").Shown, s => s.Contains("Updating"));
-            Assert.Equal(path, PresentationLayer.LastExecutePath);
+            Assert.Contains("Execute: " + path + " UpdateContent ", WordDocuments.Log());
             Assert.True(document.TrackRevisions);
         }
 
@@ -119,7 +119,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             host.Open("<document><body>Letter</body></document>");
             shown.AddRange(host.Execute("System.Word.UpdateContent").Shown);
             Assert.DoesNotContain(shown, s => s.Contains("Updating"));
-            Assert.NotEqual(path, PresentationLayer.LastExecutePath);
+            Assert.DoesNotContain("Execute: " + path, WordDocuments.Log());
         }
 
         private const string Properties = @"<customProperties><property name=""Client"" type=""msoPropertyTypeString"">ACME</property></customProperties>

@@ -31,6 +31,17 @@ namespace galvato.MicrosoftOfficeAddin.Tests
   <variable name=""EdbsDocumentInfo"">&lt;documentinfo projectname=""Sample""/&gt;</variable></variables><body>Letter</body></document>";
         }
 
+        /// <summary>
+        /// The add-in's log of the run so far, e.g. the server transactions it began.
+        /// </summary>
+        public static string Log()
+        {
+            using (var log = new StreamReader(new FileStream(AddinHost.LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return log.ReadToEnd();
+            }
+        }
+
         public static Word.Document Open(this Host host, string content)
         {
             var file = Path.Combine(AddinHost.ToolbarFolder, Path.GetRandomFileName() + ".xml");

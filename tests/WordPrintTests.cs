@@ -48,7 +48,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var document = host.Open(WordDocuments.SystemDocument(path));
 
             var shown = Modal.Answer(DialogResult.OK, () => document.PrintOut());
-            Assert.Equal(path, PresentationLayer.LastExecutePath);
+            Assert.Contains("Execute: " + path + " Print ", WordDocuments.Log());
             Assert.DoesNotContain(shown, s => s.Contains("Before print"));
             Assert.Contains(word.Recorded, r => r.StartsWith("PrintOut " + document.Name));
         }
@@ -62,7 +62,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var system = host.Open(WordDocuments.SystemDocument(path));
             var shown = Modal.Answer(DialogResult.OK, () => system.PrintOut());
             Assert.Empty(shown);
-            Assert.NotEqual(path, PresentationLayer.LastExecutePath);
+            Assert.DoesNotContain("Execute: " + path, WordDocuments.Log());
             Assert.Contains(word.Recorded, r => r.StartsWith("PrintOut " + system.Name));
         }
     }

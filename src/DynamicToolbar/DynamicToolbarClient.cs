@@ -1638,7 +1638,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                         OfficeAddinEventHelper.HandleException(
                             _isUpdatingControls
                                 ? OfficeAddinEventId.DynamicToolbarExceptionExecuteActionUnhandledUpdateControls
-                                : OfficeAddinEventId.DynamicToolbarExceptionExecuteActionUnhandled,
+                                : OfficeAddinEventId.DynamicToolbarExceptionExecuteAction,
                             ex,
                             action.Id,
                             ex.Message);
