@@ -70,8 +70,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         [Fact]
         public void ChangePageOrientationStartsALandscapeSectionAtTheCursor()
         {
-            // The action ends in MarshalExtensions.TryReleaseComObject on a stand-in object, after
-            // the section is made (see the report); the section is what the user sees.
+            // After the section is made the action stops at MarshalExtensions.TryReleaseComObject,
+            // as a stand-in object is no COM object; the section is what the user sees.
             var host = WordDocuments.Start(Rotate);
             var document = host.Open(Appendix);
             document.Select(7, 7);
@@ -145,8 +145,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         [Fact]
         public void UpdateContentTypePropertiesCopiesTheCustomProperties()
         {
-            // The copy is followed by MarshalExtensions.TryReleaseComObject on a stand-in object
-            // (see the report), so only the first property is known to be copied.
+            // Each copy is followed by MarshalExtensions.TryReleaseComObject, which stops at a
+            // stand-in object (no COM object), so only the first property is copied here.
             var host = WordDocuments.Start();
             var document = host.Open("<document>" + Properties + "<body>Letter</body></document>");
 
