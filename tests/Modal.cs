@@ -33,7 +33,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             return shown;
         }
 
-        private static IEnumerable<string> Texts(Control control)
+        internal static IEnumerable<string> Texts(Control control)
         {
             yield return control.Text;
             // Mono's message box draws its text rather than holding it in a label.

@@ -99,6 +99,7 @@ namespace OfficeHost
             host.Module.CompleteStartup();
             host.Window = host.OpenWindow();
             host.Module.CreateTaskPanes(host.Window);
+            host.CreateTaskPanesOfNewWindows();
             return host;
         }
 
@@ -132,6 +133,26 @@ namespace OfficeHost
         private static string GetProgId(Type type)
         {
             return ((ProgIdAttribute)Attribute.GetCustomAttribute(type, typeof(ProgIdAttribute)))?.Value;
+        }
+
+        /// <summary>
+        /// A document window opened later gets its task panes when it is first activated, as in
+        /// Office (Outlook's panes belong to its one explorer).
+        /// </summary>
+        private void CreateTaskPanesOfNewWindows()
+        {
+            switch (Application)
+            {
+                case Word.Application word:
+                    word.WindowActivate += (document, window) => Module.CreateTaskPanes(window);
+                    break;
+                case Excel.Application excel:
+                    excel.WindowActivate += (workbook, window) => Module.CreateTaskPanes(window);
+                    break;
+                case PowerPoint.Application powerPoint:
+                    powerPoint.WindowActivate += (presentation, window) => Module.CreateTaskPanes(window);
+                    break;
+            }
         }
 
         /// <summary>

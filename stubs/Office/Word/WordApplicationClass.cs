@@ -32,6 +32,7 @@ namespace Microsoft.Office.Interop.Word
             _commandBars.Register("FileSave", () => ActiveDoc.Save(), hasDocument);
             _commandBars.Register("FilePrint", () => new DialogClass(this, WdWordDialog.wdDialogFilePrint).Show(), hasDocument);
             _commandBars.Register("FilePrintQuick", () => ActiveDoc.PrintOut(), hasDocument);
+            _commandBars.Register("SelectAll", () => ActiveDoc.Window.SelectionObject.SetRange(0, ActiveDoc.Range.End), hasDocument);
         }
 
         /// <summary>
