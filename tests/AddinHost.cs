@@ -30,6 +30,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 key.SetValue("DefaultServer", "http://127.0.0.1:9");
                 key.SetValue("ShowFirstRun", 0);
                 key.SetValue("AutoUpdateHostState", 0);
+                // Host events update the ribbon's states at once rather than at most once a second.
+                key.SetValue("UpdateControlsRateLimit", 0);
             }
         }
 

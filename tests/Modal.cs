@@ -7,11 +7,12 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
     /// Answers the modal windows an action opens, so that no test waits on one: each window shown
-    /// while the action runs is recorded with its texts and closed with the given answer.
+    /// while the action runs is recorded with its texts, handed to whileOpen when given, and
+    /// closed with the given answer.
     /// </summary>
     public static class Modal
     {
-        public static List<string> Answer(DialogResult answer, Action action)
+        public static List<string> Answer(DialogResult answer, Action action, Action<Form> whileOpen = null)
         {
             var shown = new List<string>();
             var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -22,6 +23,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                     foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !before.Contains(f)).ToList())
                     {
                         shown.Add(string.Join("\n", Texts(form)));
+                        whileOpen?.Invoke(form);
                         form.DialogResult = answer;
                     }
                 };

@@ -1640,7 +1640,8 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                                 ? OfficeAddinEventId.DynamicToolbarExceptionExecuteActionUnhandledUpdateControls
                                 : OfficeAddinEventId.DynamicToolbarExceptionExecuteAction,
                             ex,
-                            action.Id);
+                            action.Id,
+                            ex.Message);
                     }
                 }
 

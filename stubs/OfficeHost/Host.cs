@@ -136,7 +136,8 @@ namespace OfficeHost
 
         /// <summary>
         /// Opens the host's main window as the application starts with it: a new blank document
-        /// (Word, Excel, PowerPoint) or the explorer (Outlook).
+        /// (Word, Excel, PowerPoint) or the explorer (Outlook, which later asks for an inspector's
+        /// ribbon when the first inspector of its kind opens).
         /// </summary>
         private object OpenWindow()
         {
@@ -153,6 +154,16 @@ namespace OfficeHost
                     return powerPoint.ActiveWindow;
                 default:
                     var outlook = (Outlook.ApplicationClass)Application;
+                    var inspectorRibbons = new HashSet<string>();
+                    // Outlook asks for the ribbon of an inspector's kind when the first one opens.
+                    outlook.NewInspector += inspector =>
+                    {
+                        var ribbonId = ((Outlook.MailItem)inspector.CurrentItem).Sent ? "Microsoft.Outlook.Mail.Read" : "Microsoft.Outlook.Mail.Compose";
+                        if (inspectorRibbons.Add(ribbonId))
+                        {
+                            Module.CreateRibbon(ribbonId);
+                        }
+                    };
                     outlook.Start();
                     return outlook.ActiveExplorer();
             }

@@ -146,6 +146,7 @@ namespace Microsoft.Office.Interop.Outlook
         public ApplicationClass()
         {
             Session = new NameSpaceClass();
+            OutlookProfile.Prepare(((NameSpaceClass)Session).DefaultAccount);
             Explorers = new OpenWindowsClass<ExplorerClass>(_windows);
             Inspectors = new OpenWindowsClass<InspectorClass>(_windows);
         }
@@ -222,9 +223,14 @@ namespace Microsoft.Office.Interop.Outlook
             return _windows.LastOrDefault();
         }
 
+        /// <summary>
+        /// A new mail, with the signature for new mails when one is set.
+        /// </summary>
         public dynamic CreateItem(OlItemType ItemType)
         {
-            return new MailItemClass(this);
+            MailItemClass mail = new MailItemClass(this);
+            mail.InsertSignature(false);
+            return mail;
         }
 
         public NameSpace GetNamespace(string Type)
@@ -478,6 +484,7 @@ namespace Microsoft.Office.Interop.Outlook
                 {
                     _wordEditor = _application.WordEditorHost.Documents.Add();
                     _item.WriteEditor();
+                    _item.MarkSignature(_wordEditor);
                 }
 
                 return _wordEditor;

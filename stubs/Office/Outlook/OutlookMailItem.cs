@@ -73,6 +73,7 @@ namespace Microsoft.Office.Interop.Outlook
         private string _html = EmptyBody;
         private InspectorClass _inspector;
         private string _editorText;
+        private string _signature;
         private OlBodyFormat _bodyFormat = OlBodyFormat.olFormatHTML;
         private Account _sendUsingAccount;
         private string _sentOnBehalfOfName = string.Empty;
@@ -130,6 +131,7 @@ namespace Microsoft.Office.Interop.Outlook
             set
             {
                 _html = value ?? EmptyBody;
+                _signature = null;
                 WriteEditor();
                 PropertyChange?.Invoke(nameof(HTMLBody));
             }
@@ -228,6 +230,39 @@ namespace Microsoft.Office.Interop.Outlook
         {
             field = value;
             PropertyChange?.Invoke(name);
+        }
+
+        /// <summary>
+        /// Adds Outlook's signature for a new mail, or for a reply or forward, where the user
+        /// writes: after an empty paragraph, above the mail answered.
+        /// </summary>
+        internal void InsertSignature(bool reply)
+        {
+            string signature = OutlookProfile.GetSignature(reply);
+
+            if (signature != null)
+            {
+                int position = reply ? _html.IndexOf("<hr>", StringComparison.Ordinal) : _html.LastIndexOf("</body>", StringComparison.Ordinal);
+                _html = _html.Insert(position, (reply ? string.Empty : "<p></p>") + "<div>" + signature + "</div>");
+                _signature = ToText(signature, null).Trim('\r', ' ');
+            }
+        }
+
+        /// <summary>
+        /// Marks the signature Outlook added, while the body holds it, in the Word editor with
+        /// the bookmark _MailAutoSig.
+        /// </summary>
+        internal void MarkSignature(Word.Document editor)
+        {
+            int start = string.IsNullOrEmpty(_signature) ? -1 : editor.Range().Text.IndexOf(_signature, StringComparison.Ordinal);
+
+            if (start >= 0)
+            {
+                object from = start;
+                object to = start + _signature.Length;
+                object range = editor.Range(ref from, ref to);
+                editor.Bookmarks.Add("_MailAutoSig", ref range);
+            }
         }
 
         /// <summary>
@@ -341,11 +376,13 @@ namespace Microsoft.Office.Interop.Outlook
         {
             Match body = Regex.Match(HTMLBody, "<body[^>]*>(.*)</body>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 
-            return new MailItemClass(_application)
+            MailItemClass answer = new MailItemClass(_application)
             {
                 Subject = subjectPrefix + Subject,
                 HTMLBody = "<html><body><p></p><hr>" + (body.Success ? body.Groups[1].Value : HTMLBody) + "</body></html>"
             };
+            answer.InsertSignature(true);
+            return answer;
         }
     }
 
