@@ -34,6 +34,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
   <actions>
     <OutlookSignature id=""CompanySignature"" action=""Local"" name=""Company""/>
     <OutlookSignature id=""OutlookSignature"" action=""Default""/>
+    <OutlookSignature id=""ServerSignature"" action=""New"" name=""Company""/>
   </actions>
   <application target=""Outlook"">
     <definition>
@@ -44,6 +45,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             <button customid=""Settings"" caption=""Settings"" executeaction=""System.Outlook.UpdateSettings""/>
             <button customid=""CompanySignature"" caption=""Company signature"" executeaction=""CompanySignature""/>
             <button customid=""OutlookSignature"" caption=""New mail"" executeaction=""OutlookSignature""/>
+            <button customid=""ServerSignature"" caption=""Server signature"" executeaction=""ServerSignature""/>
             <button customid=""MailOpen"" caption=""Mail open"" executeaction=""System.Dummy.True"" enabledaction=""System.HasActiveDocument""/>
           </group>
         </tab>

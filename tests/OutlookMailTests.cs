@@ -97,6 +97,17 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
+        public void ServerSignatureWithoutAServerTellsWhichActionFailed()
+        {
+            var host = OutlookHost.Start();
+
+            var shown = Modal.Answer(DialogResult.OK, () => host.Buttons()["ServerSignature"].Click());
+
+            Assert.Contains("An error occured during execution of action 'ServerSignature'", shown.Single());
+            Assert.Empty(host.Outlook().Recorded);
+        }
+
+        [Fact]
         public void AMailFileFromTheServerOpensAsANewMailWithItsPicturesAttached()
         {
             var host = OutlookHost.Start();
