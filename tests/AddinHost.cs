@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using AddinExpress.MSO;
 using Microsoft.Win32;
@@ -9,8 +11,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
     /// Starts hosts with the add-in as the host stand-in does. The settings of the run point the
-    /// add-in at a folder of this run for its toolbar definition and at a loopback port where
-    /// nothing listens, unless a test starts the server stand-in there.
+    /// add-in at a folder of this run for its toolbar definition and at a free loopback port where
+    /// nothing listens, unless a test starts the server stand-in there (the add-in reads its server
+    /// once per process). Tasks the add-in queues for later do not run by themselves, so that no
+    /// host of an earlier test reaches a server started by a later one.
     /// </summary>
     public static class AddinHost
     {
@@ -18,13 +22,16 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
         public static readonly string ToolbarFolder = Path.Combine(Path.GetTempPath(), "galvato-tests-" + Guid.NewGuid().ToString("N"));
 
+        public static readonly int ServerPort = FreePort();
+
         static AddinHost()
         {
             Directory.CreateDirectory(ToolbarFolder);
             using (var key = Registry.CurrentUser.CreateSubKey(ClientKey))
             {
                 key.SetValue("DynamicToolbarData", ToolbarFolder);
-                key.SetValue("DefaultServer", "http://127.0.0.1:9");
+                key.SetValue("DefaultServer", "http://127.0.0.1:" + ServerPort);
+                key.SetValue("TaskDelay", int.MaxValue);
                 key.SetValue("ShowFirstRun", 0);
                 key.SetValue("AutoUpdateHostState", 0);
             }
@@ -54,6 +61,15 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var host = Host.Start(kind);
             Application.DoEvents();
             return host;
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public static AddinModule Addin(this Host host)

@@ -76,8 +76,12 @@ namespace Server
             {
                 if (Is(path, "/DocumentBuilder/Api/1.0/developer") && request.HttpMethod == "POST")
                 {
+                    // The whole body is read before answering; bytes left unread would spoil the connection.
+                    var body = new MemoryStream();
+                    request.InputStream.CopyTo(body);
+                    body.Position = 0;
                     bool fault;
-                    var envelope = _soap.Handle(request.InputStream, out fault);
+                    var envelope = _soap.Handle(body, out fault);
                     Answer(context, fault ? 500 : 200, "text/xml; charset=utf-8", envelope);
                 }
                 else if (Is(path, "/DocumentBuilder/Web/Logon") && request.QueryString["format"] == "json")
@@ -281,6 +285,8 @@ namespace Server
         {
             var data = Encoding.UTF8.GetBytes(text);
             context.Response.StatusCode = status;
+            // No connection is kept open: after a restart the add-in would send on a dead one.
+            context.Response.KeepAlive = false;
             context.Response.ContentType = contentType;
             context.Response.ContentLength64 = data.Length;
             context.Response.OutputStream.Write(data, 0, data.Length);

@@ -16,6 +16,8 @@ namespace Server
                 return 2;
             }
 
+            // Each request is logged as it comes, also when the output goes to a file.
+            Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
             var dataFolder = args.Length == 2 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
             using (var server = new HttpServer(dataFolder, port))
             {
