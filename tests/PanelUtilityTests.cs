@@ -62,18 +62,17 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         [Fact]
         public void ThePageFollowsTheOfficeThemeUnlessTheDefinitionTurnsDarkModeOff()
         {
-            var common = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Office\16.0\Common");
+            const string Common = @"Software\Microsoft\Office\16.0\Common";
+            RegistrySettings.SetValue(Registry.CurrentUser, Common, "UI Theme", 4);
             try
             {
-                common.SetValue("UI Theme", 4);
                 Assert.True(WordDocuments.Start().Panel().IsDarkModeActive());
                 var host = AddinHost.Start("word", true, ToolbarHost.Definition("", "").Replace("<actions>", @"<options><option id=""System.DarkModeSupport"" value=""false""/></options><actions>"));
                 Assert.False(host.Panel().IsDarkModeActive());
             }
             finally
             {
-                common.DeleteValue("UI Theme", false);
-                common.Dispose();
+                RegistrySettings.DeleteValue(Registry.CurrentUser, Common, "UI Theme");
             }
         }
 

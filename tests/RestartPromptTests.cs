@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -17,9 +18,12 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         public void AChangedPowerPointOptionAsksForARestartAndNoKeepsTheHostOpen()
         {
             const string Options = @"Software\Microsoft\Office\16.0\PowerPoint\Options";
-            Registry.CurrentUser.CreateSubKey(Options).DeleteValue("InsertSlideFromFileKeepSourceFormatting", false);
-            var client = Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey);
-            client.SetValue("TaskDelay", 50);
+            RegistrySettings.DeleteValue(Registry.CurrentUser, Options, "InsertSlideFromFileKeepSourceFormatting");
+            // The run's settings (made at their first use) keep the tasks a host queues waiting;
+            // this host runs them soon after its start.
+            RuntimeHelpers.RunClassConstructor(typeof(AddinHost).TypeHandle);
+            var taskDelay = OfficeAddinSettings.SettingTaskDelay;
+            RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "TaskDelay", 50);
             try
             {
                 AddinHost.Start("powerpoint", true, @"<?xml version=""1.0"" encoding=""utf-8""?>
@@ -28,26 +32,26 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 using (var window = new Form())
                 {
                     window.Show();
+                    var asked = false;
                     var shown = Modal.Answer(DialogResult.No, () =>
                     {
                         // The tasks run after their delay; their end is posted to the host.
                         var clock = Stopwatch.StartNew();
-                        while (clock.ElapsedMilliseconds < 1000)
+                        while (!asked && clock.ElapsedMilliseconds < 5000)
                         {
                             Application.DoEvents();
                             System.Threading.Thread.Sleep(10);
                         }
-                    });
+                    }, form => asked = true);
 
                     Assert.Contains("Settings have been changed that require PowerPoint to be restarted. Do you wish to close PowerPoint now?", shown.Single());
-                    Assert.Equal(1, Registry.CurrentUser.OpenSubKey(Options).GetValue("InsertSlideFromFileKeepSourceFormatting"));
+                    Assert.Equal(1, RegistrySettings.GetIntValue(Registry.CurrentUser, Options, "InsertSlideFromFileKeepSourceFormatting", 0));
                     Assert.True(window.Visible);
                 }
             }
             finally
             {
-                client.DeleteValue("TaskDelay", false);
-                client.Dispose();
+                RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "TaskDelay", taskDelay);
             }
         }
     }

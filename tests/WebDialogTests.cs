@@ -32,6 +32,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         public void ADialogOpensTheServerPageOfTheSessionInItsSavedSizeAndReturnsWhatThePageClosesItWith()
         {
             var presentationLayer = Start();
+            // As a sign-in leaves it.
             presentationLayer.ServiceLayer.SessionToken = "session-1";
             using (var saved = Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey + @"\Dialogs\Library"))
             {
@@ -39,25 +40,27 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 saved.SetValue("Height", 500);
             }
 
-            WebDialogHost shown = null;
-            Uri url = null;
+            string caption = null;
+            var border = FormBorderStyle.None;
             var size = Size.Empty;
+            Uri url = null;
             object result = null;
             WebPage.Answer(
                 (dialog, page) =>
                 {
-                    shown = dialog;
-                    url = dialog.Url();
+                    caption = dialog.Text;
+                    border = dialog.FormBorderStyle;
                     size = dialog.Size;
+                    url = dialog.Url();
                     page.CloseWindow("chosen");
                 },
                 () => result = presentationLayer.ShowDialog(new ShowDialogOptions("/Office/Images?multiSelect=false") { Caption = "Library", Name = "Library", Width = 900, Height = 600, AllowResize = true }));
 
             Assert.Equal("chosen", result);
-            Assert.Equal("Library", shown.Text);
-            Assert.Equal(FormBorderStyle.Sizable, shown.FormBorderStyle);
+            Assert.Equal("Library", caption);
+            Assert.Equal(FormBorderStyle.Sizable, border);
             Assert.Equal(new Size(700, 500), size);
-            Assert.Equal("http://127.0.0.1:9/Office/Images", url.GetLeftPart(UriPartial.Path));
+            Assert.Equal($"http://127.0.0.1:{AddinHost.ServerPort}/Office/Images", url.GetLeftPart(UriPartial.Path));
             Assert.Contains("multiSelect=false", url.Query);
             Assert.Contains("SessionToken=session-1", url.Query);
             Assert.Contains("applicationKind=Word2016", url.Query);
@@ -69,25 +72,31 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         public void TheAddressTurnsSingleSignOnOffAndNamesTheSubscriptionOnlyWhenTheSettingsSaySo()
         {
             var presentationLayer = Start();
-            var client = Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey);
+            Func<string, Uri> address = url =>
+            {
+                using (var dialog = presentationLayer.CreateDialog(new ShowDialogOptions(url)))
+                {
+                    return dialog.Url();
+                }
+            };
             try
             {
-                client.SetValue("SingleSignOn", 0);
-                client.SetValue("Subscription", "acme");
-                var query = presentationLayer.CreateDialog(new ShowDialogOptions("/DocumentBuilder/Web/Index")).Url().Query;
+                RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "SingleSignOn", false);
+                RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "Subscription", "acme", RegistryValueKind.String);
+                var query = address("/DocumentBuilder/Web/Index").Query;
                 Assert.Contains("realm=disable-sso", query);
                 Assert.Contains("subscription=acme", query);
 
-                client.SetValue("BetaClient", 1);
-                Assert.DoesNotContain("realm=", presentationLayer.CreateDialog(new ShowDialogOptions("/DocumentBuilder/Web/Index")).Url().Query);
-                Assert.Equal(new Uri("https://example.org/help?a=1"), presentationLayer.CreateDialog(new ShowDialogOptions("https://example.org/help?a=1")).Url());
+                RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "BetaClient", true);
+                Assert.DoesNotContain("realm=", address("/DocumentBuilder/Web/Index").Query);
+                Assert.Equal(new Uri("https://example.org/help?a=1"), address("https://example.org/help?a=1"));
             }
             finally
             {
-                client.DeleteValue("SingleSignOn", false);
-                client.DeleteValue("Subscription", false);
-                client.DeleteValue("BetaClient", false);
-                client.Dispose();
+                foreach (var name in new[] { "SingleSignOn", "Subscription", "BetaClient" })
+                {
+                    RegistrySettings.DeleteValue(Registry.CurrentUser, AddinHost.ClientKey, name);
+                }
                 // The add-in keeps a subscription once read; the other tests run without one.
                 typeof(OfficeAddinSettings).GetField("_subscription", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             }
