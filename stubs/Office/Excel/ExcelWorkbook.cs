@@ -274,6 +274,11 @@ namespace Microsoft.Office.Interop.Excel
             get { return _caption ?? _workbook.Name; }
             set { _caption = value; }
         }
+
+        /// <summary>
+        /// The window handle the host gives the workbook's window (0 while it has none).
+        /// </summary>
+        public int hWnd { get; set; }
     }
 
     public interface Sheets : IEnumerable

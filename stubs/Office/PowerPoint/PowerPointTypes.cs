@@ -534,7 +534,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         ppViewSlide = 1,
         ppViewNormal,
-        ppViewThumbnails
+        ppViewThumbnails,
+        ppViewSlideSorter
     }
 
     public enum PpProtectedViewCloseReason
