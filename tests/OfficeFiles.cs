@@ -29,7 +29,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
   <tags>
     <tag name=""Client"">ACME</tag>
     <tag name=""Quarter"">Q3</tag>
-    <tag name=""EdbsDocumentInfo"">&lt;documentinfo&gt;&lt;content&gt;&lt;document&gt;&lt;variables&gt;&lt;Client&gt;ACME&lt;/Client&gt;&lt;Sender&gt;&lt;Name&gt;Ann&lt;/Name&gt;&lt;/Sender&gt;&lt;/variables&gt;&lt;/document&gt;&lt;/content&gt;&lt;/documentinfo&gt;</tag>
+    <tag name=""EdbsDocumentInfo"">&lt;documentinfo culture=""de-DE""&gt;&lt;content&gt;&lt;document&gt;&lt;variables&gt;&lt;Client&gt;ACME&lt;/Client&gt;&lt;Sender&gt;&lt;Name&gt;Ann&lt;/Name&gt;&lt;/Sender&gt;&lt;/variables&gt;&lt;/document&gt;&lt;/content&gt;&lt;/documentinfo&gt;</tag>
   </tags>
   <design name=""Corporate"">
     <master>

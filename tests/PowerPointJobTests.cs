@@ -70,6 +70,14 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
+        public void AGeneratedPresentationGetsItsDocumentsCultureAsLanguageWhenItsWindowIsActivated()
+        {
+            var host = AddinHost.Start("powerpoint", true, Definition);
+            var presentation = host.OpenPresentation();
+            Assert.Equal(1031, (int)presentation.DefaultLanguageID);
+        }
+
+        [Fact]
         public void AnEventOfTheDefinitionRunsItsActionWhenPowerPointRaisesIt()
         {
             var host = AddinHost.Start("powerpoint", true, Definition);
