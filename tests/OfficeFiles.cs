@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using AddinExpress.MSO;
 using galvato.MicrosoftOfficeAddin.DocumentBuilderApi;
 using OfficeHost;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -82,11 +80,6 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var file = Path.Combine(AddinHost.ToolbarFolder, Guid.NewGuid().ToString("N") + extension);
             File.WriteAllText(file, content);
             return file;
-        }
-
-        public static Dictionary<string, ADXRibbonButton> Buttons(this Host host)
-        {
-            return host.RibbonTabs.SelectMany(t => t.Controls.OfType<ADXRibbonGroup>()).SelectMany(g => g.Controls.OfType<ADXRibbonButton>()).ToDictionary(b => b.Id);
         }
 
         /// <summary>
