@@ -105,7 +105,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
-        public void ThePageKeepsCookiesAndItsResultAndReadsTheClipboardsText()
+        public void ThePageKeepsCookiesAndItsResultAndUsesTheClipboard()
         {
             var host = WordDocuments.Start();
             var panel = host.Panel();
@@ -123,6 +123,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
             Clipboard.SetText("Dear customer");
             Assert.Equal(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Dear customer")), panel.getClipboardAsBase64("Text"));
+            Assert.True(panel.setClipboard("Library Item", new byte[] { 5, 6 }));
+            Assert.Equal(new byte[] { 5, 6 }, panel.getClipboard("Library Item"));
         }
 
         [Fact]
