@@ -26,7 +26,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
         public void Dispose()
         {
-            StopServer();
+            StopServer(_server);
         }
 
         [Fact]
@@ -106,7 +106,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var documents = ((Word.Application)host.Application).Documents.Count;
 
             // A restarted server knows no sessions.
-            StopServer();
+            StopServer(_server);
             _server = StartServer();
             Assert.Null(layer.Execute(@"\DefaultDocument", null, null, true));
 
@@ -114,7 +114,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Equal(documents + 1, ((Word.Application)host.Application).Documents.Count);
         }
 
-        private static Process StartServer()
+        internal static Process StartServer()
         {
             var program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
             var onMono = Type.GetType("Mono.Runtime") != null;
@@ -137,11 +137,11 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             }
         }
 
-        private void StopServer()
+        internal static void StopServer(Process server)
         {
-            _server.Kill();
-            _server.WaitForExit();
-            _server.Dispose();
+            server.Kill();
+            server.WaitForExit();
+            server.Dispose();
         }
     }
 }
