@@ -363,6 +363,7 @@ namespace galvato.MicrosoftOfficeAddin
 
             if (layer.Authenticate(ApplicationKind, !InvokeRequired(), false, true))
             {
+                layer.IsValid = true;
                 _presentationLayer = layer;
                 Authenticated();
             }
