@@ -35,7 +35,9 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     <OutlookSignature id=""CompanySignature"" action=""Local"" name=""Company""/>
     <OutlookSignature id=""OutlookSignature"" action=""Default""/>
     <OutlookSignature id=""ServerSignature"" action=""New"" name=""Company""/>
+    <OutlookMailItemSignature id=""MailSignature"" action=""New"" path=""\System\MailSettings\Signatures\Company"" variables=""Mail""/>
   </actions>
+  <variables name=""Mail""><custom name=""Department"" value=""Sales""/></variables>
   <application target=""Outlook"">
     <definition>
       <ribbon id=""Microsoft.Outlook.Explorer"">

@@ -74,6 +74,8 @@ namespace galvato.MicrosoftOfficeAddin.SmartParts
                 return;
             }
 
+            // A copy of its own, as the page's documents get, so saving it leaves the cached file be.
+            file.Hash = $"{file.Hash}_{Guid.NewGuid():n}";
             _officeAddin.WordDispatcher.OpenDocument(file);
             ActiveSmartPartPath = path;
         }

@@ -66,11 +66,19 @@ namespace Microsoft.Office.Interop.Word
         /// Marks Range (by default the collection's range, or the selection); a bookmark of the
         /// same name moves there.
         /// </summary>
-        public Bookmark Add(string Name, ref object Range)
+        public Bookmark Add(string Name, object Range)
         {
             var range = Range as RangeClass ?? _range ?? _document.Window.SelectionObject;
             _document.BookmarkNamed(Name)?.Delete();
             return new BookmarkClass(_document, Name, range.Story, range.Start, range.End);
+        }
+
+        /// <summary>
+        /// Explicit, so that a late-bound caller, passing the range by value, finds the one above.
+        /// </summary>
+        Bookmark Bookmarks.Add(string Name, ref object Range)
+        {
+            return Add(Name, Range);
         }
 
         public bool Exists(string Name)
@@ -89,6 +97,12 @@ namespace Microsoft.Office.Interop.Word
         {
             return Item(ref Index);
         }
+
+        /// <summary>
+        /// The default member, as late-bound callers index the collection.
+        /// </summary>
+        [System.Runtime.CompilerServices.IndexerName("Default")]
+        public Bookmark this[object Index] => Item(ref Index);
 
         public IEnumerator GetEnumerator()
         {

@@ -200,6 +200,14 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
+        /// Replaces the range by a paragraph mark, which the range then holds.
+        /// </summary>
+        public void InsertParagraph()
+        {
+            Text = "\r";
+        }
+
+        /// <summary>
         /// Replaces the range by a section break and collapses after it.
         /// </summary>
         public void InsertBreak(ref object Type)
@@ -218,6 +226,16 @@ namespace Microsoft.Office.Interop.Word
         {
             object missing = Missing.Value;
             InsertFile(FileName, ref missing, ref missing, ref missing, ref missing);
+        }
+
+        /// <summary>
+        /// InsertFile as a late-bound caller names its optional Attachment argument.
+        /// </summary>
+        public void InsertFile(string FileName, bool Attachment)
+        {
+            object missing = Missing.Value;
+            object attachment = Attachment;
+            InsertFile(FileName, ref missing, ref missing, ref missing, ref attachment);
         }
 
         public void InsertXML(string XML, ref object Transform)

@@ -1,0 +1,81 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace galvato.MicrosoftOfficeAddin.Tests
+{
+    /// <summary>
+    /// The jobs whose parts are kept on the server: smart parts the task pane's page creates,
+    /// edits, saves and deletes, and the Outlook signatures and mail settings, against the server
+    /// stand-in on the add-in's loopback port.
+    /// </summary>
+    public class ServerPartsTests : IDisposable
+    {
+        private readonly Process _server = ServerJobTests.StartServer();
+
+        public void Dispose()
+        {
+            ServerJobTests.StopServer(_server);
+        }
+
+        [Fact]
+        public void ThePanelEditsASmartPartSavesItInACultureAndDeletesThatCultureAgain()
+        {
+            // Of a template, as the page's CreateSmartPart runs into Marshal.ReleaseComObject here.
+            const string path = @"\Templates\Letter";
+            var host = WordDocuments.Start();
+            var word = (Word.Application)host.Application;
+            var panel = host.Panel();
+
+            panel.EditSmartPart(path, "nl-NL");
+            Assert.Equal("Letter\rDear ,\r\rKind regards\r", word.ActiveDocument.Range().Text);
+            word.ActiveDocument.Range().Text = "Met vriendelijke groet";
+            Assert.True(host.Panel(word.ActiveWindow).SaveSmartPart(path, "nl-NL", true));
+            Assert.Equal(1, word.Documents.Count);
+
+            panel.EditSmartPart(path, "nl-NL");
+            Assert.Equal("Met vriendelijke groet\r", word.ActiveDocument.Range().Text);
+            panel.DeleteSmartPartLanguage(path, "nl-NL");
+            panel.EditSmartPart(null, "nl-NL");
+            Assert.Equal("Letter\rDear ,\r\rKind regards\r", word.ActiveDocument.Range().Text);
+        }
+
+        [Fact]
+        public void OutlookTakesTheSignaturesActiveSignatureAndMailFontFromTheServer()
+        {
+            var host = OutlookHost.Start();
+
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => host.Addin().OfficeAddin.UpdateOutlookSettings(false, false, false, true)));
+
+            var signature = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Signatures", "Company.htm");
+            Assert.Equal(File.ReadAllBytes(signature), File.ReadAllBytes(Path.Combine(OutlookHost.SignatureFolder, "Company.htm")));
+            var mail = (Outlook.MailItem)host.Outlook().CreateItem(Outlook.OlItemType.olMailItem);
+            Assert.Contains("Sample Ltd.", mail.HTMLBody);
+            var font = (byte[])Registry.CurrentUser.OpenSubKey(OutlookHost.MailSettingsKey).GetValue("ComposeFontSimple");
+            Assert.Equal("Calibri", Encoding.ASCII.GetString(font, 0x1a, 7));
+        }
+
+        [Fact]
+        public void ServerSignatureOpensANewMailWithTheSignatureTheServerGenerates()
+        {
+            var host = OutlookHost.Start();
+
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => host.Buttons()["ServerSignature"].Click()));
+
+            var mail = (Outlook.MailItem)host.Outlook().ActiveInspector().CurrentItem;
+            Assert.Contains("Kind regards,<br/>Sample Ltd.", mail.HTMLBody);
+
+            OutlookHost.ChooseSignature("New Signature", "Local", "<p>Regards</p>");
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => Assert.True(host.Addin().OfficeAddin.DynamicToolbar.ExecuteActionValue("MailSignature", true))));
+            mail = (Outlook.MailItem)host.Outlook().ActiveInspector().CurrentItem;
+            Assert.Contains("Sample Ltd.", mail.HTMLBody);
+            Assert.DoesNotContain("Regards", mail.HTMLBody);
+        }
+    }
+}
