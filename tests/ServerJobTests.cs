@@ -130,7 +130,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                         return server;
                     }
                 }
-                catch (SocketException) when (tries < 100 && !server.HasExited)
+                catch (SocketException) when (tries < 300 && !server.HasExited)
                 {
                     Thread.Sleep(100);
                 }

@@ -84,6 +84,11 @@ namespace OfficeHost
                 throw new InvalidOperationException("usage: OfficeHost " + string.Join("|", KindNames));
             }
 
+            // Under Mono an HTTP call made on a thread with a WinForms synchronization context may
+            // wait for a continuation posted to that same thread, which the add-in's synchronous
+            // server calls block; the host's thread keeps none.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             var host = new Host(kind);
             var addinType = FindAddinType();
             host.Application = Activator.CreateInstance(FindApplicationType(Kinds[kind].ProgId));
