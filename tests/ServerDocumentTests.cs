@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
@@ -9,7 +12,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
     /// The toolbar's and the pages' jobs on documents and objects of the server, against the
-    /// server stand-in: modifying a document it generated and running a server object.
+    /// server stand-in: generating a document from the template window, viewing data, modifying a
+    /// document it generated and running a server object.
     /// </summary>
     public class ServerDocumentTests : IDisposable
     {
@@ -59,6 +63,63 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             new WebDialogScriptLayer(layer, new WebDialogHost(layer, layer.AbsoluteUri("Web"), null)).ExecuteObject(@"\Templates\Letter", "GenerateDocument", @"{""Name"":""Ann""}");
             Assert.Equal(documents + 2, word.Documents.Count);
             Assert.Equal("Ann", word.ActiveDocument.Variables["Name"].Value);
+        }
+
+        [Fact]
+        public void TheDocumentBuilderShortcutOpensTheTemplateWindowAndGeneratesTheChosenTemplate()
+        {
+            var host = WordDocuments.Start();
+            var word = (Word.Application)host.Application;
+            var documents = word.Documents.Count;
+            Uri url = null;
+
+            Assert.Empty(WebPage.Answer(
+                (dialog, page) =>
+                {
+                    url = dialog.Url();
+                    page.CloseWindow(@"\Templates\Letter");
+                },
+                () => Assert.True(host.Module.HandleKey(Keys.Control | Keys.Shift | Keys.Alt | Keys.D))));
+
+            Assert.Equal($"http://127.0.0.1:{AddinHost.ServerPort}/DocumentBuilder/Web/Index", url.GetLeftPart(UriPartial.Path));
+            Assert.Contains("callback=void", url.Query);
+            Assert.Equal(documents + 1, word.Documents.Count);
+            Assert.Contains("Kind regards", word.ActiveDocument.Range().Text);
+            Assert.Equal(@"\Templates\Letter", host.Addin().OfficeAddin.DefaultDispatcher.ReadMetaInformation("eDbsPath"));
+        }
+
+        [Fact]
+        public void ViewDataOpensTheDataViewAndThenUpdatesOutlooksSettingsFromTheServer()
+        {
+            var host = OutlookHost.Start();
+            Uri url = null;
+            var size = Size.Empty;
+
+            Assert.Empty(WebPage.Answer(
+                (dialog, page) =>
+                {
+                    url = dialog.Url();
+                    size = dialog.Size;
+                    page.CloseWindow();
+                },
+                () => Assert.True(host.Addin().OfficeAddin.DynamicToolbar.ExecuteActionValue("System.ViewData", true))));
+
+            Assert.Equal($"http://127.0.0.1:{AddinHost.ServerPort}/DocumentBuilder/Web/Index", url.GetLeftPart(UriPartial.Path));
+            Assert.Contains("callback=void&views=viewData", url.Query);
+            Assert.Equal(new Size(900, 600), size);
+            // The queued update runs on a thread of its own and ends in the prompt to restart
+            // Outlook for the options it set.
+            var prompted = false;
+            var restart = Modal.Answer(DialogResult.No, () =>
+            {
+                for (var tries = 0; tries < 100 && !prompted; tries++)
+                {
+                    Thread.Sleep(100);
+                    Application.DoEvents();
+                }
+            }, form => prompted = true);
+            Assert.Contains("require Outlook to be restarted", restart.Single());
+            Assert.True(File.Exists(Path.Combine(OutlookHost.SignatureFolder, "Company.htm")));
         }
     }
 }
