@@ -216,21 +216,18 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 File.WriteAllText(Path.Combine(AddinHost.ToolbarFolder, name), "<document><body>macros</body></document>");
             }
 
-            using (var key = Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey))
+            RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "DynamicToolbarDisabledAddins", "letters.dotm", RegistryValueKind.String);
+            try
             {
-                key.SetValue("DynamicToolbarDisabledAddins", "letters.dotm");
-                try
-                {
-                    var host = ToolbarHost.Start(ToolbarHost.Definition("", "").Replace("<files/>", "<files><item>Tools_v20240101000000.dotm</item><item>Letters_v20240101000000.dotm</item></files>"), out _);
+                var host = ToolbarHost.Start(ToolbarHost.Definition("", "").Replace("<files/>", "<files><item>Tools_v20240101000000.dotm</item><item>Letters_v20240101000000.dotm</item></files>"), out _);
 
-                    var word = (Word.Application)host.Application;
-                    Assert.Equal(new[] { "Tools_v20240101000000.dotm" }, word.AddIns.Cast<Word.AddIn>().Where(a => a.Installed).Select(a => a.Name));
-                    Assert.False(File.Exists(Path.Combine(AddinHost.ToolbarFolder, "Gone_v20240101000000.dotm")));
-                }
-                finally
-                {
-                    key.DeleteValue("DynamicToolbarDisabledAddins");
-                }
+                var word = (Word.Application)host.Application;
+                Assert.Equal(new[] { "Tools_v20240101000000.dotm" }, word.AddIns.Cast<Word.AddIn>().Where(a => a.Installed).Select(a => a.Name));
+                Assert.False(File.Exists(Path.Combine(AddinHost.ToolbarFolder, "Gone_v20240101000000.dotm")));
+            }
+            finally
+            {
+                RegistrySettings.DeleteValue(Registry.CurrentUser, AddinHost.ClientKey, "DynamicToolbarDisabledAddins");
             }
         }
     }
