@@ -1,7 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.Dynamic;
+using System.IO;
+using System.Net;
+using System.Reflection;
 using Microsoft.Win32;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace galvato.MicrosoftOfficeAddin.Tests
@@ -89,6 +93,83 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.False(panel.Delete(@"\Templates\Letter"));
             Assert.True(panel.Delete(@"\Templates\Offer"));
             Assert.False(panel.Delete(@"\Templates\Offer"));
+        }
+
+        [Fact]
+        public void WithoutSingleSignOnTheLoginDialogSignsInAndTheCertificateItLeavesSignsInWithoutUi()
+        {
+            var addin = AddinHost.Start("word", false).Addin().OfficeAddin;
+            var layer = new PresentationLayer(new ServiceLayer(OfficeAddinSettings.SettingDefaultServer), addin);
+            var certificateFile = Path.Combine(OfficeAddinSettings.FolderCertificates, $"127.0.0.1${AddinHost.ServerPort}.xml");
+            var client = Registry.CurrentUser.OpenSubKey(AddinHost.ClientKey, true);
+            client.SetValue("SingleSignOn", 0);
+            try
+            {
+                Uri url = null;
+                string caption = null;
+                var signedIn = false;
+                var shown = WebPage.Answer(
+                    (dialog, page) =>
+                    {
+                        url = dialog.Url();
+                        caption = dialog.Text;
+                        // The login page signs the user in on the server and hands back its answer.
+                        var json = new WebClient().DownloadString(url + "&format=json");
+                        page.CloseWindow(JsonConvert.DeserializeObject<LoginResult>(json));
+                    },
+                    () => signedIn = layer.Authenticate(addin.ApplicationKind, true, true));
+
+                Assert.Empty(shown);
+                Assert.True(signedIn);
+                Assert.Equal("/DocumentBuilder/Web/Logon", url.AbsolutePath);
+                Assert.Contains("realm=disable-sso", url.Query);
+                Assert.Equal("Login", caption); // no subscription is set here
+                var token = layer.ServiceLayer.SessionToken;
+                Assert.True(layer.ServiceLayer.GetUserClientSettings().SidePanelAllowed);
+                Assert.True(File.Exists(certificateFile));
+
+                Assert.True(layer.Authenticate(addin.ApplicationKind, false, true));
+                Assert.NotEqual(token, layer.ServiceLayer.SessionToken);
+            }
+            finally
+            {
+                client.DeleteValue("SingleSignOn");
+                File.Delete(certificateFile);
+            }
+        }
+
+        /// <summary>
+        /// The login page's answer as the add-in reads a script object: through IReflect.
+        /// </summary>
+        private class LoginResult : IReflect
+        {
+            public string Token { get; set; }
+
+            public string Username { get; set; }
+
+            public Type UnderlyingSystemType => GetType();
+
+            public PropertyInfo GetProperty(string name, BindingFlags bindingAttr) => GetType().GetProperty(name);
+
+            public PropertyInfo GetProperty(string name, BindingFlags bindingAttr, Binder binder, Type returnType, Type[] types, ParameterModifier[] modifiers) => GetType().GetProperty(name);
+
+            public PropertyInfo[] GetProperties(BindingFlags bindingAttr) => GetType().GetProperties();
+
+            public MethodInfo GetMethod(string name, BindingFlags bindingAttr) => null;
+
+            public MethodInfo GetMethod(string name, BindingFlags bindingAttr, Binder binder, Type[] types, ParameterModifier[] modifiers) => null;
+
+            public MethodInfo[] GetMethods(BindingFlags bindingAttr) => new MethodInfo[0];
+
+            public FieldInfo GetField(string name, BindingFlags bindingAttr) => null;
+
+            public FieldInfo[] GetFields(BindingFlags bindingAttr) => new FieldInfo[0];
+
+            public MemberInfo[] GetMember(string name, BindingFlags bindingAttr) => GetType().GetMember(name);
+
+            public MemberInfo[] GetMembers(BindingFlags bindingAttr) => GetType().GetMembers();
+
+            public object InvokeMember(string name, BindingFlags invokeAttr, Binder binder, object target, object[] args, ParameterModifier[] modifiers, System.Globalization.CultureInfo culture, string[] namedParameters) => null;
         }
     }
 }
