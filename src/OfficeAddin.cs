@@ -1234,7 +1234,7 @@ namespace galvato.MicrosoftOfficeAddin
 
         private void CleanTemplateCache()
         {
-            using (OfficeAddinLogger.TimedOperation("CleanDynamicToolbarDisabledAddins"))
+            using (OfficeAddinLogger.TimedOperation("CleanTemplateCache"))
             {
                 var cacheFolder = new DirectoryInfo(OfficeAddinSettings.FolderTemplates);
 
