@@ -21,7 +21,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             RegistrySettings.SetValue(Registry.CurrentUser, AddinHost.ClientKey, "ShowFirstRun", 1);
             try
             {
-                var server = ServerJobTests.StartServer();
+                var server = ServerTestBase.StartServer();
                 try
                 {
                     OfficeHost.Host host = null;
@@ -32,7 +32,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 }
                 finally
                 {
-                    ServerJobTests.StopServer(server);
+                    ServerTestBase.StopServer(server);
                 }
 
                 OfficeHost.Host stopped = null;

@@ -15,16 +15,9 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     /// The housekeeping the add-in queues at its start and after its sign-in, run as the add-in
     /// runs its queued tasks, against the server stand-in.
     /// </summary>
-    public class HousekeepingTests : IDisposable
+    public class HousekeepingTests : ServerTestBase
     {
         private const string Resiliency = @"Software\Microsoft\Office\16.0\Word\Resiliency";
-
-        private readonly Process _server = ServerJobTests.StartServer();
-
-        public void Dispose()
-        {
-            ServerJobTests.StopServer(_server);
-        }
 
         [Fact]
         public void TheQueuedTasksKeepTheAddinEnabledEnableTheToolbarsAddinsAndCleanTheCaches()

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -15,15 +14,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     /// server stand-in: generating a document from the template window, viewing data, modifying a
     /// document it generated and running a server object.
     /// </summary>
-    public class ServerDocumentTests : IDisposable
+    public class ServerDocumentTests : ServerTestBase
     {
-        private readonly Process _server = ServerJobTests.StartServer();
-
-        public void Dispose()
-        {
-            ServerJobTests.StopServer(_server);
-        }
-
         [Fact]
         public void ModifyingAGeneratedDocumentRunsItsServerObjectAgainWithItsInfoAndRestoresItsOptions()
         {

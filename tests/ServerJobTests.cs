@@ -1,9 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using System.Xml.Linq;
 using galvato.MicrosoftOfficeAddin.DynamicToolbar.Enums;
 using galvaTo.Encryption;
@@ -14,20 +11,11 @@ using Word = Microsoft.Office.Interop.Word;
 namespace galvato.MicrosoftOfficeAddin.Tests
 {
     /// <summary>
-    /// The jobs that go through the server, against the server stand-in (its program, with its
-    /// own data) on the add-in's loopback port. Each test starts it anew, so no session is known
-    /// at the start.
+    /// The jobs that go through the server, against the server stand-in.
     /// </summary>
-    public class ServerJobTests : IDisposable
+    public class ServerJobTests : ServerTestBase
     {
         private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private Process _server = StartServer();
-
-        public void Dispose()
-        {
-            StopServer(_server);
-        }
 
         [Fact]
         public void SignInIsSilentAndThenWithTheCertificateTheServerWasGiven()
@@ -106,42 +94,12 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var documents = ((Word.Application)host.Application).Documents.Count;
 
             // A restarted server knows no sessions.
-            StopServer(_server);
-            _server = StartServer();
+            StopServer(Server);
+            Server = StartServer();
             Assert.Null(layer.Execute(@"\DefaultDocument", null, null, true));
 
             Assert.NotEqual(token, layer.ServiceLayer.SessionToken);
             Assert.Equal(documents + 1, ((Word.Application)host.Application).Documents.Count);
-        }
-
-        internal static Process StartServer()
-        {
-            var program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
-            var onMono = Type.GetType("Mono.Runtime") != null;
-            var server = Process.Start(new ProcessStartInfo(onMono ? "mono" : program, (onMono ? $"\"{program}\" " : string.Empty) + AddinHost.ServerPort) { UseShellExecute = false });
-
-            // Listening once it takes a connection.
-            for (var tries = 0; ; tries++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", AddinHost.ServerPort))
-                    {
-                        return server;
-                    }
-                }
-                catch (SocketException) when (tries < 300 && !server.HasExited)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-        }
-
-        internal static void StopServer(Process server)
-        {
-            server.Kill();
-            server.WaitForExit();
-            server.Dispose();
         }
     }
 }

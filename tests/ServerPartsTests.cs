@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -15,15 +14,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     /// edits, saves and deletes, and the Outlook signatures and mail settings, against the server
     /// stand-in on the add-in's loopback port.
     /// </summary>
-    public class ServerPartsTests : IDisposable
+    public class ServerPartsTests : ServerTestBase
     {
-        private readonly Process _server = ServerJobTests.StartServer();
-
-        public void Dispose()
-        {
-            ServerJobTests.StopServer(_server);
-        }
-
         [Fact]
         public void ThePanelEditsASmartPartSavesItInACultureAndDeletesThatCultureAgain()
         {

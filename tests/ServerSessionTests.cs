@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Dynamic;
 using System.IO;
 using System.Net;
@@ -14,15 +13,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     /// The subscription refresh and what the side panel page does with the session and the server's
     /// objects, against the server stand-in, started anew for each test.
     /// </summary>
-    public class ServerSessionTests : IDisposable
+    public class ServerSessionTests : ServerTestBase
     {
-        private readonly Process _server = ServerJobTests.StartServer();
-
-        public void Dispose()
-        {
-            ServerJobTests.StopServer(_server);
-        }
-
         [Fact]
         public void TheSubscriptionRefreshFindsNoHostAvailableAndLeavesTheAddinUnactivated()
         {
