@@ -7,12 +7,12 @@ namespace galvato.MicrosoftOfficeAddin
         #region Methods
 
         /// <summary>
-        /// A null object returns 0 instead of throwing. Otherwise it returns the remaining
-        /// reference count from ReleaseComObject.
+        /// A null object, or one that is no COM object, returns 0 instead of throwing. Otherwise it
+        /// returns the remaining reference count from ReleaseComObject.
         /// </summary>
         public static int TryReleaseComObject(this object obj)
         {
-            if (obj == null)
+            if (obj == null || !Marshal.IsComObject(obj))
             {
                 return 0;
             }

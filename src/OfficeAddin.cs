@@ -916,7 +916,7 @@ namespace galvato.MicrosoftOfficeAddin
                         }
                         else
                         {
-                            Marshal.ReleaseComObject(currentItem);
+                            currentItem.TryReleaseComObject();
                         }
                     }
                 }
@@ -924,7 +924,7 @@ namespace galvato.MicrosoftOfficeAddin
                 {
                     if (selection != null)
                     {
-                        Marshal.ReleaseComObject(selection);
+                        selection.TryReleaseComObject();
                     }
                 }
             }
@@ -939,7 +939,7 @@ namespace galvato.MicrosoftOfficeAddin
                 }
                 else
                 {
-                    Marshal.ReleaseComObject(currentItem);
+                    currentItem.TryReleaseComObject();
                 }
             }
         }
@@ -1418,7 +1418,7 @@ namespace galvato.MicrosoftOfficeAddin
             {
                 if (explorers != null)
                 {
-                    Marshal.ReleaseComObject(explorers);
+                    explorers.TryReleaseComObject();
                 }
             }
 

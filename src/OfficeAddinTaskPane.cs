@@ -157,7 +157,7 @@ namespace galvato.MicrosoftOfficeAddin
             // The pane owns the COM reference to its document and releases it when disposed.
             if (disposing && ActiveDocument !=null)
             {
-                Marshal.ReleaseComObject(ActiveDocument);
+                ActiveDocument.TryReleaseComObject();
                 ActiveDocument = null;
             }
             base.Dispose(disposing);

@@ -443,7 +443,7 @@ namespace galvato.MicrosoftOfficeAddin
                             }
                             else
                             {
-                                if (result.Errors.Length > 0 && throwOnError)
+                                if (result.Errors.Length > 0)
                                 {
                                     OfficeAddinEventHelper.HandleServerError(string.Join(Environment.NewLine, Array.ConvertAll(result.Errors, error => error.Message)), MessageBoxButtons.OK);
                                 }

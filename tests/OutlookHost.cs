@@ -36,6 +36,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     <OutlookSignature id=""OutlookSignature"" action=""Default""/>
     <OutlookSignature id=""ServerSignature"" action=""New"" name=""Company""/>
     <OutlookMailItemSignature id=""MailSignature"" action=""New"" path=""\System\MailSettings\Signatures\Company"" variables=""Mail""/>
+    <OutlookMailItemSignature id=""ReplySignature"" action=""Reply"" path=""\System\MailSettings\Signatures\Company""/>
   </actions>
   <variables name=""Mail""><custom name=""Department"" value=""Sales""/></variables>
   <application target=""Outlook"">

@@ -65,9 +65,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var host = AddinHost.Start("powerpoint", true, Definition);
             var presentation = host.OpenPresentation();
 
-            // The replacer goes no further than the slide's first shape: it releases the shapes with
-            // Marshal.ReleaseComObject, which fails on the stand-in's objects.
-            Modal.Answer(DialogResult.OK, () => host.LibraryPage().InsertSlideFromBase64(Convert.ToBase64String(Encoding.UTF8.GetBytes(LibrarySlide))));
+            var inserted = false;
+            Modal.Answer(DialogResult.OK, () => inserted = host.LibraryPage().InsertSlideFromBase64(Convert.ToBase64String(Encoding.UTF8.GetBytes(LibrarySlide))));
+
+            Assert.True(inserted);
 
             Assert.Equal(3, presentation.Slides.Count);
             Assert.Equal("Offer for ACME", presentation.Slides[2].Texts()[0]);
@@ -80,9 +81,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var host = AddinHost.Start("powerpoint", true, Definition);
             var presentation = host.OpenPresentation();
 
-            // Once the picture is in, InsertPicture releases the slide with Marshal.ReleaseComObject,
-            // which fails on the stand-in's objects.
-            Modal.Answer(DialogResult.OK, () => host.LibraryPage().InsertPictureFromBase64(Convert.ToBase64String(OfficeFiles.Png(200, 100)), "200", "100"));
+            var inserted = false;
+            Modal.Answer(DialogResult.OK, () => inserted = host.LibraryPage().InsertPictureFromBase64(Convert.ToBase64String(OfficeFiles.Png(200, 100)), "200", "100"));
+
+            Assert.True(inserted);
 
             var picture = presentation.Slides[1].Shapes.Cast<PowerPoint.Shape>().Single(s => s.Type == MsoShapeType.msoPicture);
             Assert.Equal(new[] { 405f, 232.5f, 150f, 75f }, new[] { picture.Left, picture.Top, picture.Width, picture.Height });

@@ -58,6 +58,35 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
+        public void AServerObjectTheServerDoesNotKnowShowsTheServersMessage()
+        {
+            var host = WordDocuments.Start(@"<ExecuteObject id=""Unknown"" name=""\Templates\Unknown""/>",
+                @"<ribbon id=""Microsoft.Word.Document""><tab customid=""T""><group customid=""G""><button customid=""Unknown"" executeaction=""Unknown""/></group></tab></ribbon>");
+            var documents = ((Word.Application)host.Application).Documents.Count;
+
+            Assert.Contains(@"There is no template '\Templates\Unknown'.", Modal.Answer(DialogResult.OK, () => host.Buttons()["Unknown"].Click()).Single());
+            Assert.Equal(documents, ((Word.Application)host.Application).Documents.Count);
+        }
+
+        [Fact]
+        public void DestinationSendSendsTheDocumentAndRunsTheActionOfTheServersAnswer()
+        {
+            var host = WordDocuments.Start(@"<DestinationSend id=""Archive"" name=""Archive"" onsuccessaction=""messagebox:{DestinationSend.ApiResponse}"" onfailureaction=""messagebox:{DestinationSend.ErrorMessage}""/>
+                <DestinationSend id=""Unnamed"" name=""Archive"" filename=""c:"" onfailureaction=""messagebox:{DestinationSend.ErrorMessage}""/>");
+            Assert.Null(host.Addin().OfficeAddin.PresentationLayer.Execute(@"\Templates\Letter", "GenerateDocument", new { Name = "Ann" }));
+            Application.DoEvents();
+            var name = ((Word.Application)host.Application).ActiveDocument.Name;
+            var sent = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sent", name);
+            File.Delete(sent);
+
+            var (result, shown) = host.Execute("Archive");
+            Assert.True(result);
+            Assert.Contains(@"""fileName"": """ + name + @"""", shown.Single());
+            Assert.Contains("Kind regards", File.ReadAllText(sent));
+            Assert.Contains("A document and a file name are needed.", host.Execute("Unnamed").Shown.Single());
+        }
+
+        [Fact]
         public void TheDocumentBuilderShortcutOpensTheTemplateWindowAndGeneratesTheChosenTemplate()
         {
             var host = WordDocuments.Start();

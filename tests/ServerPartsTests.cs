@@ -17,25 +17,28 @@ namespace galvato.MicrosoftOfficeAddin.Tests
     public class ServerPartsTests : ServerTestBase
     {
         [Fact]
-        public void ThePanelEditsASmartPartSavesItInACultureAndDeletesThatCultureAgain()
+        public void ThePanelCreatesASmartPartEditsItSavesItInACultureAndDeletesThatCultureAgain()
         {
-            // Of a template, as the page's CreateSmartPart runs into Marshal.ReleaseComObject here.
-            const string path = @"\Templates\Letter";
             var host = WordDocuments.Start();
             var word = (Word.Application)host.Application;
+            host.Open("<document><body>Kind regards</body></document>");
             var panel = host.Panel();
+            var documents = word.Documents.Count;
 
+            panel.CreateSmartPart(@"\SmartParts");
+            var path = host.Addin().OfficeAddin.SmartParts.ActiveSmartPartPath;
+            Assert.StartsWith(@"\SmartParts\", path);
             panel.EditSmartPart(path, "nl-NL");
-            Assert.Equal("Letter\rDear ,\r\rKind regards\r", word.ActiveDocument.Range().Text);
+            Assert.Equal("Kind regards\r", word.ActiveDocument.Range().Text);
             word.ActiveDocument.Range().Text = "Met vriendelijke groet";
             Assert.True(host.Panel(word.ActiveWindow).SaveSmartPart(path, "nl-NL", true));
-            Assert.Equal(1, word.Documents.Count);
+            Assert.Equal(documents, word.Documents.Count);
 
             panel.EditSmartPart(path, "nl-NL");
             Assert.Equal("Met vriendelijke groet\r", word.ActiveDocument.Range().Text);
             panel.DeleteSmartPartLanguage(path, "nl-NL");
             panel.EditSmartPart(null, "nl-NL");
-            Assert.Equal("Letter\rDear ,\r\rKind regards\r", word.ActiveDocument.Range().Text);
+            Assert.Equal("Kind regards\r", word.ActiveDocument.Range().Text);
         }
 
         [Fact]
@@ -51,6 +54,22 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Contains("Sample Ltd.", mail.HTMLBody);
             var font = (byte[])Registry.CurrentUser.OpenSubKey(OutlookHost.MailSettingsKey).GetValue("ComposeFontSimple");
             Assert.Equal("Calibri", Encoding.ASCII.GetString(font, 0x1a, 7));
+        }
+
+        [Fact]
+        public void AReplySignatureWithoutVariablesAnswersTheSelectedMailWithTheServersSignature()
+        {
+            var host = OutlookHost.Start();
+            var outlook = host.Outlook();
+            ((Outlook.ExplorerClass)outlook.ActiveExplorer()).AddToSelection(host.Received("Offer", "Please send an offer."));
+            OutlookHost.ChooseSignature("Reply-Forward Signature", "Local", "<p>Regards</p>");
+
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => Assert.True(host.Addin().OfficeAddin.DynamicToolbar.ExecuteActionValue("ReplySignature", true))));
+
+            var reply = (Outlook.MailItem)outlook.ActiveInspector().CurrentItem;
+            Assert.Equal("RE: Offer", reply.Subject);
+            Assert.Contains("Sample Ltd.", reply.HTMLBody);
+            Assert.DoesNotContain("Regards", reply.HTMLBody);
         }
 
         [Fact]

@@ -63,20 +63,20 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Equal(1, document.ActiveWindow.Selection.Range.ListFormat.ListValue);
         }
 
-        private const string Rotate = @"<WordChangePageOrientation id=""Rotate"" allowfrom=""b:from"" allowto=""b:to"" adjustmargins=""false""/>";
+        private const string Rotate = @"<WordChangePageOrientation id=""Rotate"" allowfrom=""b:from"" allowto=""b:to"" adjustmargins=""false"" onlandscapeaction=""messagebox:Landscape""/>";
 
         private const string Appendix = @"<document><body>Letter<p/><bookmarkStart name=""from""/><bookmarkEnd name=""from""/>Appendix<p/>Table<bookmarkStart name=""to""/><bookmarkEnd name=""to""/><p/>End</body></document>";
 
         [Fact]
         public void ChangePageOrientationStartsALandscapeSectionAtTheCursor()
         {
-            // After the section is made the action stops at MarshalExtensions.TryReleaseComObject,
-            // as a stand-in object is no COM object; the section is what the user sees.
             var host = WordDocuments.Start(Rotate);
             var document = host.Open(Appendix);
             document.Select(7, 7);
 
-            host.Execute("Rotate");
+            var (result, shown) = host.Execute("Rotate");
+            Assert.True(result);
+            Assert.Contains("Landscape", shown.Single());
             Assert.Equal(2, document.Sections.Count);
             Assert.Equal(Word.WdOrientation.wdOrientPortrait, document.Sections[1].PageSetup.Orientation);
             Assert.Equal(Word.WdOrientation.wdOrientLandscape, document.Sections[2].PageSetup.Orientation);
@@ -122,8 +122,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.DoesNotContain("Execute: " + path, WordDocuments.Log());
         }
 
-        private const string Properties = @"<customProperties><property name=""Client"" type=""msoPropertyTypeString"">ACME</property></customProperties>
-  <contentTypeProperties><property name=""Client"">old</property></contentTypeProperties>";
+        private const string Properties = @"<customProperties><property name=""Client"" type=""msoPropertyTypeString"">ACME</property><property name=""Project"" type=""msoPropertyTypeString"">Offer</property></customProperties>
+  <contentTypeProperties><property name=""Client"">old</property><property name=""Project"">old</property></contentTypeProperties>";
 
         private static object ContentType(Word.Document document, string name)
         {
@@ -145,13 +145,12 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         [Fact]
         public void UpdateContentTypePropertiesCopiesTheCustomProperties()
         {
-            // Each copy is followed by MarshalExtensions.TryReleaseComObject, which stops at a
-            // stand-in object (no COM object), so only the first property is copied here.
             var host = WordDocuments.Start();
             var document = host.Open("<document>" + Properties + "<body>Letter</body></document>");
 
-            host.Execute("System.UpdateContentTypeProperties");
+            Assert.True(host.Execute("System.UpdateContentTypeProperties").Result);
             Assert.Equal("ACME", ContentType(document, "Client"));
+            Assert.Equal("Offer", ContentType(document, "Project"));
         }
 
         private const string SaveEvent = @"<event id=""DocumentBeforeSave"" executeaction=""System.Word.Event.DocumentBeforeSave.UpdateContentTypeProperties""/>";

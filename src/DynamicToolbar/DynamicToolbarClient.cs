@@ -657,7 +657,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
         public bool TryGetVariables(string name, out ActionVariables variables)
         {
             variables = null;
-            if (_variableCollections.ContainsKey(name))
+            if (name != null && _variableCollections.ContainsKey(name))
             {
                 variables = _variableCollections[name];
             }

@@ -121,7 +121,8 @@ namespace Microsoft.Office.Interop.Outlook
 
                 if (text != null && text != _editorText)
                 {
-                    _html = Splice(_html, _editorText, text);
+                    // Without the editor's last paragraph mark, which the HTML does not hold.
+                    _html = Splice(_html, _editorText.Remove(_editorText.Length - 1), text.Remove(text.Length - 1));
                     _editorText = text;
                 }
 
@@ -266,7 +267,9 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>
-        /// Puts the body's text into the Word editor, when there is one.
+        /// Puts the body's text into the Word editor, when there is one. Only the text that differs
+        /// is replaced, the new put in before the old is deleted, so that bookmarks keep their
+        /// places around it, as their anchors in the HTML keep them in Outlook.
         /// </summary>
         internal void WriteEditor()
         {
@@ -274,7 +277,14 @@ namespace Microsoft.Office.Interop.Outlook
 
             if (editor != null)
             {
-                editor.Range().Text = ToText(_html, null);
+                string oldText = editor.Range().Text;
+                string newText = ToText(_html, null) + "\r";
+                Differ(oldText, newText, out int prefix, out int suffix);
+                object start = prefix;
+                editor.Range(ref start, ref start).Text = newText.Substring(prefix, newText.Length - prefix - suffix);
+                object from = newText.Length - suffix;
+                object to = newText.Length - suffix + oldText.Length - prefix - suffix;
+                editor.Range(ref from, ref to).Delete();
                 _editorText = editor.Range().Text;
             }
         }
@@ -345,8 +355,25 @@ namespace Microsoft.Office.Interop.Outlook
         /// </summary>
         private static string Splice(string html, string oldText, string newText)
         {
-            int prefix = 0;
-            int suffix = 0;
+            Differ(oldText, newText, out int prefix, out int suffix);
+            List<int> map = new List<int>();
+            ToText(html, map);
+            int bodyEnd = html.LastIndexOf("</body", StringComparison.OrdinalIgnoreCase);
+            Func<int, int> position = index => index < map.Count ? map[index] : (bodyEnd < 0 ? html.Length : bodyEnd);
+            int start = position(prefix);
+            int end = Math.Max(start, position(oldText.Length - suffix));
+            string inserted = WebUtility.HtmlEncode(newText.Substring(prefix, newText.Length - prefix - suffix)).Replace("\r", "<br>");
+
+            return html.Substring(0, start) + inserted + html.Substring(end);
+        }
+
+        /// <summary>
+        /// The lengths of the common start and end of two texts, not overlapping.
+        /// </summary>
+        private static void Differ(string oldText, string newText, out int prefix, out int suffix)
+        {
+            prefix = 0;
+            suffix = 0;
 
             while (prefix < oldText.Length && prefix < newText.Length && oldText[prefix] == newText[prefix])
             {
@@ -357,16 +384,6 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 suffix++;
             }
-
-            List<int> map = new List<int>();
-            ToText(html, map);
-            int bodyEnd = html.LastIndexOf("</body", StringComparison.OrdinalIgnoreCase);
-            Func<int, int> position = index => index < map.Count ? map[index] : (bodyEnd < 0 ? html.Length : bodyEnd);
-            int start = position(prefix);
-            int end = Math.Max(start, position(oldText.Length - suffix));
-            string inserted = WebUtility.HtmlEncode(newText.Substring(prefix, newText.Length - prefix - suffix)).Replace("\r", "<br>");
-
-            return html.Substring(0, start) + inserted + html.Substring(end);
         }
 
         /// <summary>
