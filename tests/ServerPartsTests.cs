@@ -43,10 +43,13 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         {
             var host = OutlookHost.Start();
 
-            Assert.Empty(Modal.Answer(DialogResult.OK, () => host.Addin().OfficeAddin.UpdateOutlookSettings(false, false, false, true)));
-
             var signature = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Signatures", "Company.htm");
-            Assert.Equal(File.ReadAllBytes(signature), File.ReadAllBytes(Path.Combine(OutlookHost.SignatureFolder, "Company.htm")));
+            // The second update, with nothing changed at the server, keeps the signature as it is.
+            for (var update = 0; update < 2; update++)
+            {
+                Assert.Empty(Modal.Answer(DialogResult.OK, () => host.Addin().OfficeAddin.UpdateOutlookSettings(false, false, false, true)));
+                Assert.Equal(File.ReadAllBytes(signature), File.ReadAllBytes(Path.Combine(OutlookHost.SignatureFolder, "Company.htm")));
+            }
             var mail = (Outlook.MailItem)host.Outlook().CreateItem(Outlook.OlItemType.olMailItem);
             Assert.Contains("Sample Ltd.", mail.HTMLBody);
             var font = (byte[])Registry.CurrentUser.OpenSubKey(OutlookHost.MailSettingsKey).GetValue("ComposeFontSimple");

@@ -239,6 +239,7 @@ namespace Server
         /// <summary>
         /// The signature files the add-in lacks or holds in another version, those it holds that
         /// are gone, the active signatures and theme, and the Outlook commands set in Server.xml.
+        /// The add-in names its files with a leading separator ("\Company.htm").
         /// </summary>
         private InvokeResult GetEmailConfiguration(GetEmailConfigurationRequest request)
         {
@@ -250,11 +251,11 @@ namespace Server
             {
                 IsSuccess = true,
                 SignatureFiles = signatures
-                    .Where(file => !existing.Any(e => string.Equals(e.Filename, file.Filename, StringComparison.OrdinalIgnoreCase) && e.Hash == file.Hash))
+                    .Where(file => !existing.Any(e => string.Equals(e.Filename.TrimStart('\\'), file.Filename, StringComparison.OrdinalIgnoreCase) && e.Hash == file.Hash))
                     .Concat(_data.Settings.Elements("command").Select(c => new EmailSignatureFile { Filename = (string)c.Attribute("name"), Hash = (string)c.Attribute("value") }))
                     .ToArray(),
                 DeletedSignatureFiles = existing
-                    .Where(e => !signatures.Any(file => string.Equals(e.Filename, file.Filename, StringComparison.OrdinalIgnoreCase)))
+                    .Where(e => !signatures.Any(file => string.Equals(e.Filename.TrimStart('\\'), file.Filename, StringComparison.OrdinalIgnoreCase)))
                     .Select(e => new EmailSignatureFile { Filename = e.Filename })
                     .ToArray(),
                 NewMailSignature = _data.Setting("email", "newmailsignature", null),
