@@ -209,6 +209,23 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
+        public void ABuiltInControlRunsItsActionWhenUsed()
+        {
+            Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey).SetValue("AllowBuiltInControls", 1);
+            try
+            {
+                var host = ToolbarHost.Start(ToolbarHost.Definition("", @"<builtincontrol commandid=""19"" executeaction=""messagebox:Used""/>"), out _);
+                var control = host.Addin().GetContainer().Components.OfType<ADXBuiltInControl>().Single(c => c.Id == 19);
+
+                Assert.Contains("Used", Modal.Answer(DialogResult.OK, () => control.Click()).Single());
+            }
+            finally
+            {
+                Registry.CurrentUser.CreateSubKey(AddinHost.ClientKey).DeleteValue("AllowBuiltInControls");
+            }
+        }
+
+        [Fact]
         public void TheDownloadedTemplateAddinsAreLoadedButTheDisabledOnes()
         {
             foreach (var name in new[] { "Tools_v20240101000000.dotm", "Letters_v20240101000000.dotm", "Gone_v20240101000000.dotm" })

@@ -310,6 +310,14 @@ namespace AddinExpress.MSO
 
         public string ControlTag { get; set; }
         public int Id { get; set; }
+
+        /// <summary>
+        /// The user uses the host's command.
+        /// </summary>
+        public void Click()
+        {
+            ADXAddinModule.Run(() => ActionEx?.Invoke(this, EventArgs.Empty));
+        }
     }
 
     public class ADXKeyboardShortcut : Component
