@@ -89,16 +89,18 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
-        public void SlidesFromTheClipboardArePastedAfterTheSlideShownInItsDesign()
+        public void SlidesFromTheClipboardArePastedAfterTheSlideShownInItsDesignAndTextOntoTheSlideShown()
         {
             var host = AddinHost.Start("powerpoint", true, Definition);
             var presentation = host.OpenPresentation();
 
             var package = Convert.ToBase64String(Encoding.UTF8.GetBytes(LibrarySlide.Replace("&lt;[Client]&gt;", "Globex")));
             Assert.True(host.LibraryPage().InsertContentFromClipboard(package, "PowerPoint 14.0 Slides Package"));
+            Assert.True(host.LibraryPage().InsertContentFromClipboard(Convert.ToBase64String(Encoding.UTF8.GetBytes("Prices on request")), "Text"));
 
             Assert.Equal(new[] { "Revenue", "Offer for Globex", "Results" }, presentation.Slides.Cast<PowerPoint.Slide>().Select(s => s.Texts()[0]));
             Assert.Equal(new[] { "Corporate" }, presentation.Designs.Cast<PowerPoint.Design>().Select(d => d.Name));
+            Assert.Equal(new[] { "Offer for Globex", "Prices on request" }, presentation.Slides[2].Texts());
         }
 
         [Fact]

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Excel
@@ -241,7 +240,7 @@ namespace Microsoft.Office.Interop.Excel
         public void Paste(object Destination = null, object Link = null)
         {
             RangeClass target = (RangeClass)(Destination as Range ?? _workbook.Window.ActiveCell);
-            string[] lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+            string[] lines = ClipboardContent.Text().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
 
             for (int row = 0; row < lines.Length; row++)
             {

@@ -558,7 +558,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             else if (Clipboard.ContainsText())
             {
-                PresentationFile.AddTextBox(slide, Clipboard.GetText());
+                PresentationFile.AddTextBox(slide, ClipboardContent.Text());
             }
             else
             {

@@ -33,7 +33,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -675,7 +674,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     if (!textOnly && data.GetDataPresent(WordDocumentFile.ClipboardFormat))
                     {
-                        return WordDocumentFile.ReadBody(document.App, AsText(data.GetData(WordDocumentFile.ClipboardFormat)), true);
+                        return WordDocumentFile.ReadBody(document.App, ClipboardContent.AsText(data.GetData(WordDocumentFile.ClipboardFormat)), true);
                     }
                     var image = data.GetData(System.Windows.Forms.DataFormats.Bitmap) as System.Drawing.Image ?? (data.GetData("PNG") is Stream stream ? System.Drawing.Image.FromStream(stream) : null);
                     if (!textOnly && image != null)
@@ -684,7 +683,7 @@ namespace Microsoft.Office.Interop.Word
                     }
                     if (data.GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
                     {
-                        return Text(AsText(data.GetData(System.Windows.Forms.DataFormats.UnicodeText)));
+                        return Text(ClipboardContent.Text());
                     }
                     return null;
                 }
@@ -693,18 +692,6 @@ namespace Microsoft.Office.Interop.Word
             {
             }
             return textOnly && _copiedText != null ? Text(_copiedText) : _copied;
-        }
-
-        private static string AsText(object data)
-        {
-            if (data is Stream stream)
-            {
-                using (var reader = new StreamReader(stream))
-                {
-                    return reader.ReadToEnd().TrimEnd('\0');
-                }
-            }
-            return Convert.ToString(data, CultureInfo.InvariantCulture);
         }
 
         private static Fragment Text(string text)
