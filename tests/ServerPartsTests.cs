@@ -66,7 +66,9 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             OutlookHost.ChooseSignature("New Signature", "Local", "<p>Regards</p>");
             Assert.Empty(Modal.Answer(DialogResult.OK, () => Assert.True(host.Addin().OfficeAddin.DynamicToolbar.ExecuteActionValue("MailSignature", true))));
             mail = (Outlook.MailItem)host.Outlook().ActiveInspector().CurrentItem;
-            Assert.Contains("Sample Ltd.", mail.HTMLBody);
+            // The signature's .htm file, inserted in the mail's Word editor, is read as HTML: its text, not its markup.
+            Assert.Contains("Kind regards,<br>Sample Ltd.", mail.HTMLBody);
+            Assert.DoesNotContain("&lt;", mail.HTMLBody);
             Assert.DoesNotContain("Regards", mail.HTMLBody);
         }
     }

@@ -2,7 +2,7 @@
 /*
  * The stand-in's document file: UTF-8 XML (any file name). Open, SaveAs, InsertFile,
  * Documents.Add(template), InsertXML, WordOpenXML and the clipboard use it. A file that is not
- * this XML opens as plain text, one paragraph per line.
+ * this XML opens as plain text, one paragraph per line; an .htm or .html file as HTML (see FromHtml).
  * <document protection="wdAllowOnlyFormFields" password="" trackRevisions="true" template="path">   (attributes optional)
  *   <properties><property name="Title" type="msoPropertyTypeString">value</property></properties>   built-in properties
  *   <customProperties><property name="X" type="msoPropertyTypeNumber">1</property></customProperties>
@@ -59,7 +59,8 @@ namespace Microsoft.Office.Interop.Word
         internal static void Load(DocumentClass document, string fileName, bool asTemplate)
         {
             var text = File.ReadAllText(fileName);
-            var root = Parse(text);
+            var extension = Path.GetExtension(fileName).ToLowerInvariant();
+            var root = extension == ".htm" || extension == ".html" ? FromHtml(text, Path.GetDirectoryName(Path.GetFullPath(fileName))) : Parse(text);
             document.Loading(true);
             try
             {
@@ -204,6 +205,48 @@ namespace Microsoft.Office.Interop.Word
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// An HTML file as this file format, read as Word reads HTML (no more of it than that):
+        /// the text of its body with white space collapsed and entities decoded, a paragraph ended
+        /// by each br and p end (and by a div, li, h1-h6 or tr end after text), and a picture for
+        /// each img, its src taken relative to the file's folder.
+        /// </summary>
+        private static XElement FromHtml(string html, string folder)
+        {
+            const RegexOptions options = RegexOptions.Singleline | RegexOptions.IgnoreCase;
+            var match = Regex.Match(html, "<body[^>]*>(.*?)(</body|$)", options);
+            var content = Regex.Replace(match.Success ? match.Groups[1].Value : html, @"<!--.*?-->|<[!?][^>]*>|<(head|style|script|title)\b.*?</\1\s*>", string.Empty, options);
+            var body = new XElement("body");
+            var inParagraph = false;
+            foreach (Match token in Regex.Matches(content, @"<(/?)([a-zA-Z0-9]+)([^>]*)>|[^<]+"))
+            {
+                var name = token.Groups[2].Value.ToLowerInvariant();
+                if (!token.Groups[2].Success)
+                {
+                    var text = System.Net.WebUtility.HtmlDecode(Regex.Replace(token.Value, "[ \t\r\n\f]+", " "));
+                    text = inParagraph ? text : text.TrimStart(' ');
+                    body.Add(text);
+                    inParagraph |= text.Length > 0;
+                }
+                else if (name == "img" && Regex.Match(token.Groups[3].Value, @"\bsrc\s*=\s*(""(?<v>[^""]+)""|'(?<v>[^']+)'|(?<v>[^\s""'/>]+))", options) is Match src && src.Success)
+                {
+                    var source = System.Net.WebUtility.HtmlDecode(src.Groups["v"].Value);
+                    body.Add(new XElement("picture", new XAttribute("source", source.Contains("://") ? source : Path.Combine(folder, source))));
+                    inParagraph = true;
+                }
+                else if (name == "br" || (token.Groups[1].Length > 0 && (name == "p" || (inParagraph && Regex.IsMatch(name, "^(div|li|h[1-6]|tr)$")))))
+                {
+                    if (body.LastNode is XText last)
+                    {
+                        last.Value = last.Value.TrimEnd(' ');
+                    }
+                    body.Add(new XElement("p"));
+                    inParagraph = false;
+                }
+            }
+            return new XElement("document", body);
         }
 
         #region Reading
