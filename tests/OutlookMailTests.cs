@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using galvato.MicrosoftOfficeAddin.DocumentBuilderApi;
 using OfficeHost;
@@ -23,12 +24,14 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             OutlookHost.ChooseSignature("Reply-Forward Signature", "Company", CompanySignature);
             ((Outlook.ExplorerClass)outlook.ActiveExplorer()).AddToSelection(offer);
 
-            var shown = Modal.Answer(DialogResult.Cancel, () => host.Buttons()["Reply"].Click(), window => Generate(host, window, "<p>Our offer</p>"));
+            // The generator's result is a whole HTML document.
+            var shown = Modal.Answer(DialogResult.Cancel, () => host.Buttons()["Reply"].Click(), window => Generate(host, window, "<html><body><p>Our offer</p></body></html>"));
 
             Assert.Contains("galvato | Template Manager", shown.Single());
             var reply = (Outlook.MailItem)outlook.ActiveInspector().CurrentItem;
             Assert.Equal("RE: Offer", reply.Subject);
             Assert.Contains("<p>Our offer</p>", reply.HTMLBody);
+            Assert.Single(Regex.Matches(reply.HTMLBody, "<body").Cast<Match>());
             Assert.DoesNotContain("Kind regards", reply.HTMLBody);
             Assert.Contains("Please send an offer.", reply.HTMLBody);
             Assert.Equal("Display RE: Offer", outlook.Recorded.Last());

@@ -130,7 +130,10 @@ namespace Microsoft.Office.Interop.Outlook
 
             set
             {
-                _html = value ?? EmptyBody;
+                // A whole document put inside the body (as the add-in puts generated HTML in place
+                // of a placeholder) is read as Word reads it: its body's content takes its place,
+                // and that of a paragraph it fills.
+                _html = Regex.Replace(value ?? EmptyBody, @"(?<=<body\b[^>]*>.*)(<p\b[^>]*>\s*)?<html\b[^>]*>.*?<body\b[^>]*>(.*?)</body>\s*</html>(?(1)\s*</p>)", "$2", RegexOptions.Singleline | RegexOptions.IgnoreCase);
                 _signature = null;
                 WriteEditor();
                 PropertyChange?.Invoke(nameof(HTMLBody));
