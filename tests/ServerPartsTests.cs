@@ -71,7 +71,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
             var reply = (Outlook.MailItem)outlook.ActiveInspector().CurrentItem;
             Assert.Equal("RE: Offer", reply.Subject);
-            Assert.Contains("Sample Ltd.", reply.HTMLBody);
+            Assert.Contains("Kind regards,\r\nSample Ltd.\r\n\r\nPlease send an offer.", reply.Body);
             Assert.DoesNotContain("Regards", reply.HTMLBody);
         }
 

@@ -280,8 +280,10 @@ namespace Microsoft.Office.Interop.Outlook
 
             if (editor != null)
             {
+                // Without the editor's last paragraph mark, which the HTML does not hold.
                 string oldText = editor.Range().Text;
-                string newText = ToText(_html, null) + "\r";
+                oldText = oldText.Remove(oldText.Length - 1);
+                string newText = ToText(_html, null);
                 Differ(oldText, newText, out int prefix, out int suffix);
                 object start = prefix;
                 editor.Range(ref start, ref start).Text = newText.Substring(prefix, newText.Length - prefix - suffix);
