@@ -117,12 +117,11 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get
             {
-                string text = _inspector?.Editor?.Range().Text;
+                string text = EditorText();
 
                 if (text != null && text != _editorText)
                 {
-                    // Without the editor's last paragraph mark, which the HTML does not hold.
-                    _html = Splice(_html, _editorText.Remove(_editorText.Length - 1), text.Remove(text.Length - 1));
+                    _html = Splice(_html, _editorText, text);
                     _editorText = text;
                 }
 
@@ -280,9 +279,7 @@ namespace Microsoft.Office.Interop.Outlook
 
             if (editor != null)
             {
-                // Without the editor's last paragraph mark, which the HTML does not hold.
-                string oldText = editor.Range().Text;
-                oldText = oldText.Remove(oldText.Length - 1);
+                string oldText = EditorText();
                 string newText = ToText(_html, null);
                 Differ(oldText, newText, out int prefix, out int suffix);
                 object start = prefix;
@@ -290,8 +287,18 @@ namespace Microsoft.Office.Interop.Outlook
                 object from = newText.Length - suffix;
                 object to = newText.Length - suffix + oldText.Length - prefix - suffix;
                 editor.Range(ref from, ref to).Delete();
-                _editorText = editor.Range().Text;
+                _editorText = EditorText();
             }
+        }
+
+        /// <summary>
+        /// The Word editor's text without its last paragraph mark, which the HTML does not hold;
+        /// null while there is no editor.
+        /// </summary>
+        private string EditorText()
+        {
+            string text = _inspector?.Editor?.Range().Text;
+            return text?.Remove(text.Length - 1);
         }
 
         /// <summary>
