@@ -72,9 +72,9 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         public void DestinationSendSendsTheDocumentAndRunsTheActionOfTheServersAnswer()
         {
             var host = WordDocuments.Start(@"<DestinationSend id=""Archive"" name=""Archive"" onsuccessaction=""messagebox:{DestinationSend.ApiResponse}"" onfailureaction=""messagebox:{DestinationSend.ErrorMessage}""/>
-                <DestinationSend id=""Unnamed"" name=""Archive"" filename=""c:"" onfailureaction=""messagebox:{DestinationSend.ErrorMessage}""/>");
-            Assert.Null(host.Addin().OfficeAddin.PresentationLayer.Execute(@"\Templates\Letter", "GenerateDocument", new { Name = "Ann" }));
-            Application.DoEvents();
+                <DestinationSend id=""Unnamed"" name=""Archive"" filename=""c:"" onfailureaction=""messagebox:{DestinationSend.ErrorMessage}""/>
+                <ExecuteObject id=""Letter"" name=""\Templates\Letter""/>");
+            Assert.Empty(host.Execute("Letter").Shown);
             var name = ((Word.Application)host.Application).ActiveDocument.Name;
             var sent = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sent", name);
             File.Delete(sent);

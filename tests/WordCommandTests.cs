@@ -46,6 +46,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.True(host.Execute("System.Word.PasteAsPlainText").Result);
             Assert.StartsWith("Title\rBodyTitle", document.Range().Text);
             Assert.Single(Regex.Matches(Body(document), "Heading 1"));
+
+            Clipboard.SetText("Outside Source");
+            Assert.True(host.Execute("System.Word.PasteAsPlainText").Result);
+            Assert.Contains("Outside Source", document.Range().Text);
         }
 
         [Fact]

@@ -285,7 +285,8 @@ namespace Server
 
         /// <summary>
         /// The document info the add-in keeps in the document ("eDbsDocumentInfo"), with the
-        /// variables under documentinfo/content/document/variables.
+        /// variables under documentinfo/content/document/variables, and no variables element
+        /// when there are none.
         /// </summary>
         private class DocumentInfo : ClientDocumentInfo
         {
@@ -298,6 +299,10 @@ namespace Server
 
             protected override void WriteVariables(XmlWriter xmlWriter, object obj)
             {
+                if (_variables.Count == 0)
+                {
+                    return;
+                }
                 xmlWriter.WriteStartElement("variables");
                 foreach (var variable in _variables)
                 {

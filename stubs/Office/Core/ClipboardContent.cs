@@ -21,7 +21,7 @@ namespace Microsoft.Office.Core
         internal static string Text()
         {
             var serialized = Clipboard.GetData(DataFormats.Text) as string;
-            return serialized != null && serialized.StartsWith("\0")
+            return serialized != null && serialized.StartsWith("\0", StringComparison.Ordinal)
                 ? AsText(new BinaryFormatter().Deserialize(new MemoryStream(Encoding.GetEncoding("iso-8859-1").GetBytes(serialized))))
                 : Clipboard.GetText();
         }
