@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
+using System.Globalization;
 
 public class EncodedStringWriter : StringWriter
 {
@@ -47,7 +48,9 @@ public static class CustomDataContractDeserializer
 
 		foreach( var ce in element.ChildNodes.OfType<XmlElement>() )
 		{
-			var ceo = DeserializeObject( ce as XmlElement );
+			var ceo = elementType == typeof( string ) ? ce.InnerText
+				: elementType.IsPrimitive ? Convert.ChangeType( ce.InnerText, elementType, CultureInfo.InvariantCulture )
+				: DeserializeObject( ce as XmlElement );
 			list.Add( ceo );
 		}
 
@@ -77,6 +80,8 @@ public static class CustomDataContractDeserializer
 			o = new Guid( node.InnerText );
 		else if( property.PropertyType == typeof( DateTime ) )
 			o = DateTime.Parse( node.InnerText );
+		else if( (Nullable.GetUnderlyingType( property.PropertyType ) ?? property.PropertyType) is var t && (t.IsPrimitive || t == typeof( decimal )) )
+			o = node.InnerText.Length == 0 && t != property.PropertyType ? null : Convert.ChangeType( node.InnerText, t, CultureInfo.InvariantCulture );
 		else if( property.PropertyType.IsEnum )
 		{
 			// Handle flags, e.g. FlagEnum.Flag1, FlagEnum.Flag2 = "Flag1 Flag2"
