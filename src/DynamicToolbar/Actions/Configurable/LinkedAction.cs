@@ -37,7 +37,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Configurable
                 // A linked action with checkresult off still runs but never changes the combined
                 // result.
                 if (!action.CheckResult)
-                    actionResult = true;
+                    actionResult = this.Operator == Operator.And;
                 if (this.Operator == Operator.And)
                 {
                     result = result && actionResult;
