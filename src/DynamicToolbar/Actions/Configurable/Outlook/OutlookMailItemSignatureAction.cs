@@ -91,9 +91,10 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Configurable.Outlo
             // created.
             if (string.IsNullOrWhiteSpace(this.Path))
                 return false;
-            // The return value is ignored. workMailItem can be null when no mail is selected for
-            // reply or forward.
-            _ = this.CreateMailItem(out _MailItem sourceMailItem, out _MailItem workMailItem);
+            // Without a mail selected for reply or forward there is no mail to update, so the
+            // action fails.
+            if (!this.CreateMailItem(out _MailItem sourceMailItem, out _MailItem workMailItem))
+                return false;
             // The action is attached to the mail before updating, so later events on that item can
             // find this action.
             this.OfficeAddin.AddDynamicToolbarObjectAction(workMailItem, this);
