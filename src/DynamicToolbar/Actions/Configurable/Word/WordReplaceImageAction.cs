@@ -184,11 +184,12 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Configurable.Word
 
         private Shape[] GetShapes()
         {
-            // A bookmark yields exactly one entry, which may be null if the dispatcher finds no
-            // shape, so the array length is then one, not zero.
+            // A bookmark yields at most one entry; if the dispatcher finds no shape, the array is
+            // empty.
             if (NameSource == WordReplaceImageNameSource.Bookmark)
             {
-                return new[] { this.OfficeAddin.WordDispatcher.GetShapeByBookmark(Name) };
+                var bookmarkShape = this.OfficeAddin.WordDispatcher.GetShapeByBookmark(Name);
+                return bookmarkShape == null ? new Shape[0] : new[] { bookmarkShape };
             }
             var shapeName = GetShapeName();
             return this.OfficeAddin.WordDispatcher.GetShapesByName(shapeName, TextMatch.Exact);
