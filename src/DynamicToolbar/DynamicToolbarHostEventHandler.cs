@@ -184,12 +184,14 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
             // goes back to true in the finally block, and later top-level events are never
             // blocked.
             _raiseChildEvents = raiseChildEvents;
+            string outerEventId = _eventId;
+            string id = Guid.NewGuid().ToString("D");
             try
             {
                 // Each firing gets a new id, so state from an earlier or outer event is never
                 // reused.
-                eventId = Guid.NewGuid().ToString("D");
-                _eventId = eventId;
+                eventId = id;
+                _eventId = id;
                 // The out parameter is bound to the variable captured by the caller's lambdas, so
                 // this assignment is what lets the beforeAction and afterAction closures read and
                 // write the state under this event's id.
@@ -202,6 +204,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                 // beforeAction must run before this call so the action can read the event details.
                 // afterAction must run after it so any edits, such as Cancel, reach the host.
                 _dynamicToolbar.ExecuteActionValue(actionValue, true);
+                eventId = id;
                 if (afterAction != null)
                 {
                     afterAction();
@@ -211,9 +214,9 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
             {
                 // The cleanup runs even when the action throws, so the state, the current id and
                 // the child-event flag never outlive the event.
-                _eventStateInfo.Remove(eventId);
-                // EventId is null whenever no bound action is running.
-                _eventId = null;
+                _eventStateInfo.Remove(id);
+                // EventId returns to the enclosing event's id, or null when no bound action is running.
+                _eventId = outerEventId;
                 _raiseChildEvents = true;
             }
         }
@@ -615,8 +618,8 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                         () => e.Cancel = GetEventStateInfo<bool>(eventId, "Cancel"));
                     break;
                 case "mailmergebeforerecordmerge":
-                    _officeAddin.WordEventHandler.MailMergeAfterRecordMerge += (s, e) => HandleEvent(
-                        "MailMergeAfterRecordMerge",
+                    _officeAddin.WordEventHandler.MailMergeBeforeRecordMerge += (s, e) => HandleEvent(
+                        "MailMergeBeforeRecordMerge",
                         actionValue,
                         raiseChildEventsEvent,
                         out eventId,

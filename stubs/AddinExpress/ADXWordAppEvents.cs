@@ -111,6 +111,7 @@ namespace AddinExpress.MSO
                 application.MailMergeAfterRecordMerge += document => Raise(MailMergeAfterRecordMerge, document);
                 application.MailMergeBeforeMerge += (Word.Document document, int startRecord, int endRecord, ref bool cancel) =>
                     cancel = Raise(MailMergeBeforeMerge, new ADXWordMailMergeBeforeMergeEventArgs { Document = document, StartRecord = startRecord, EndRecord = endRecord, Cancel = cancel });
+                application.MailMergeBeforeRecordMerge += (Word.Document document, ref bool cancel) => Raise(MailMergeBeforeRecordMerge, document);
                 application.MailMergeDataSourceLoad += document => Raise(MailMergeDataSourceLoad, document);
                 application.MailMergeDataSourceValidate += (Word.Document document, ref bool handled) =>
                     handled = Raise(MailMergeDataSourceValidate, document, handled);
@@ -172,6 +173,7 @@ namespace AddinExpress.MSO
         public event ADXHostObjects_EventHandler MailMergeAfterMerge;
         public event ADXHostObject_EventHandler MailMergeAfterRecordMerge;
         public event EventHandler<ADXWordMailMergeBeforeMergeEventArgs> MailMergeBeforeMerge;
+        public event ADXHostObject_EventHandler MailMergeBeforeRecordMerge;
         public event ADXHostObject_EventHandler MailMergeDataSourceLoad;
         public event EventHandler<ADXWordMailMergeDataSourceValidateEventArgs> MailMergeDataSourceValidate;
         public event EventHandler<ADXWordMailMergeDataSourceValidateEventArgs> MailMergeDataSourceValidate2;

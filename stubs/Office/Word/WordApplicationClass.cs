@@ -59,6 +59,7 @@ namespace Microsoft.Office.Interop.Word
         public event ApplicationEvents4_MailMergeAfterMergeEventHandler MailMergeAfterMerge;
         public event ApplicationEvents4_MailMergeAfterRecordMergeEventHandler MailMergeAfterRecordMerge;
         public event ApplicationEvents4_MailMergeBeforeMergeEventHandler MailMergeBeforeMerge;
+        public event ApplicationEvents4_MailMergeBeforeRecordMergeEventHandler MailMergeBeforeRecordMerge;
         public event ApplicationEvents4_MailMergeDataSourceLoadEventHandler MailMergeDataSourceLoad;
         public event ApplicationEvents4_MailMergeDataSourceValidateEventHandler MailMergeDataSourceValidate;
         public event ApplicationEvents4_MailMergeDataSourceValidate2EventHandler MailMergeDataSourceValidate2;

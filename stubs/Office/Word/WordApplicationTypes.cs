@@ -58,6 +58,7 @@ namespace Microsoft.Office.Interop.Word
         event ApplicationEvents4_MailMergeAfterMergeEventHandler MailMergeAfterMerge;
         event ApplicationEvents4_MailMergeAfterRecordMergeEventHandler MailMergeAfterRecordMerge;
         event ApplicationEvents4_MailMergeBeforeMergeEventHandler MailMergeBeforeMerge;
+        event ApplicationEvents4_MailMergeBeforeRecordMergeEventHandler MailMergeBeforeRecordMerge;
         event ApplicationEvents4_MailMergeDataSourceLoadEventHandler MailMergeDataSourceLoad;
         event ApplicationEvents4_MailMergeDataSourceValidateEventHandler MailMergeDataSourceValidate;
         event ApplicationEvents4_MailMergeDataSourceValidate2EventHandler MailMergeDataSourceValidate2;

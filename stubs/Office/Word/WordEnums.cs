@@ -267,6 +267,7 @@ namespace Microsoft.Office.Interop.Word
     public delegate void ApplicationEvents4_MailMergeAfterMergeEventHandler(Document Doc, Document DocResult);
     public delegate void ApplicationEvents4_MailMergeAfterRecordMergeEventHandler(Document Doc);
     public delegate void ApplicationEvents4_MailMergeBeforeMergeEventHandler(Document Doc, int StartRecord, int EndRecord, ref bool Cancel);
+    public delegate void ApplicationEvents4_MailMergeBeforeRecordMergeEventHandler(Document Doc, ref bool Cancel);
     public delegate void ApplicationEvents4_MailMergeDataSourceLoadEventHandler(Document Doc);
     public delegate void ApplicationEvents4_MailMergeDataSourceValidateEventHandler(Document Doc, ref bool Handled);
     public delegate void ApplicationEvents4_MailMergeDataSourceValidate2EventHandler(Document Doc, ref bool Handled);
