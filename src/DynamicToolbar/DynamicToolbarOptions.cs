@@ -94,11 +94,11 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
         /// <returns>Returns the boolean value.</returns>
         public bool GetOptionValue(string id, bool defaultValue)
         {
-            // Convert.ToBoolean accepts only "True" or "False" in any casing, plus null, which
-            // yields false. Any other text throws FormatException instead of falling back to the
-            // default.
+            // Only "True" or "False" in any casing are accepted. Any other text, or null, falls
+            // back to the default.
             if (TryGetOptionValue(id, out var value))
-                return Convert.ToBoolean(value);
+                if (bool.TryParse(value, out bool boolValue))
+                    return boolValue;
 
             return defaultValue;
         }
