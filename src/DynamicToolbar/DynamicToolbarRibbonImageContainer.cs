@@ -133,7 +133,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
 
 		private bool TryLoadImage(FileInfo fileInfo, out string id, out object image)
 		{
-			const bool success = true;
+			const bool success = false;
 			image = null;
 
 			if (IsValidFileType(fileInfo, out id))
