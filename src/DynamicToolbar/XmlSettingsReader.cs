@@ -234,9 +234,8 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar
                 culture = culture.Parent;
             }
 
-            // The fallback searches SettingsElement rather than the element argument, which
-            // differs only when an explicit element is passed in.
-            return SettingsElement.SelectSingleNode($"{name}[not(@xml:lang)]", manager);
+            // The fallback searches the element argument for a child without xml:lang.
+            return element.SelectSingleNode($"{name}[not(@xml:lang)]", manager);
         }
 
         private string GetLocalizedNodeText(XmlElement element, string name, CultureInfo culture)
