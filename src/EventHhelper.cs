@@ -254,10 +254,10 @@ namespace galvato.MicrosoftOfficeAddin
             // if it is an error message by server or client, use the supplied messages
             if (eventId == OfficeAddinEventId.SystemErrorServerMessage || eventId == OfficeAddinEventId.SystemWarningServerMessage || eventId == OfficeAddinEventId.SystemErrorClientMessage)
             {
-                // For the server and client message events the details string is the format and
-                // args fill it, so braces in server text must be balanced or string.Format throws.
+                // For the server and client message events the details string is the message; when
+                // args are supplied it is the format and args fill it.
                 // Details are cleared so the text is not logged twice.
-                messageText = string.Format(details, args);
+                messageText = (args == null || args.Length == 0) ? details : string.Format(details, args);
                 details = null;
                 return;
             }
