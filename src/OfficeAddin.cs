@@ -60,6 +60,7 @@ namespace galvato.MicrosoftOfficeAddin
         private ADXExcelAppEvents _excelEventHandler;
         private ExcelTaskPaneHandler _excelTaskPaneHandler;
         private bool? _ignoreInvalidServerCertificate;
+        private string _ignoreInvalidServerCertificateHash;
         private bool? _isFirstRun;
         private bool _isInitialized;
         private OfficeAddinOfflineHandler _offlineHandler;
@@ -96,8 +97,11 @@ namespace galvato.MicrosoftOfficeAddin
                     return true;
                 }
 
-                if (!_ignoreInvalidServerCertificate.HasValue)
+                var certificateHash = certificate?.GetCertHashString();
+
+                if (!_ignoreInvalidServerCertificate.HasValue || _ignoreInvalidServerCertificateHash != certificateHash)
                 {
+                    _ignoreInvalidServerCertificateHash = certificateHash;
                     var message = $"[Server]\n  {OfficeAddinSettings.SettingDefaultServer} (Host: {OfficeAddinSettings.SettingServerHostName})\n\n{certificate}";
 
                     _ignoreInvalidServerCertificate = OfficeAddinEventHelper.HandleEvent(
@@ -1137,7 +1141,7 @@ namespace galvato.MicrosoftOfficeAddin
         {
             OfficeAddinLogger.Logger.Information("AddinStartup");
 
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
             OfficeAddinLogger.Logger.Information("Updated supported security protocols");
 
