@@ -119,9 +119,10 @@ namespace galvato.MicrosoftOfficeAddin
 			else
 			{
 				// Only a single selection is handled; a selected item that is not a MailItem
-				// leaves selectedItem null.
+				// is not handled either.
 				if (explorer.Selection.Count != 1) { return false; }
 				selectedItem = explorer.Selection[1] as MailItem;
+				if (selectedItem == null) { return false; }
 			}
 
 			try
