@@ -20,6 +20,7 @@ namespace galvato.MicrosoftOfficeAddin
         private readonly int _waitTime;
         private readonly ConcurrentDictionary<Guid, Task> _tasks = new ConcurrentDictionary<Guid, Task>();
         private System.Threading.Timer _delayedExecuteTimer;
+        private readonly object _startLock = new object();
         private OfficeAddin _officeAddin;
 
         protected void OnFinish(EventArgs e)
@@ -102,20 +103,23 @@ namespace galvato.MicrosoftOfficeAddin
                 ResetDelayedExecutionTimer();
             }
 
-            // Get all tasks that are newly queued
-            var newTasks = _tasks.Values.Where(task => task.Status == TaskStatus.Created);
-
-            // Run the new tasks
-            if (newTasks.Any())
+            lock (_startLock)
             {
-                // newTasks is a deferred query that is evaluated again here and in the loop below,
-                // so a task queued in between can be started without being named in the Start
-                // event.
-                OnStart(new MessageEventArgs(string.Join(", ", newTasks.Select(t => ((OfficeAddinTask)t).Name))));
+                // Get all tasks that are newly queued
+                var newTasks = _tasks.Values.Where(task => task.Status == TaskStatus.Created);
 
-                foreach (var task in newTasks)
+                // Run the new tasks
+                if (newTasks.Any())
                 {
-                    task.Start();
+                    // newTasks is a deferred query that is evaluated again here and in the loop below,
+                    // so a task queued in between can be started without being named in the Start
+                    // event.
+                    OnStart(new MessageEventArgs(string.Join(", ", newTasks.Select(t => ((OfficeAddinTask)t).Name))));
+
+                    foreach (var task in newTasks)
+                    {
+                        task.Start();
+                    }
                 }
             }
 
