@@ -461,7 +461,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
         /// <returns><see cref="FileDialog"/> object, if successful; null otherwise.</returns>
         public FileDialog GetFileDialog(MsoFileDialogType dialogType)
         {
-            return Application[dialogType];
+            return Application.FileDialog[dialogType];
         }
 
         /// <summary>
@@ -1100,8 +1100,8 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
                 return IntPtr.Zero;
             }
 
-            // The handle comes from the active sheet of the given workbook.
-            return (IntPtr)workbook.ActiveSheet.hWnd;
+            // The handle comes from the first window of the given workbook.
+            return (IntPtr)workbook.Windows[1].Hwnd;
         }
 
         /// <summary>

@@ -33,10 +33,7 @@ namespace Microsoft.Office.Interop.Excel
 
         Workbooks Workbooks { get; }
 
-        /// <summary>
-        /// The file dialog of the given type (Office's FileDialog property).
-        /// </summary>
-        FileDialog this[MsoFileDialogType fileDialogType] { get; }
+        FileDialogs FileDialog { get; }
 
         void Quit();
 
@@ -122,7 +119,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbooks Workbooks => _workbooks;
 
-        public FileDialog this[MsoFileDialogType fileDialogType] => new FileDialogClass(fileDialogType, Recorded);
+        public FileDialogs FileDialog => new FileDialogsClass(Recorded);
 
         public void Quit()
         {

@@ -57,6 +57,8 @@ namespace Microsoft.Office.Interop.Excel
 
         Sheets Worksheets { get; }
 
+        Windows Windows { get; }
+
         void Activate();
 
         void Close(object SaveChanges = null);
@@ -84,6 +86,13 @@ namespace Microsoft.Office.Interop.Excel
         dynamic ActiveSheet { get; }
 
         string Caption { get; set; }
+
+        int Hwnd { get; }
+    }
+
+    public interface Windows
+    {
+        Window this[object Index] { get; }
     }
 
     /// <summary>
@@ -134,6 +143,8 @@ namespace Microsoft.Office.Interop.Excel
         public Window Window { get; }
 
         public Sheets Worksheets { get; }
+
+        public Windows Windows => new WindowsClass(Window);
 
         public void Activate()
         {
@@ -279,6 +290,26 @@ namespace Microsoft.Office.Interop.Excel
         /// The window handle the host gives the workbook's window (0 while it has none).
         /// </summary>
         public int hWnd { get; set; }
+
+        /// <summary>
+        /// The same handle: Office binds names case-blind, so code reads it by either name.
+        /// </summary>
+        public int Hwnd => hWnd;
+    }
+
+    /// <summary>
+    /// The windows showing a workbook, counted from 1; the stand-in shows a workbook in one.
+    /// </summary>
+    public class WindowsClass : Windows
+    {
+        private readonly Window[] _windows;
+
+        internal WindowsClass(params Window[] windows)
+        {
+            _windows = windows;
+        }
+
+        public Window this[object Index] => _windows[Convert.ToInt32(Index) - 1];
     }
 
     public interface Sheets : IEnumerable
