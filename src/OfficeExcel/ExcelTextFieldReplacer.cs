@@ -40,16 +40,17 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
                 // Excel collections are 1-based, so the loop runs from 1 to Count inclusive.
                 for (var si = 1; si <= sheets.Count; si++)
                 {
-                    Worksheet worksheet = sheets[si];
+                    object sheet = sheets[si];
                     try
                     {
-                        ReplaceWorksheet(worksheet);
+                        if (sheet is Worksheet worksheet)
+                            ReplaceWorksheet(worksheet);
                     }
                     finally
                     {
                         // Each sheet is released as soon as it is processed, even if the
                         // replacement throws, so that no COM references are left behind.
-                        worksheet.TryReleaseComObject();
+                        sheet.TryReleaseComObject();
                     }
                 }
             }
@@ -61,8 +62,8 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
 
         public void ReplaceWorksheet(Worksheet worksheet)
         {
-            ((_Worksheet) worksheet).Range["A1"].Find("-=[Dummy]=-", Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, XlSearchDirection.xlNext, Type.Missing, Type.Missing, Type.Missing);
+            ((_Worksheet) worksheet).Range["A1"].Find("-=[Dummy]=-", Type.Missing, Type.Missing, XlLookAt.xlPart,
+                Type.Missing, XlSearchDirection.xlNext, false, Type.Missing, Type.Missing);
 
             var cells = worksheet.Cells;
             try

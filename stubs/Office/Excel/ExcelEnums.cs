@@ -23,6 +23,11 @@ namespace Microsoft.Office.Interop.Excel
         xlTypePDF = 0
     }
 
+    public enum XlLookAt
+    {
+        xlPart = 2
+    }
+
     public enum XlSearchDirection
     {
         xlNext = 1
