@@ -328,7 +328,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
         public bool ExecuteLocalSignature(string signatureName)
         {
             // Tries ".htm" first and ".html" second; false when neither exists.
-            string fileName = Path.Combine(this.SignatureFolder, Path.ChangeExtension(signatureName, ".htm"));
+            string fileName = Path.Combine(this.SignatureFolder, signatureName + ".htm");
             if (!File.Exists(fileName))
             {
                 fileName = Path.ChangeExtension(fileName, ".html");

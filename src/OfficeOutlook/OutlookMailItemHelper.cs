@@ -112,7 +112,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
                 // trimmed .txt version of the active signature, which is the reply signature when
                 // isReply is set. If that file is missing, the body is left unchanged.
                 string str2 = isReply ? officeAddin.OutlookDispatcher.ActiveReplySignature : officeAddin.OutlookDispatcher.ActiveSignature;
-                string path = Path.Combine(officeAddin.OutlookDispatcher.SignatureFolder, Path.ChangeExtension(str2, "txt"));
+                string path = Path.Combine(officeAddin.OutlookDispatcher.SignatureFolder, str2 + ".txt");
                 if (File.Exists(path))
                 {
                     string str4 = File.ReadAllText(path);
