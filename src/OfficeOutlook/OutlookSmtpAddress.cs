@@ -35,13 +35,15 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
 
         public static string GetSender(_MailItem mailItem)
         {
-            Recipient sender = mailItem.Sender;
+            AddressEntry sender = mailItem.Sender;
+            PropertyAccessor propertyAccessor = sender.PropertyAccessor;
             try
             {
-                return GetRecipient(sender);
+                return propertyAccessor.GetProperty(PR_SMTP_ADDRESS).ToString();
             }
             finally
             {
+                propertyAccessor.TryReleaseComObject();
                 sender.TryReleaseComObject();
             }
         }

@@ -25,7 +25,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         Recipients Recipients { get; }
 
-        Recipient Sender { get; }
+        AddressEntry Sender { get; }
 
         Account SendUsingAccount { get; }
 
@@ -142,7 +142,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public Recipients Recipients { get; } = new RecipientsClass();
 
-        public Recipient Sender { get; private set; }
+        public AddressEntry Sender { get; private set; }
 
         public Account SendUsingAccount
         {
@@ -221,7 +221,7 @@ namespace Microsoft.Office.Interop.Outlook
             if (_application.OnItemSend(this))
             {
                 Sent = true;
-                Sender = Session.CurrentUser;
+                Sender = Session.CurrentUser.AddressEntry;
                 _application.Close(_inspector);
             }
         }
