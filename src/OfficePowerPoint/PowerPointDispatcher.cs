@@ -1016,11 +1016,17 @@ namespace galvato.MicrosoftOfficeAddin.OfficePowerPoint {
             // are skipped.
             if (headerFooterObject != HeaderFooterObject.Header) {
                 if (objectLocation.HasFlag(ObjectLocation.CurrentSlide)) {
-                    SetHeadersFooters(value, GetActiveSlide().HeadersFooters, headerFooterObject, visible);
+                    var activeSlide = GetActiveSlide();
+                    if (activeSlide != null) {
+                        SetHeadersFooters(value, activeSlide.HeadersFooters, headerFooterObject, visible);
+                    }
                 }
 
                 if (objectLocation.HasFlag(ObjectLocation.TitleSlide)) {
-                    SetHeadersFooters(value, FindTitleSlide().HeadersFooters, headerFooterObject, visible);
+                    var titleSlide = FindTitleSlide();
+                    if (titleSlide != null) {
+                        SetHeadersFooters(value, titleSlide.HeadersFooters, headerFooterObject, visible);
+                    }
                 }
 
                 if (objectLocation.HasFlag(ObjectLocation.Slides)) {
