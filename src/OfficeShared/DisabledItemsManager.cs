@@ -16,9 +16,9 @@ namespace galvato.MicrosoftOfficeAddin.OfficeShared
 		/// <param name="officeVersion">Office version to clean</param>
 		public static void Clean(string officeApplication, int officeVersion)
 		{
-			// DeleteSubKeyTree throws if the key does not exist.
+			// Nothing happens when the key does not exist.
 			var keyPath = string.Format(@"Software\Microsoft\Office\{0}.0\{1}\Resiliency\DisabledItems", officeVersion, officeApplication);
-			Registry.CurrentUser.DeleteSubKeyTree(keyPath);
+			Registry.CurrentUser.DeleteSubKeyTree(keyPath, false);
 		}
 
 		/// <summary>
