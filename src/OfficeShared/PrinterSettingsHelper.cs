@@ -40,10 +40,13 @@ namespace galvato.MicrosoftOfficeAddin.OfficeShared
 			if (printers == null)
 				throw new Exception("Unable to get local printers");
 
+			int localMatchLength = 0;
 			foreach (WinSpool.PRINTER_INFO_2 p in printers)
 			{
 				if (p.pServerName != null && p.pShareName != null)
 				{
+					if (localMatchLength > 0)
+						continue;
 					// A network printer matches if the active string contains both server and
 					// share names, or equals the printer name exactly.
 					if ((fActivePrinter.IndexOf(p.pServerName, StringComparison.InvariantCultureIgnoreCase) >= 0) &&
@@ -59,7 +62,8 @@ namespace galvato.MicrosoftOfficeAddin.OfficeShared
 				}
 				else
 				{
-					if (fActivePrinter.IndexOf(p.pPrinterName, StringComparison.InvariantCultureIgnoreCase) >= 0)
+					if (fActivePrinter.IndexOf(p.pPrinterName, StringComparison.InvariantCultureIgnoreCase) >= 0 &&
+						p.pPrinterName.Length > localMatchLength)
 					{
 						// A local printer without a server part is prefixed with this machine's
 						// name, e.g. "HP" becomes "MACHINE\HP".
@@ -69,7 +73,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeShared
 							fPrinterName = string.Format(@"{0}\{1}", Environment.MachineName, p.pPrinterName);
 						}
 						fDriverName = p.pDriverName;
-						break;
+						localMatchLength = p.pPrinterName.Length;
 					}
 				}
 			}
