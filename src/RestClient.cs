@@ -209,7 +209,10 @@ public class RestClient : IClient
             DocumentBuilderApi.InvokeResult res = InvokeXml(method, collection, post) as DocumentBuilderApi.InvokeResult;
             // Callers read IsSuccess; it is forced true here because any response that got this
             // far counts as success.
-            res.IsSuccess = true;
+            if (res != null)
+            {
+                res.IsSuccess = true;
+            }
             return res;
         }
         #region IClient Members
