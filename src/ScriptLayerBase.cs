@@ -531,8 +531,8 @@ namespace galvato.MicrosoftOfficeAddin
         {
             try
             {
-                var editMode = getCustomProperty("galvato.editmode");
                 var id = getCustomProperty("galvato.id");
+                var editMode = PresentationLayer.OfficeAddin.DefaultDispatcher.GetCustomDocumentProperty("galvato.editmode");
                 var culture = getCustomProperty("galvato.culture");
 
                 SetCustomProperty("galvato.editmode", null);
