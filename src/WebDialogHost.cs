@@ -238,11 +238,11 @@ namespace galvato.MicrosoftOfficeAddin
             if (useDpi)
             {
                 var dpi = DPITools.GetDPI();
-                width = DPITools.Scale(width, DPITools.DefaultDPI, dpi.X);
-                height = DPITools.Scale(height, DPITools.DefaultDPI, dpi.Y);
+                if (width > 0) size.Width = DPITools.Scale(width, DPITools.DefaultDPI, dpi.X);
+                if (height > 0) size.Height = DPITools.Scale(height, DPITools.DefaultDPI, dpi.Y);
             }
 
-            ValidatedDialogSize(width, height);
+            ValidatedDialogSize(size.Width, size.Height);
         }
 
         /// <summary>
@@ -357,13 +357,14 @@ namespace galvato.MicrosoftOfficeAddin
             }
         }
         /// <summary>
-        /// Disabled first so the guard fires once. It acts only while the border is still None, and
-        /// then shows the window at no less than 500x400.
+        /// Disabled first so the guard fires once. It acts only while the border is still None and
+        /// the window is hidden or its page set no style, and then shows the window at no less than
+        /// 500x400.
         /// </summary>
         private void tiDelayedShowGuard_Tick(object sender, EventArgs e)
         {
             tiDelayedShowGuard.Enabled = false;
-            if (this.FormBorderStyle == FormBorderStyle.None)
+            if (this.FormBorderStyle == FormBorderStyle.None && (Hidden || !_browserSet))
             {
                 this.SuspendLayout();
                 try {
@@ -422,7 +423,7 @@ namespace galvato.MicrosoftOfficeAddin
         }       
 
         /// <summary>
-        /// The size is saved in current pixels, and only for named dialogs with a sizable border.
+        /// The size is saved in default-DPI units, and only for named dialogs with a sizable border.
         /// </summary>
         private void WebDialogHost_ResizeEnd(object sender, EventArgs e)
         {
@@ -436,7 +437,10 @@ namespace galvato.MicrosoftOfficeAddin
                 return;
             }            
 
-            OfficeAddinSettings.SetDialogSize(SizeName, Width, Height);            
+            var width = Width;
+            var height = Height;
+            DPITools.ScaleToDefault(ref width, ref height);
+            OfficeAddinSettings.SetDialogSize(SizeName, width, height);            
         }
 
         public void RestoreSize(bool dpiAware = true)
