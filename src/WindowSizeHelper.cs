@@ -36,6 +36,7 @@ namespace galvato.MicrosoftOfficeAddin
             IntPtr handle = process.MainWindowHandle;
 
             WINDOWPLACEMENT windowPlacement = new WINDOWPLACEMENT();
+            windowPlacement.length = Marshal.SizeOf(typeof(WINDOWPLACEMENT));
             // A maximized window is measured by the working area of its screen. Otherwise the
             // outer window rectangle is used.
             if (GetWindowPlacement(handle, ref windowPlacement))
@@ -76,7 +77,7 @@ namespace galvato.MicrosoftOfficeAddin
         public struct WINDOWPLACEMENT
         {
             /// <summary>
-            /// This is left at zero and never set to the structure size before the call.
+            /// This is set to the structure size before the call.
             /// </summary>
             public int length;
             public int flags;
