@@ -25,7 +25,14 @@ namespace galvato
             _action = action;
             _interval = interval;
             _setTimerWhenRateLimited = setTimerWhenRateLimited;
-            _timer = new Timer(t => _action());
+            _timer = new Timer(t =>
+            {
+                lock (_lockObject)
+                {
+                    _action();
+                    _lastUpdate = DateTime.UtcNow;
+                }
+            });
         }
 
         #endregion Constructors
