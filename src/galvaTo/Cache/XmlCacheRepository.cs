@@ -385,7 +385,7 @@ namespace galvaTo.Cache
         private void Clear(XmlNode node)
         {
             if (node == null) return;
-            foreach (XmlNode child in node.ChildNodes)
+            foreach (XmlNode child in node.ChildNodes.Cast<XmlNode>().ToList())
             {
                 Delete(node, GetName(child));
             }
@@ -423,6 +423,7 @@ namespace galvaTo.Cache
             ObjectExtentions.ThrowIfNull(parent, "parent");
             ObjectExtentions.ThrowIfNullOrEmpty(name, ATTR_NAME);
             Validate(name);
+            Validate(parent, name);
             string path = GetPath(parent);
             // The directory is created in the subclass store before its XML node, so a failure
             // there leaves the index untouched.
@@ -479,6 +480,8 @@ namespace galvaTo.Cache
                 // Children are deleted first, so the subclass store drops the files before their
                 // directory.
                 Clear(node);
+                // Removing the last child already deleted this empty directory through CheckParent.
+                if (node.ParentNode != parent) return;
                 DeleteDirectory(path);
             }
             else if (IsFile(value))
