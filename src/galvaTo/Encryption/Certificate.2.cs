@@ -341,7 +341,7 @@ namespace galvaTo.Encryption
         writer.WriteStartAttribute("issuedate");
         // The date is written in the current culture's format and parsed back the same way, so a
         // certificate read under another culture may lose its date.
-        writer.WriteString(IssueDate.ToLocalTime().ToString());
+        writer.WriteString((IssueDate.Kind == DateTimeKind.Utc ? IssueDate.ToLocalTime() : IssueDate).ToString());
         writer.WriteEndAttribute();
         // The private key is written only on request and only when present.
         if (includePrivateKey && Key.HasPrivateKey)
