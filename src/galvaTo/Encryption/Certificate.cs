@@ -58,19 +58,23 @@ namespace galvaTo.Encryption
             }
             // Replaces the whole contents. BeginUpdate/EndUpdate wrap the Clear and the Add calls,
             // presumably so that Change notifications are batched into the final Change(). A null
-            // or empty value leaves the store empty. Malformed XML throws after the store has
-            // already been cleared.
+            // or empty value leaves the store empty. Malformed XML throws before the store is
+            // cleared.
             set
             {
+                XmlDocument document = null;
+                if (!String.IsNullOrEmpty(value))
+                {
+                    document = new XmlDocument();
+                    document.LoadXml(value);
+                }
+
                 fCertificates.BeginUpdate();
                 try
                 {
                     Clear();
-                    if (String.IsNullOrEmpty(value))
+                    if (document == null)
                         return;
-
-                    XmlDocument document = new XmlDocument();
-                    document.LoadXml(value);
 
                     var nodeList = document.SelectNodes("/certificates/certificate");
                     foreach (XmlNode node in nodeList)
