@@ -27,10 +27,10 @@ namespace galvaTo.Encryption
         public EncryptedMessage(RSAEncryptor encryptor, Int32 keySize)
             : this(encryptor, RSAEncryptor.MakeKeyPair(keySize)) { }
         /// <summary>
-        /// Defaults to a freshly generated 1024-bit key pair.
+        /// Defaults to a freshly generated 2048-bit key pair.
         /// </summary>
         public EncryptedMessage(RSAEncryptor encryptor)
-            : this(encryptor, 1024) { }
+            : this(encryptor, 2048) { }
 
         public String AsText
         {
