@@ -34,15 +34,15 @@ namespace galvaTo.Encryption
 
         /// <summary>
         /// Gets a RSA cryptographic service provider with a key size of
-        /// 1024 bits.
+        /// 2048 bits.
         /// </summary>
         /// <returns>
         /// Returns a RSA cryptographic service provider with a key
-        /// size of 1024 bits.
+        /// size of 2048 bits.
         /// </returns>
         public static RSACryptoServiceProvider GetRSA()
         {
-            return RSAEncryptor.GetRSA(1024);
+            return RSAEncryptor.GetRSA(2048);
         }
 
         /// <summary>
@@ -64,15 +64,15 @@ namespace galvaTo.Encryption
         }
 
         /// <summary>
-        /// Makes a random pair of RSA keys, with a key size of 1024 bits.
+        /// Makes a random pair of RSA keys, with a key size of 2048 bits.
         /// </summary>
         /// <returns>
         /// Returns a <see cref="KeyPair"/> of random, unique RSA keys,
-        /// with a key size of 1024 bits.
+        /// with a key size of 2048 bits.
         /// </returns>
         public static KeyPair MakeKeyPair()
         {
-            return RSAEncryptor.MakeKeyPair(1024);
+            return RSAEncryptor.MakeKeyPair(2048);
         }
 
         /// <summary>
