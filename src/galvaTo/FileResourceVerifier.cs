@@ -170,8 +170,6 @@ namespace galvato
             bytes = this.GetFileBytes(path);
             var hashMatched = this.VerifyBytes(path, bytes, hash, false);
 
-            bytes = null;
-
             if (!hashMatched && raiseEvent)
             {
                 this.OnFileHashMismatch(path);
@@ -183,7 +181,10 @@ namespace galvato
         {
             if (checkForEmptyBytes)
             {
-                this.HasData(path, bytes, raiseEvent);
+                if (!this.HasData(path, bytes, raiseEvent))
+                {
+                    return false;
+                }
             }
 
             this.ExecuteFileAction(
