@@ -160,11 +160,11 @@ namespace galvato
             RegistryValueKind valueKind;
             object value;
 
-            // A QWORD passes the kind check but is boxed as a long, so the int cast throws for it
-            // instead of returning the default.
+            // A QWORD is boxed as a long; it is returned when it fits in an int, otherwise the
+            // default is returned.
             return GetValue(subKey, name, true, out value, out valueKind, registryRetrieveMode) &&
                    IsValidValueKind(valueKind, RegistryFlattenedValueKind.Int)
-                       ? (int) value
+                       ? ToIntValue(value, defaultValue)
                        : defaultValue;
         }
 
@@ -183,7 +183,7 @@ namespace galvato
 
             return GetValue(registryKey, subKey, name, true, out value, out valueKind) &&
                    IsValidValueKind(valueKind, RegistryFlattenedValueKind.Int)
-                       ? (int) value
+                       ? ToIntValue(value, defaultValue)
                        : defaultValue;
         }
 
@@ -217,11 +217,11 @@ namespace galvato
                 RegistryValueKind valueKind;
                 object value;
 
-                // A MultiString passes the kind check but is a string array, so the string cast
-                // throws for it.
+                // A MultiString passes the kind check but is a string array, so it yields the
+                // default.
                 return GetValue(subKey, name, expand, out value, out valueKind, registryRetrieveMode) &&
                        IsValidValueKind(valueKind, RegistryFlattenedValueKind.String)
-                           ? (string) value
+                           ? (value as string ?? defaultValue)
                            : defaultValue;
             }
             catch (SecurityException)
@@ -259,7 +259,7 @@ namespace galvato
 
             return GetValue(registryKey, subKey, name, expand, out value, out valueKind) &&
                    IsValidValueKind(valueKind, RegistryFlattenedValueKind.String)
-                       ? (string) value
+                       ? (value as string ?? defaultValue)
                        : defaultValue;
         }
 
@@ -647,11 +647,20 @@ namespace galvato
             {
                 // Matching is case-insensitive against a fixed word list; any other string,
                 // including a failed match, means false rather than the default.
-                return IsMatchingString((string) value, "yes", "on", "true", "enabled", "1", "ja", "oui", "si", "sí");
+                return value is string
+                    ? IsMatchingString((string) value, "yes", "on", "true", "enabled", "1", "ja", "oui", "si", "sí")
+                    : defaultValue;
             }
 
-            // A QWORD passes the kind check but is boxed as a long, so this cast throws.
-            return IsValidValueKind(valueKind, RegistryFlattenedValueKind.Int) ? (int) value != 0 : defaultValue;
+            // A QWORD passes the kind check and is boxed as a long, so it is converted as a long.
+            return IsValidValueKind(valueKind, RegistryFlattenedValueKind.Int) ? Convert.ToInt64(value) != 0 : defaultValue;
+        }
+
+        private static int ToIntValue(object value, int defaultValue)
+        {
+            long longValue = Convert.ToInt64(value);
+
+            return longValue >= int.MinValue && longValue <= int.MaxValue ? (int) longValue : defaultValue;
         }
 
         private static T GetEnumValue<T>(object value, RegistryValueKind valueKind, T defaultValue)
