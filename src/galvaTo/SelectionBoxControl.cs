@@ -55,9 +55,9 @@ namespace galvato
                     return;
                 }
 
-                // Once the box touches the right edge, growing is refused so a locked ratio cannot
-                // push the width past the parent.
-                if (Right >= Parent.Width && value > Height)
+                // With a locked ratio, once the box touches the right edge, growing is refused so the
+                // width cannot pass the parent.
+                if (KeepRatio && Right >= Parent.Width && value > Height)
                 {
                     return;
                 }
@@ -81,6 +81,12 @@ namespace galvato
                     // With a locked ratio the width follows the height, truncated; e.g. height 150
                     // at ratio 0.75 gives width 200.
                     _width = (int) (Height/RatioHeight);
+
+                    if (Left + _width > Parent.Width)
+                    {
+                        _width = Parent.Width - Left;
+                        _height = (int) (Width/RatioWidth);
+                    }
                 }
             }
         }
@@ -98,9 +104,9 @@ namespace galvato
                     return;
                 }
 
-                // The check uses the current position, not the new value, so a move can leave the
-                // box past the right edge until the next set.
-                if (Right > Parent.Width)
+                // The check uses the requested position, so a move keeps the box inside the right
+                // edge.
+                if (value + Width > Parent.Width)
                 {
                     value = Parent.Width - Width;
                 }
@@ -136,9 +142,8 @@ namespace galvato
                     return;
                 }
 
-                // As with Left, the bottom check uses the current position rather than the
-                // requested one.
-                if (Bottom > Parent.Height)
+                // As with Left, the bottom check uses the requested position.
+                if (value + Height > Parent.Height)
                 {
                     value = Parent.Height - Height;
                 }
@@ -163,9 +168,9 @@ namespace galvato
                     return;
                 }
 
-                // Once the box touches the bottom, growing is refused so a locked ratio cannot
-                // push the height past the parent.
-                if (Bottom >= Parent.Height && value > Width)
+                // With a locked ratio, once the box touches the bottom, growing is refused so the
+                // height cannot pass the parent.
+                if (KeepRatio && Bottom >= Parent.Height && value > Width)
                 {
                     return;
                 }
@@ -187,6 +192,12 @@ namespace galvato
                     // With a locked ratio the height follows the width, truncated; e.g. width 200
                     // at ratio 1.333 gives height 150.
                     _height = (int) (Width/RatioWidth);
+
+                    if (Top + _height > Parent.Height)
+                    {
+                        _height = Parent.Height - Top;
+                        _width = (int) (Height/RatioHeight);
+                    }
                 }
             }
         }
