@@ -194,9 +194,10 @@ namespace galvaTo.Threading
             AcquireReaderLock();
             try
             {
-                // This checks the key and the value separately. It returns true when the value is
-                // stored under any key, not necessarily under item.Key.
-                return m_Dictionary.ContainsKey(item.Key) && m_Dictionary.ContainsValue(item.Value);
+                // Checks that item.Value is stored under item.Key itself.
+                TValue existingValue;
+                return m_Dictionary.TryGetValue(item.Key, out existingValue)
+                    && EqualityComparer<TValue>.Default.Equals(existingValue, item.Value);
             }
             finally
             {
@@ -336,9 +337,9 @@ namespace galvaTo.Threading
                 TValue existingValue;
                 if (m_Dictionary.TryGetValue(item.Key, out existingValue))
                 {
-                    // Uses the stored value's Equals, so a null stored value throws
-                    // NullReferenceException here.
-                    if (existingValue.Equals(item.Value))
+                    // Uses the default equality comparer, so a null stored value is compared
+                    // rather than dereferenced.
+                    if (EqualityComparer<TValue>.Default.Equals(existingValue, item.Value))
                         return m_Dictionary.Remove(item.Key);
                 }
 
