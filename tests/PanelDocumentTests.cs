@@ -70,6 +70,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Contains("<body>Dear customer<p />Offer<p /></body>", file);
             Assert.DoesNotContain("galvato.id", file);
             Assert.Equal("offer-7", offerPanel.getCustomProperty("galvato.id"));
+            object editMode = host.Addin().OfficeAddin.DefaultDispatcher.GetCustomDocumentProperty("galvato.editmode");
+            Assert.Equal(true, editMode);
             Assert.True(offerPanel.Saved);
 
             Assert.True(offerPanel.SetSavedState(false));

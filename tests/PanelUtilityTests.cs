@@ -69,6 +69,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
                 Assert.True(WordDocuments.Start().Panel().IsDarkModeActive());
                 var host = AddinHost.Start("word", true, ToolbarHost.Definition("", "").Replace("<actions>", @"<options><option id=""System.DarkModeSupport"" value=""false""/></options><actions>"));
                 Assert.False(host.Panel().IsDarkModeActive());
+                host = AddinHost.Start("word", true, ToolbarHost.Definition("", "").Replace("<actions>", @"<options><option id=""System.DarkModeSupport"" value=""no""/></options><actions>"));
+                Assert.True(host.Panel().IsDarkModeActive());
             }
             finally
             {

@@ -92,6 +92,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             Assert.Equal("Globex", presentation.Tags["Client"]);
             Assert.Equal(file, presentation.FullName);
             Assert.Contains("<tag name=\"Client\">Globex</tag>", File.ReadAllText(file));
+
+            presentation = host.OpenPresentation("<presentation/>");
+            host.ExecuteCommands(Command("SetHeadersFooters", "Draft", "Footer", "CurrentSlide, TitleSlide, SlideMaster", true));
+            Assert.Equal("Draft", presentation.SlideMaster.HeadersFooters.Footer.Text);
         }
     }
 }

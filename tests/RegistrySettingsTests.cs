@@ -32,6 +32,19 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         }
 
         [Fact]
+        public void WideNumbersAndTextListsGiveTheirNumberOrTheDefault()
+        {
+            RegistrySettings.SetValue(Registry.CurrentUser, _key, "Wide", 7L, RegistryValueKind.QWord);
+            RegistrySettings.SetValue(Registry.CurrentUser, _key, "Lines", new[] { "yes" }, RegistryValueKind.MultiString);
+
+            Assert.Equal(7, RegistrySettings.GetIntValue(_key, "Wide", 0));
+            Assert.True(RegistrySettings.GetBoolValue(_key, "Wide", false));
+            Assert.Equal("none", RegistrySettings.GetStringValue(_key, "Lines", "none"));
+            Assert.Equal("none", RegistrySettings.GetStringValue(Registry.CurrentUser, _key, "Lines", "none"));
+            Assert.False(RegistrySettings.GetBoolValue(_key, "Lines", false));
+        }
+
+        [Fact]
         public void ValuesAreReadFromTheCurrentUserFirstThenTheLocalMachine()
         {
             RegistrySettings.SetValue(Registry.LocalMachine, _key, "Level", "Warning", RegistryValueKind.String);

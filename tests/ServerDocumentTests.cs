@@ -65,6 +65,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var documents = ((Word.Application)host.Application).Documents.Count;
 
             Assert.Contains(@"There is no template '\Templates\Unknown'.", Modal.Answer(DialogResult.OK, () => host.Buttons()["Unknown"].Click()).Single());
+            Assert.Contains(@"There is no template '\Templates\{Unknown}'.", Modal.Answer(DialogResult.OK, () => host.Addin().OfficeAddin.PresentationLayer.Execute(@"\Templates\{Unknown}")).Single());
             Assert.Equal(documents, ((Word.Application)host.Application).Documents.Count);
         }
 

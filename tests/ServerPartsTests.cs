@@ -64,6 +64,7 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         {
             var host = OutlookHost.Start();
             var outlook = host.Outlook();
+            Assert.Empty(Modal.Answer(DialogResult.OK, () => Assert.False(host.Addin().OfficeAddin.DynamicToolbar.ExecuteActionValue("ReplySignature", true))));
             ((Outlook.ExplorerClass)outlook.ActiveExplorer()).AddToSelection(host.Received("Offer", "Please send an offer."));
             OutlookHost.ChooseSignature("Reply-Forward Signature", "Local", "<p>Regards</p>");
 

@@ -103,11 +103,14 @@ namespace galvato.MicrosoftOfficeAddin.Tests
         [Fact]
         public void WordReplaceImageWithoutItsShapeIsHiddenAndOnlyWarns()
         {
-            var host = WordDocuments.Start(@"<WordReplaceImage id=""Photo"" name=""Photo"" imagesource=""File""/>");
-            host.Open(@"<document><body>Letter<shape name=""Photo 2""/></body></document>");
+            var host = WordDocuments.Start(@"<WordReplaceImage id=""Photo"" name=""Photo"" imagesource=""File""/>
+                <WordReplaceImage id=""Marked"" name=""Mark"" namesource=""Bookmark"" imagesource=""File""/>");
+            host.Open(@"<document><body>Letter<bookmarkStart name=""Mark""/><bookmarkEnd name=""Mark""/><shape name=""Photo 2""/></body></document>");
 
             Assert.False(host.Execute("Photo$Visible").Result);
             Assert.Contains("This feature is currently unavailable.", host.Execute("Photo").Shown.Single());
+            Assert.False(host.Execute("Marked$Visible").Result);
+            Assert.Contains("This feature is currently unavailable.", host.Execute("Marked").Shown.Single());
         }
     }
 }
