@@ -111,13 +111,13 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
                 // Without the Word bookmark, the fallback does a plain-text swap. It matches the
                 // trimmed .txt version of the active signature, which is the reply signature when
                 // isReply is set. If that file is missing, the body is left unchanged.
-                string str2 = isReply ? officeAddin.OutlookDispatcher.ActiveReplySignature : officeAddin.OutlookDispatcher.ActiveSignature;
-                string path = Path.Combine(officeAddin.OutlookDispatcher.SignatureFolder, str2 + ".txt");
+                string signatureName = isReply ? officeAddin.OutlookDispatcher.ActiveReplySignature : officeAddin.OutlookDispatcher.ActiveSignature;
+                string path = Path.Combine(officeAddin.OutlookDispatcher.SignatureFolder, signatureName + ".txt");
                 if (File.Exists(path))
                 {
-                    string str4 = File.ReadAllText(path);
-                    str4 = str4.Trim();
-                    mailItem.Body = mailItem.Body.Replace(str4, reader.Content.Trim());
+                    string signatureText = File.ReadAllText(path);
+                    signatureText = signatureText.Trim();
+                    mailItem.Body = mailItem.Body.Replace(signatureText, reader.Content.Trim());
                 }
             }
             // Marks the editor document as unchanged after the programmatic edits.
@@ -152,10 +152,10 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
                             break;
                     }
                     string path = Path.ChangeExtension(hash, extension);
-                    string str4 = Path.Combine(OfficeAddinSettings.FolderTemplates, path);
-                    if (!File.Exists(str4))
+                    string imagePath = Path.Combine(OfficeAddinSettings.FolderTemplates, path);
+                    if (!File.Exists(imagePath))
                     {
-                        File.WriteAllBytes(str4, part.BinaryData);
+                        File.WriteAllBytes(imagePath, part.BinaryData);
                     }
                     // Rewrites the cid: references to the file name relative to the templates
                     // folder, where the converted body is also written.
@@ -188,12 +188,12 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
             // Naming the file by content hash means repeated updates with the same signature reuse
             // the existing file and don't rewrite it.
             string file = Path.ChangeExtension(HexConverter.Format(Hasher.CalculateHash(bytes, "SHA1")), ext);
-            string str2 = Path.Combine(OfficeAddinSettings.FolderTemplates, file);
-            if (!File.Exists(str2))
+            string filePath = Path.Combine(OfficeAddinSettings.FolderTemplates, file);
+            if (!File.Exists(filePath))
             {
-                File.WriteAllBytes(str2, bytes);
+                File.WriteAllBytes(filePath, bytes);
             }
-            return str2;
+            return filePath;
         }
     }
 }
