@@ -1,371 +1,364 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Collections;
+using System.Data.SqlClient;
 using System.Xml;
-using galvaTo.Threading;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace galvaTo.Encryption
 {
-    /// <summary>
-    /// Certificates keyed by name, case-insensitively. Change() triggers Changed(), which saves to
-    /// fFileName when AutoSave is on.
-    /// </summary>
-    public class CertificateManager : LockedObject, System.Collections.IEnumerable
+  /// <summary>
+  /// A named certificate holding an RSA key pair.
+  /// </summary>
+  public class Certificate
+  {
+
+    private string fId;
+    private DateTime fIssueDate;
+    private KeyPair fKey;
+    private string fName;
+
+    public Certificate()
     {
-        private ThreadSafeDictionary<string, Certificate> fCertificates =
-            new ThreadSafeDictionary<string, Certificate>(StringComparer.InvariantCultureIgnoreCase);
-        private Boolean fAutoSave = false;
-        private String fFileName = null;
+      Clear();
+    }
 
-        #region Constructors
-        public CertificateManager() { }
+    public Certificate(string name)
+      : this()
+    {
+      fName = name;
+    }
 
-        /// <summary>
-        /// The file is loaded before AutoSave is set to true, so the load itself never writes the
-        /// file back.
-        /// </summary>
-        public CertificateManager(String fileName) : this() { LoadFromFile(fileName, true); }
-        #endregion
+    public string AsXml
+    {
+      get
+      {
+        System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
+        settings.Encoding = Encoding.UTF8;
 
-        #region From and To text formats
-        public String AsXml
+        using (StringWriter stringWriter = new StringWriter())
         {
-            get
-            {
-                fCertificates.LockReadOnly();
-                try
-                {
-                    using (StringWriter stream = new StringWriter())
-                    using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true }))
-                    {
-                        writer.WriteStartDocument();
-                        writer.WriteStartElement("certificates");
+          using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
+          {
+            xmlWriter.WriteStartDocument();
+            // The private key is never written here, so a certificate read back from AsXml holds
+            // only the public key.
+            WriteXml(xmlWriter, false);
+            xmlWriter.WriteEndDocument();
+            // Flush before reading the StringWriter, because output still buffered in the
+            // XmlWriter would be missing from the returned text.
+            xmlWriter.Flush();
+            return stringWriter.ToString();
+          }
+        } // end using 
+      }
+      set
+      {
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        // Stops the parser from fetching external DTDs or entities named in the incoming XML.
+        doc.XmlResolver = null;
+        doc.LoadXml(value);
+        // Passes select=true, so the XML must be a document whose root element is "certificate";
+        // otherwise ReadXml throws.
+        ReadXml(doc, true);
+      }
+    }
 
-                        foreach (Certificate item in fCertificates.Values)
-                            item.WriteXml(writer, true);
-
-                        writer.WriteEndDocument();
-                        writer.Flush();
-
-                        return stream.ToString();
-                    }
-                }
-                finally
-                {
-                    fCertificates.UnlockReadOnly();
-                }
-            }
-            // Replaces the whole contents. BeginUpdate/EndUpdate wrap the Clear and the Add calls,
-            // presumably so that Change notifications are batched into the final Change(). A null
-            // or empty value leaves the store empty. Malformed XML throws before the store is
-            // cleared.
-            set
-            {
-                XmlDocument document = null;
-                if (!String.IsNullOrEmpty(value))
-                {
-                    document = new XmlDocument();
-                    document.LoadXml(value);
-                }
-
-                fCertificates.BeginUpdate();
-                try
-                {
-                    Clear();
-                    if (document == null)
-                        return;
-
-                    var nodeList = document.SelectNodes("/certificates/certificate");
-                    foreach (XmlNode node in nodeList)
-                    {
-                        Certificate newItem = new Certificate();
-                        // Certificates without a name are silently dropped by Add.
-                        newItem.ReadXml(node, false);
-                        Add(newItem);
-                    }
-                }
-                finally
-                {
-                    fCertificates.EndUpdate();
-                    Change();
-                }
-            }
-        }
-        #endregion
-
-        public Boolean AutoSave
+    public string Id
+    {
+      get
+      {
+        // The Id is created lazily, so it stays the same from the first read until ReadXml loads
+        // an id attribute.
+        if (string.IsNullOrEmpty(fId))
         {
-            get { return GetLockedValue<Boolean>(ref fAutoSave); }
-            set { SetLockedValue<Boolean>(ref fAutoSave, value); }
+          fId = Guid.NewGuid().ToString();
         }
+        return fId;
+      }
+    }
 
-        public Int32 Count
+    public DateTime IssueDate
+    {
+      get
+      {
+        return fIssueDate;
+      }
+    }
+
+
+    public KeyPair Key
+    {
+      get
+      {
+        return fKey;
+      }
+    }
+
+    public string Name
+    {
+      get
+      {
+        if (fName == null)
         {
-            get { return fCertificates.Count; }
+          fName = string.Empty;
         }
-
-        public Certificate this[String name]
-        {
-            get
-            {
-                Certificate result = null;
-                return fCertificates.TryGetValue(name, out result) ? result : null;
-            }
-        }
-
-        public void Add(Certificate certificate)
-        {
-            if (certificate == null)
-                return;
-
-            if (String.IsNullOrEmpty(certificate.Name))
-                return;
-
-            // An existing certificate with the same name, in any letter case, is replaced.
-            fCertificates[certificate.Name] = certificate;
-            Change();
-        }
-
-        public void AddCertificate(String name, String certificate)
-        {
-            if (String.IsNullOrEmpty(name) || String.IsNullOrEmpty(certificate))
-                return;
-
-            Certificate cert = Certificate.Create(certificate);
-            if (cert != null)
-            {
-                cert.Name = name;
-                // The name given here overrides any name carried in the certificate text. When
-                // Create returns null, nothing is changed.
-                fCertificates[name] = cert;
-                Change();
-            }
-        }
-
-        /// <summary>
-        /// Looks up the remote certificate by name. Returns null when either certificate is
-        /// missing; otherwise challenge may be updated by the certificate.
-        /// </summary>
-        public String Challenge(String name, ref String challenge, Certificate localCertificate)
-        {
-            Certificate remoteCertificate = this[name];
-
-            if (remoteCertificate == null || localCertificate == null)
-                return null;
-
-            return remoteCertificate.Challenge(ref challenge, localCertificate);
-        }
-
-        public void Clear()
-        {
-            fCertificates.Clear();
-            Change();
-        }
-
-        public Boolean Contains(String name) 
-        {
-            return fCertificates.ContainsKey(name);
-        }
-
-        public String CreateResponse(String name, String challenge, Certificate serverCertificate)
-        {
-            Certificate remoteCertificate = this[name];
-
-            if (remoteCertificate == null || serverCertificate == null)
-                return null;
-
-            return remoteCertificate.CreateResponse(challenge, serverCertificate);
-        }
-
-        public String GetCertificate(String name)
-        {
-            Certificate cert = this[name];
-            return (cert == null) ? null : cert.AsXml;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-             // Enumerates the live values collection without a lock, so concurrent changes can
-             // make enumeration throw.
-             return fCertificates.Values.GetEnumerator();
-        }
-
-        public Certificate IssueCertificate(String name)
-        {
-            if (String.IsNullOrEmpty(name))
-                return null;
-
-            Certificate result = Certificate.New(name);
-            // Replaces any existing certificate with this name.
-            fCertificates[name] = result;
-            Change();
-
-            return result;
-        }
-
-        public void LoadFromFile(String fileName)
-        {
-            fFileName = fileName;
-
-            // fFileName is recorded even when the file does not exist, so a later
-            // SaveToFile(Boolean) creates it there.
-            if (File.Exists(fileName))
-                AsXml = File.ReadAllText(fileName);
-        }
+        return fName;
+      }
+      set
+      {
+        fName = value;
+      }
+    }
 
 
-        public void LoadFromFile(String fileName, Boolean autoSave)
-        {
-            LoadFromFile(fileName);
-            AutoSave = autoSave;
-        }
+    private bool HasKey
+    {
+      get
+      {
+        return Key != null;
+      }
+    }
 
-        public void Remove(String name)
-        {
-            if (fCertificates.Remove(name))
-                Change();
-        }
+    public static Certificate Create(string certificate)
+    {
+      Certificate c = new Certificate();
+      c.AsXml = certificate;
+      return c;
+    }
 
-        public Boolean Response(String name, String response, String challenge, Certificate localCertificate)
-        {
-            Certificate remoteCertificate = this[name];
+    public static Certificate New(string name)
+    {
+      Certificate result = new Certificate(name);
+      result.Issue();
+      return result;
+    }
 
-            if (remoteCertificate == null || localCertificate == null)
-                return false;
+    public string Challenge(ref string challenge, Certificate signer)
+    {
+      // challenges that are not signed with a certificate are not supported
+      if (signer == null)
+      {
+        return string.Empty;
+      }
 
-            return localCertificate.Response(response, challenge, remoteCertificate);
-        }
+      // generate a random challenge
+      challenge = Guid.NewGuid().ToString();
+      // the response to this challenge is unique for each authenticator
+      return EncryptAsXml(challenge, signer);
+    }
 
-        /// <summary>
-        /// The encrypt flag is ignored, and plain XML is written. Write errors are swallowed, so a
-        /// failed auto-save goes unnoticed.
-        /// </summary>
-        public void SaveToFile(String fileName, bool encrypt)
-        {
-            try
-            {
-                File.WriteAllText(fileName, AsXml);
-            }
-            catch (Exception)
-            {
-            }
-        }
+    public void Clear()
+    {
+      fIssueDate = DateTime.MinValue;
+      fName = string.Empty;
+      fKey = new KeyPair();
+    }
 
-        public void SaveToFile(Boolean encrypt)
-        {
-            // Only this overload throws when no file name has been set. Changed() checks the name
-            // first, so auto-save never reaches this throw.
-            if (String.IsNullOrEmpty(fFileName))
-                throw new FileNotFoundException("No filename given.");
 
-            SaveToFile(fFileName, encrypt);
-        }
+    public string CreateResponse(string challenge, Certificate authenticator)
+    {
+      if (string.IsNullOrEmpty(challenge) || (authenticator == null))
+      {
+        return string.Empty;
+      }
 
-        protected override void Changed()
-        {
-            if (AutoSave && !String.IsNullOrEmpty(fFileName))
-                SaveToFile(true);
-        }
+      // Decrypts with this key, passing the authenticator's key along, then encrypts the recovered
+      // text back to the authenticator.
+      string error = this.DecryptFromXml(challenge, authenticator);
+      return authenticator.EncryptAsXml(error, this);
+    }
+
+    public string Decrypt(string value)
+    {
+      RSAEncryptor encryptor = new RSAEncryptor();
+      EncryptedMessage message = encryptor.CreateMessage(Key);
+      // Returns null when decryption fails.
+      return message.Decrypt(value) ? message.AsText : null;
+
+    }
+
+    public string Decrypt(byte[] value)
+    {
+      RSAEncryptor encryptor = new RSAEncryptor();
+      EncryptedMessage message = encryptor.CreateMessage(Key);
+      return message.Decrypt(value) ? message.AsText : null;
+    }
+
+    public string DecryptFromXml(string value, Certificate authenticator)
+    {
+      RSAEncryptor enc = new RSAEncryptor();
+      EncryptedMessage message = enc.CreateMessage(Key);
+
+      bool result = false;
+      // Without an authenticator, only this certificate's key is used.
+      if (authenticator == null)
+      {
+        result = message.DecryptFromXml(value);
+      }
+      else
+      {
+        result = message.DecryptFromXml(value, authenticator.Key);
+      }
+
+      return (result) ? message.AsText : null;
+    }
+
+    public byte[] Encrypt(string value)
+    {
+      RSAEncryptor encryptor = new RSAEncryptor();
+      EncryptedMessage message = encryptor.CreateMessage(Key);
+      message.Encrypt(value);
+      return message.Value;
+    }
+
+    public string EncryptAsText(string value)
+    {
+      RSAEncryptor encryptor = new RSAEncryptor();
+      EncryptedMessage message = encryptor.CreateMessage(Key);
+      message.Encrypt(value);
+      return message.AsText;
+    }
+
+    public string EncryptAsXml(string value, Certificate signer)
+    {
+      RSAEncryptor encryptor = new RSAEncryptor();
+      EncryptedMessage message = encryptor.CreateMessage(Key);
+      if (signer == null)
+      {
+        message.Encrypt(value);
+      }
+      else
+      {
+        message.Encrypt(value, signer.Key);
+      }
+      return message.AsXml;
+    }
+
+    public void Issue()
+    {
+      fKey = RSAEncryptor.MakeKeyPair();
+      fIssueDate = DateTime.Now;
     }
 
     /// <summary>
-    /// Pending challenges by name, case-insensitively, each stamped with the local time it was
-    /// issued so that it can expire.
+    /// Retreives the certificate info from an xml node.
+    /// If the select flag is set, then it will first attempt to 
+    /// select the certificate node. The certificate node is an element
+    /// with the tag 'certificate'. If the element is found, then the 
+    /// attributes and the certificate sub-elements will be read.
+    /// If the element is not found, then an exception is thrown.
+    /// 
+    /// For a given certificate node, the name, id and issuedate
+    /// attributes are read when present.
+    /// The certificate node may have 2 sub-elements - the public-key 
+    /// and the private-key.
     /// </summary>
-    public class ChallengeCollection
+    public void ReadXml(System.Xml.XmlNode node, bool select)
     {
-        private ThreadSafeDictionary<string, ChallengeItem> fChallenges =
-            new ThreadSafeDictionary<string, ChallengeItem>(StringComparer.InvariantCultureIgnoreCase);
-
-        public ChallengeCollection()
+      // Clear resets name, date and key, but not fId, so XML without an id attribute keeps the
+      // previous Id.
+      Clear();
+      if (node != null)
+      {
+        XmlNode certNode = node;
+        if (select)
         {
+          certNode = node.SelectSingleNode("certificate");
+          if (certNode == null)
+          {
+            throw new System.NullReferenceException("Certificate.ReadXml: certifcate not found.");
+          }
         }
-
-        public string this[string name]
+        XmlAttribute attr;
+        attr = certNode.Attributes["name"];
+        if (attr != null)
         {
-            get
-            {
-                ChallengeItem challenge;
-                return fChallenges.TryGetValue(name, out challenge) ? challenge.Challenge : null;
-            }
+          fName = attr.Value;
         }
-
-        public void Add(String name, ChallengeItem challenge)
+        attr = certNode.Attributes["id"];
+        if (attr != null)
         {
-            if (string.IsNullOrEmpty(name))
-                return;
-
-            fChallenges[name] = challenge;
+          fId = attr.Value;
         }
-
-        public void Add(String name, String challenge)
+        attr = certNode.Attributes["issuedate"];
+        if (attr != null)
         {
-            if (String.IsNullOrEmpty(name))
-                return;
-
-            ChallengeItem item = new ChallengeItem()
-            {
-                Challenge = challenge,
-                IssueDate = DateTime.Now
-            };
-
-            fChallenges[name] = item;
+          // On an unparsable date, TryParse sets fIssueDate to DateTime.MinValue, the same value
+          // Clear leaves.
+          DateTime.TryParse(attr.Value, out fIssueDate);
         }
+        XmlNode subNode;
 
-        public Boolean Contains(String name)
+        subNode = certNode.SelectSingleNode("privatekey");
+        if (subNode != null)
         {
-            return String.IsNullOrEmpty(name) ? false : fChallenges.ContainsKey(name);
+          // Malformed base64 throws FormatException here, after the attributes have already been
+          // applied.
+          Key.PrivateKey = System.Convert.FromBase64String(subNode.InnerXml);
         }
-
-        public Boolean IsValid(string name, int intervalMinutes)
+        subNode = certNode.SelectSingleNode("publickey");
+        if (subNode != null)
         {
-            if (String.IsNullOrEmpty(name))
-                return false;
-
-            ChallengeItem item;
-            if (!fChallenges.TryGetValue(name, out item))
-                return false;
-
-            // Expiry is inclusive of the boundary. For example, a challenge issued at 10:00 with a
-            // 5-minute interval is valid up to exactly 10:05 and invalid after that.
-            if (item.IssueDate.AddMinutes(intervalMinutes) < DateTime.Now)
-                return false;
-
-            return true;
+          Key.PublicKey = System.Convert.FromBase64String(subNode.InnerXml);
         }
-
-        public Boolean IsValid(string name)
-        {
-            return IsValid(name, 5);
-        }
-
-        /// <summary>
-        /// This is one-shot: the challenge is removed whether or not it was valid, so a challenge
-        /// can be used once at most. The exclusive lock keeps the check, the read and the removal
-        /// together, which requires the dictionary's lock to be re-entrant for the nested reader
-        /// and writer calls.
-        /// </summary>
-        public Boolean IsValid(string name, ref string challenge, int intervalMinutes)
-        {
-            fChallenges.Lock();
-            try
-            {
-                Boolean result = IsValid(name, intervalMinutes);
-                if (result)
-                    challenge = this[name];
-                Remove(name);
-                return result;
-            }
-            finally
-            {
-                fChallenges.Unlock();
-            }
-        }
-
-        public void Remove(string name)
-        {
-            fChallenges.Remove(name);
-        }
+      }
     }
+
+    public bool Response(string response, string challenge, Certificate authenticator)
+    {
+      if (string.IsNullOrEmpty(response) || string.IsNullOrEmpty(challenge) || authenticator == null)
+      {
+        return false;
+      }
+      string error = this.DecryptFromXml(response, authenticator);
+      if (string.IsNullOrEmpty(error))
+      {
+        return false;
+      }
+      // True only when the decrypted response exactly matches the original challenge. Empty input
+      // and failed decryption both give false.
+      return challenge == error;
+    }
+
+
+
+    public void WriteXml(System.Xml.XmlWriter writer, bool includePrivateKey)
+    {
+      if (writer != null)
+      {
+
+        writer.WriteStartElement("certificate");
+
+        writer.WriteStartAttribute("name");
+        writer.WriteString(Name);
+        writer.WriteEndAttribute();
+
+        writer.WriteStartAttribute("id");
+        writer.WriteString(Id);
+        writer.WriteEndAttribute();
+
+        writer.WriteStartAttribute("issuedate");
+        // The date is written in the current culture's format and parsed back the same way, so a
+        // certificate read under another culture may lose its date.
+        writer.WriteString((IssueDate.Kind == DateTimeKind.Utc ? IssueDate.ToLocalTime() : IssueDate).ToString());
+        writer.WriteEndAttribute();
+        // The private key is written only on request and only when present.
+        if (includePrivateKey && Key.HasPrivateKey)
+        {
+          writer.WriteStartElement("privatekey");
+          writer.WriteBase64(Key.PrivateKey, 0, Key.PrivateKey.Length);
+          writer.WriteEndElement();
+        }
+        if (Key.HasPublicKey)
+        {
+          writer.WriteStartElement("publickey");
+          writer.WriteBase64(Key.PublicKey, 0, Key.PublicKey.Length);
+          writer.WriteEndElement();
+        }
+
+        writer.WriteEndElement();
+      }
+    }
+  }
 }
