@@ -51,10 +51,10 @@ namespace galvato.MicrosoftOfficeAddin
             // yields null instead of an exception.
             try
             {
-                string messageTextText;
+                string eventMessageText;
                 OfficeAddinEventIdAttribute eventIdAttribute;
-                GetEventDetails(eventId, args, ref details, out eventIdAttribute, out messageTextText);
-                return messageTextText;
+                GetEventDetails(eventId, args, ref details, out eventIdAttribute, out eventMessageText);
+                return eventMessageText;
             }
             catch
             {
@@ -123,13 +123,13 @@ namespace galvato.MicrosoftOfficeAddin
         public static DialogResult HandleEvent(IWin32Window owner, OfficeAddinEventId eventId, string customMessageText, object[] args, string details, bool showMessageBox, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1, Action detailsAction = null)
         {
             OfficeAddinEventIdAttribute eventIdAttribute;
-            string messageTextText;
-            GetEventDetails(eventId, args, ref details, out eventIdAttribute, out messageTextText);
+            string eventMessageText;
+            GetEventDetails(eventId, args, ref details, out eventIdAttribute, out eventMessageText);
 
             DialogResult result = DialogResult.OK;
             // A custom message wins over the translated one for the event log and the dialog, but
             // the log file below still receives the translated text.
-            string message = customMessageText ?? messageTextText;
+            string message = customMessageText ?? eventMessageText;
 
             // log the event if the event log level is the same or higher than the event log level for this event
             if ((int)eventIdAttribute.EventType >= (int)OfficeAddinSettings.SettingEventLogLevel)
@@ -145,7 +145,7 @@ namespace galvato.MicrosoftOfficeAddin
                 // The event id number becomes the event log's event id, so each enum value should
                 // fit a uint.
                 EventLogHelper.WriteEntry("galvato", messageLog, eventLogEntryType, (uint)eventId);
-                OfficeAddinLogger.LogEvent(messageTextText, details, eventId, eventLogEntryType);
+                OfficeAddinLogger.LogEvent(eventMessageText, details, eventId, eventLogEntryType);
             }
 
             // show the message box if requested to do so
