@@ -21,22 +21,28 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
 
         public static string GetRecipient(Recipient recipient)
         {
-            PropertyAccessor propertyAccessor = recipient.PropertyAccessor;
-            try
-            {
-                return propertyAccessor.GetProperty(PR_SMTP_ADDRESS).ToString();
-            }
-            finally
-            {
-                // Releases only the accessor; the recipient belongs to the caller.
-                propertyAccessor.TryReleaseComObject();
-            }
+            // Releases only the accessor; the recipient belongs to the caller.
+            return ReadSmtpAddress(recipient.PropertyAccessor);
         }
 
         public static string GetSender(_MailItem mailItem)
         {
             AddressEntry sender = mailItem.Sender;
-            PropertyAccessor propertyAccessor = sender.PropertyAccessor;
+            try
+            {
+                return ReadSmtpAddress(sender.PropertyAccessor);
+            }
+            finally
+            {
+                sender.TryReleaseComObject();
+            }
+        }
+
+        /// <summary>
+        /// Reads the SMTP address property through the accessor, then releases the accessor.
+        /// </summary>
+        private static string ReadSmtpAddress(PropertyAccessor propertyAccessor)
+        {
             try
             {
                 return propertyAccessor.GetProperty(PR_SMTP_ADDRESS).ToString();
@@ -44,7 +50,6 @@ namespace galvato.MicrosoftOfficeAddin.OfficeOutlook
             finally
             {
                 propertyAccessor.TryReleaseComObject();
-                sender.TryReleaseComObject();
             }
         }
 
