@@ -189,7 +189,7 @@ namespace galvato.MicrosoftOfficeAddin.DynamicToolbar.Actions.Configurable.Word
             if (NameSource == WordReplaceImageNameSource.Bookmark)
             {
                 var bookmarkShape = this.OfficeAddin.WordDispatcher.GetShapeByBookmark(Name);
-                return bookmarkShape == null ? new Shape[0] : new[] { bookmarkShape };
+                return bookmarkShape == null ? Array.Empty<Shape>() : new[] { bookmarkShape };
             }
             var shapeName = GetShapeName();
             return this.OfficeAddin.WordDispatcher.GetShapesByName(shapeName, TextMatch.Exact);
