@@ -36,7 +36,8 @@ public static class CustomDataContractDeserializer
 	{
 		var type = Type.GetType( name );
 
-		if( type == null )
+		// Only the service's own data contracts are built, never another type that the data names.
+		if( type == null || type.Namespace != "galvato.MicrosoftOfficeAddin.DocumentBuilderApi" )
 			type = Type.GetType( "galvato.MicrosoftOfficeAddin.DocumentBuilderApi." + name ); // Perhaps old style from when DataContractSerializer was first attempted
 
 		return type;
