@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml;
 using galvaTo.Threading;
 
@@ -209,9 +211,13 @@ namespace galvaTo.Encryption
             fFileName = fileName;
 
             // fFileName is recorded even when the file does not exist, so a later
-            // SaveToFile(Boolean) creates it there.
+            // SaveToFile(Boolean) creates it there. A file saved with encryption holds the
+            // protected XML as base64 text.
             if (File.Exists(fileName))
-                AsXml = File.ReadAllText(fileName);
+            {
+                String text = File.ReadAllText(fileName);
+                AsXml = text.TrimStart().StartsWith("<") ? text : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text), null, DataProtectionScope.CurrentUser));
+            }
         }
 
 
@@ -238,14 +244,14 @@ namespace galvaTo.Encryption
         }
 
         /// <summary>
-        /// The encrypt flag is ignored, and plain XML is written. Write errors are swallowed, so a
-        /// failed auto-save goes unnoticed.
+        /// With encrypt, the XML is protected for the current user and written as base64; otherwise
+        /// plain XML is written. Write errors are swallowed, so a failed auto-save goes unnoticed.
         /// </summary>
         public void SaveToFile(String fileName, bool encrypt)
         {
             try
             {
-                File.WriteAllText(fileName, AsXml);
+                File.WriteAllText(fileName, encrypt ? Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(AsXml), null, DataProtectionScope.CurrentUser)) : AsXml);
             }
             catch (Exception)
             {
