@@ -23,6 +23,10 @@ namespace galvato.MicrosoftOfficeAddin.Tests
 
             var forged = encryptor.CreateMessage(recipient);
             Assert.False(forged.DecryptFromXml(sent.AsXml, RSAEncryptor.MakeKeyPair()));
+
+            // A certificate's ciphertext as text decrypts back to the text.
+            var certificate = Certificate.New("client");
+            Assert.Equal("hello", certificate.Decrypt(certificate.EncryptAsText("hello")));
         }
 
         [Fact]
@@ -43,7 +47,8 @@ namespace galvato.MicrosoftOfficeAddin.Tests
             var impostor = Certificate.New("client");
             Assert.False(certificates.Response("client", server.EncryptAsXml(challenge, impostor), challenge, server));
 
-            // The store saved itself with the private keys, so a new manager answers the same way.
+            // The store saved itself with the private keys, encrypted, so a new manager answers the same way.
+            Assert.DoesNotContain("privatekey", File.ReadAllText(file));
             var reloaded = new CertificateManager(file);
             Assert.True(reloaded.Response("client", client.CreateResponse(sent, server), challenge, server));
         }

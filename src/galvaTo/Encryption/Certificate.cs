@@ -217,7 +217,7 @@ namespace galvaTo.Encryption
       RSAEncryptor encryptor = new RSAEncryptor();
       EncryptedMessage message = encryptor.CreateMessage(Key);
       message.Encrypt(value);
-      return message.AsText;
+      return Convert.ToBase64String(message.Value);
     }
 
     public string EncryptAsXml(string value, Certificate signer)

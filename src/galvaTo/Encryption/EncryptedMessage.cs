@@ -167,7 +167,8 @@ namespace galvaTo.Encryption
 
         public Boolean Decrypt(String value, KeyPair authKey)
         {
-            AsText = value;
+            // Ciphertext travels as base64 text, as in AsXml, so that its bytes survive.
+            Value = Convert.FromBase64String(value);
             return Decrypt(authKey);
         }
 
