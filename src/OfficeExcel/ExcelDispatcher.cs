@@ -775,7 +775,7 @@ namespace galvato.MicrosoftOfficeAddin.OfficeExcel
 
                 // The template copy is named after the default workbook name, so the workbook
                 // created from it is named like a normal new workbook.
-                string fileName = string.Format("{0}.xlxt", Path.Combine(tempPath, this.GetDefaultWorkbookName()));
+                string fileName = string.Format("{0}.xltx", Path.Combine(tempPath, this.GetDefaultWorkbookName()));
 
                 if (!File.Exists(fileName))
                 {
