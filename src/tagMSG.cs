@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace galvato.MicrosoftOfficeAddin
 {
-    [ComConversionLoss, StructLayout(LayoutKind.Sequential, Pack = 4)]
+    [ComConversionLoss, StructLayout(LayoutKind.Sequential)]
     public struct tagMSG
     {
         [ComConversionLoss]
@@ -11,9 +11,9 @@ namespace galvato.MicrosoftOfficeAddin
         public IntPtr hwnd;
         public uint message;
         [ComAliasName("MsHtmHstInterop.UINT_PTR")]
-        public uint wParam;
+        public UIntPtr wParam;
         [ComAliasName("MsHtmHstInterop.LONG_PTR")]
-        public int lParam;
+        public IntPtr lParam;
         public uint time;
         public tagPOINT pt;
     }
